@@ -1,0 +1,2147 @@
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+public partial class GAMEPLAY : MonoBehaviour
+{
+	public virtual void Update ()
+	{
+		float num57;
+		float num4;
+		if (!GLOBAL.gamePaused)
+		{
+			// The notification is turned off and on again so its child animations restart from the
+			// beginning each time it is shown.
+			if (GLOBAL.showAchievmentNotification == true)
+			{
+				GLOBAL.showAchievmentNotification = false;
+				ShowAchievementsNotification.SetActiveRecursively(false);
+				ShowAchievementsNotification.SetActiveRecursively(true);
+				showAchievementsButton.guiTexture.enabled = true;
+			}
+			// After the game ends, dragging a finger spins the suitcase around the vertical axis,
+			// turning opposite to the horizontal drag.
+			if (GLOBAL.gameFinished == true && Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
+			{
+				Vector2 vector = Input.GetTouch(0).deltaPosition;
+				suitcase.rigidbody.AddTorque(0f, (0f - vector.x), 0f);
+			}
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+			{
+				Touch touch = Input.GetTouch(0);
+				// The first touch is turned into a shifted position here, but only the
+				// suitcase-opening check below uses this touch; the shifted vector is never used.
+				float num = touch.position.x - 256f;
+				num57 = touch.position.y;
+				Vector2 vector2 = new Vector2(num, num57);
+				if (GLOBAL.gameFinished == true && !winnerPosterGUI.enabled && !suitcaseOpen)
+				{
+					suitcase.animation.Play();
+					goldLight.animation.Play();
+					suitcaseOpen = true;
+					HelpPoster.SetActiveRecursively(true);
+					helpButton.texture = helpButtonON;
+				}
+			}
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended)
+			{
+				Touch touch = Input.GetTouch(0);
+				// With only one finger down, the second touch is a default struct at (0,0), so
+				// position2 tests sit at the origin.
+				Touch touch2 = (Input.touchCount > 1 ? Input.GetTouch(1) : default(Touch));
+				Vector2 position;
+				Vector2 position2;
+				// On these three devices, GUI hit tests use touch x shifted left by 256 and the
+				// main camera. Other devices use raw touch positions. Every later HitTest with
+				// position or position2 depends on this choice.
+				if (deviceGeneration == "iPad1Gen" || deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
+				{
+					float num = touch.position.x - 256f;
+					float num2 = touch2.position.x - 256f;
+					num57 = touch.position.y;
+					position = new Vector2(num, num57);
+					num = num2;
+					num57 = touch2.position.y;
+					position2 = new Vector2(num, num57);
+					activeCamera = mainCamera.camera;
+				}
+				else
+				{
+					position = touch.position;
+					position2 = touch2.position;
+				}
+				// This button is tested against overviewCamera with the raw, unshifted touch
+				// position, on every device.
+				if (GLOBAL.AdMobEnabled == true && downloadFullButton.guiTexture.HitTest(touch.position, overviewCamera))
+				{
+					Application.OpenURL("http://phobos.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=APP_STORE_ID&mt=8");
+				}
+				if (GLOBAL.gameFinished == true)
+				{
+					if (winnerPosterGUI.HitTest(position, mainCamera.camera))
+					{
+						if (deviceGeneration == "iPodTouch1Gen" || deviceGeneration == "iPodTouch2Gen" || deviceGeneration == "iPhone" || deviceGeneration == "iPhone3G" || deviceGeneration == "iPhone3GS" || deviceGeneration == "iPodTouch3Gen")
+						{
+							camPosPreset2 = true;
+						}
+						else
+						{
+							camPosPreset2 = false;
+						}
+						mainCamera.transform.position = new Vector3(0f, 2.5f, -18f);
+						mainCamera.transform.rotation = Quaternion.Euler(20f, 0f, 0f);
+						winnerPosterGUI.enabled = false;
+						winnerPoster.SetActiveRecursively(false);
+						winnerSuitcase.SetActiveRecursively(true);
+					}
+					if (winnerPosterReply.HitTest(position, mainCamera.camera))
+					{
+						// Replay is only accepted once the winner suitcase is showing, that is,
+						// after the winner poster itself has been tapped.
+						if (winnerSuitcase.active == true)
+						{
+							StartCoroutine_Auto(replayGame());
+						}
+					}
+				}
+				if (duellPoster.guiTexture.HitTest(position, mainCamera.camera) && GLOBAL.duell == true && duellPoster.active == true)
+				{
+					StartCoroutine_Auto(replayGame());
+				}
+				// Round selection takes two taps. The first tap on a confirm button highlights it
+				// (alpha 0.5), clears the others, and previews the stone count and time. A second
+				// tap on the highlighted button confirms. confirmN stands for 9-N rounds.
+				if (selectRoundsPoster.active == true)
+				{
+					if (confirm8.HitTest(position, mainCamera.camera))
+					{
+						// The exact float compare works because the alpha is only ever set to the
+						// literal 0.5 or 0.
+						if (confirm8.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num3);
+							Color color3 = (confirm8.color = color);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+						}
+						else
+						{
+							// Preview for 8 rounds: total stones = stonesPerEnd × teams × 8, and
+							// the time shows half that. Example: 2 stones, 2 teams gives 32
+							// stones, shown as 16. The "#" format rounds to a whole number and
+							// prints nothing for 0.
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 8).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 8) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0.5f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color5 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color7 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color9 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color11 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color13 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color15 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color17 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color19 = (confirm1.color = color);
+						}
+					}
+					if (confirm7.HitTest(position, mainCamera.camera))
+					{
+						if (confirm7.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm7.color;
+							num4 = (color.a = num3);
+							Color color20 = (confirm7.color = color);
+							// GLOBAL.ends goes up by rounds-1 and that many score rows are reset.
+							// This means ends is treated as counting down to the final end. The
+							// same pattern repeats for each round choice below.
+							GLOBAL.ends++;
+							ChangeRoundMarker("two", 2f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							// Score cells are cleared to "-" for every row. Columns 3 and 4 are
+							// only shown when there are that many teams.
+							for (int i = 0; i < 1; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 7).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 7) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color22 = (confirm8.color = color);
+							num4 = 0.5f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color24 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color26 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color28 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color30 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color32 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color34 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color36 = (confirm1.color = color);
+						}
+					}
+					if (confirm6.HitTest(position, mainCamera.camera))
+					{
+						if (confirm6.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm6.color;
+							num4 = (color.a = num3);
+							Color color37 = (confirm6.color = color);
+							GLOBAL.ends += 2;
+							ChangeRoundMarker("three", 3f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							for (int i = 0; i < 2; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 6).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 6) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color39 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color41 = (confirm7.color = color);
+							num4 = 0.5f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color43 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color45 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color47 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color49 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color51 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color53 = (confirm1.color = color);
+						}
+					}
+					if (confirm5.HitTest(position, mainCamera.camera))
+					{
+						if (confirm5.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm5.color;
+							num4 = (color.a = num3);
+							Color color54 = (confirm5.color = color);
+							GLOBAL.ends += 3;
+							ChangeRoundMarker("four", 4f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							for (int i = 0; i < 3; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 5).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 5) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color56 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color58 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color60 = (confirm6.color = color);
+							num4 = 0.5f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color62 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color64 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color66 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color68 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color70 = (confirm1.color = color);
+						}
+					}
+					if (confirm4.HitTest(position, mainCamera.camera))
+					{
+						if (confirm4.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm4.color;
+							num4 = (color.a = num3);
+							Color color71 = (confirm4.color = color);
+							GLOBAL.ends += 4;
+							ChangeRoundMarker("five", 5f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							for (int i = 0; i < 4; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 4).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 4) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color73 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color75 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color77 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color79 = (confirm5.color = color);
+							num4 = 0.5f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color81 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color83 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color85 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color87 = (confirm1.color = color);
+						}
+					}
+					if (confirm3.HitTest(position, mainCamera.camera))
+					{
+						if (confirm3.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm3.color;
+							num4 = (color.a = num3);
+							Color color88 = (confirm3.color = color);
+							GLOBAL.ends += 5;
+							ChangeRoundMarker("six", 6f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							for (int i = 0; i < 5; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 3).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 3) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color90 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color92 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color94 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color96 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color98 = (confirm4.color = color);
+							num4 = 0.5f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color100 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color102 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color104 = (confirm1.color = color);
+						}
+					}
+					if (confirm2.HitTest(position, mainCamera.camera))
+					{
+						if (confirm2.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm2.color;
+							num4 = (color.a = num3);
+							Color color105 = (confirm2.color = color);
+							GLOBAL.ends += 6;
+							ChangeRoundMarker("seven", 7f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							for (int i = 0; i < 6; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 2).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 2) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color107 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color109 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color111 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color113 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color115 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color117 = (confirm3.color = color);
+							num4 = 0.5f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color119 = (confirm2.color = color);
+							num4 = 0f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color121 = (confirm1.color = color);
+						}
+					}
+					if (confirm1.HitTest(position, mainCamera.camera))
+					{
+						if (confirm1.color.a == 0.5f)
+						{
+							float num3 = 0f;
+							Color color = confirm1.color;
+							num4 = (color.a = num3);
+							Color color122 = (confirm1.color = color);
+							GLOBAL.ends += 7;
+							ChangeRoundMarker("eight", 8f);
+							selectRoundsPoster.SetActiveRecursively(false);
+							NewStoneSelector();
+							for (int i = 0; i < 7; i++)
+							{
+								spot1[i].text = "-";
+								spot2[i].text = "-";
+								spot3[i].text = "-";
+								spot4[i].text = "-";
+								spot1[i].enabled = true;
+								spot2[i].enabled = true;
+								if (teamCount == 3)
+								{
+									spot3[i].enabled = true;
+								}
+								if (teamCount == 4)
+								{
+									spot3[i].enabled = true;
+									spot4[i].enabled = true;
+								}
+							}
+						}
+						else
+						{
+							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 1).ToString();
+							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 1) * 0.5;
+							selectRoundsTime.text = num.ToString("#");
+							num4 = 0f;
+							Color color = confirm8.color;
+							num4 = (color.a = num4);
+							Color color124 = (confirm8.color = color);
+							num4 = 0f;
+							color = confirm7.color;
+							num4 = (color.a = num4);
+							Color color126 = (confirm7.color = color);
+							num4 = 0f;
+							color = confirm6.color;
+							num4 = (color.a = num4);
+							Color color128 = (confirm6.color = color);
+							num4 = 0f;
+							color = confirm5.color;
+							num4 = (color.a = num4);
+							Color color130 = (confirm5.color = color);
+							num4 = 0f;
+							color = confirm4.color;
+							num4 = (color.a = num4);
+							Color color132 = (confirm4.color = color);
+							num4 = 0f;
+							color = confirm3.color;
+							num4 = (color.a = num4);
+							Color color134 = (confirm3.color = color);
+							num4 = 0f;
+							color = confirm2.color;
+							num4 = (color.a = num4);
+							Color color136 = (confirm2.color = color);
+							num4 = 0.5f;
+							color = confirm1.color;
+							num4 = (color.a = num4);
+							Color color138 = (confirm1.color = color);
+						}
+					}
+				}
+				// The gadget button also accepts a second finger (position2) tested against the
+				// main camera. The first finger is tested against activeCamera, which is only set
+				// on the three devices listed above.
+				if ((StoneFunctionButton.HitTest(position, activeCamera) && StoneFunctionButton.enabled == true) || (StoneFunctionButton.HitTest(position2, mainCamera.camera) && StoneFunctionButton.enabled == true))
+				{
+					if (GLOBAL.activeStone != null && GLOBAL.activeStone.tag == "ActiveStone" && GLOBAL.activeTeam != "AI")
+					{
+						// Each gadget fires only in its own phase. Explosive works before release;
+						// the others work after the stone has crossed the line. The button is then
+						// disabled so each gadget is used once per stone.
+						if (GLOBAL.activeStoneType == "explosive" && !GLOBAL.overLine)
+						{
+							ExplosiveStone explosiveStone = (ExplosiveStone)GLOBAL.activeStone.GetComponent(typeof(ExplosiveStone));
+							explosiveStone.StartCoroutine_Auto(explosiveStone.ExplodeStone());
+							StoneFunctionButton.enabled = false;
+						}
+						if (GLOBAL.activeStoneType == "elevating" && GLOBAL.overLine == true && GLOBAL.elevation == true)
+						{
+							LevitateStone levitateStone = (LevitateStone)GLOBAL.activeStone.GetComponent(typeof(LevitateStone));
+							levitateStone.LandStone();
+							StoneFunctionButton.enabled = false;
+						}
+						if (GLOBAL.activeStoneType == "love" && GLOBAL.overLine == true)
+						{
+							LoveStone loveStone = (LoveStone)GLOBAL.activeStone.GetComponent(typeof(LoveStone));
+							loveStone.StartCoroutine_Auto(loveStone.SendLoveStone());
+							StoneFunctionButton.enabled = false;
+						}
+						if (GLOBAL.activeStoneType == "wall" && GLOBAL.overLine == true)
+						{
+							WallStone wallStone = (WallStone)GLOBAL.activeStone.GetComponent(typeof(WallStone));
+							wallStone.BuildWallStone();
+							StoneFunctionButton.enabled = false;
+						}
+						if (GLOBAL.activeStoneType == "clone" && GLOBAL.overLine == true)
+						{
+							ci cloneStone = (ci)GLOBAL.activeStone.GetComponent(typeof(ci));
+							cloneStone.CloneStone();
+							StoneFunctionButton.enabled = false;
+						}
+					}
+				}
+				if (selectNewStoneStandard.HitTest(position, mainCamera.camera) && selectNewStonePoster.guiTexture.enabled == true && selectNewStonePoster.active == true && !selectRoundsPoster.active)
+				{
+					if (GLOBAL.arcadeModus == true)
+					{
+						// In arcade mode a team gets one standard stone fewer per end than in
+						// normal mode. The spare is presumably held for a gadget stone, though
+						// that can't be confirmed from this code. Example: stonesPerEnd 4 allows 3
+						// standard stones.
+						if (GLOBAL.activeTeam == "T1" && GLOBAL.stonesPerEnd - 1 - UsedStonesAce > 0)
+						{
+							NewStone("standard");
+							UsedStonesAce++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+						if (GLOBAL.activeTeam == "T2" && GLOBAL.stonesPerEnd - 1 - UsedStonesCharlie > 0)
+						{
+							NewStone("standard");
+							UsedStonesCharlie++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+						if (GLOBAL.activeTeam == "T3" && GLOBAL.stonesPerEnd - 1 - UsedStonesDuff > 0)
+						{
+							NewStone("standard");
+							UsedStonesDuff++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+						if (GLOBAL.activeTeam == "T4" && GLOBAL.stonesPerEnd - 1 - UsedStonesBaker > 0)
+						{
+							NewStone("standard");
+							UsedStonesBaker++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+					}
+					else
+					{
+						if (GLOBAL.activeTeam == "T1" && GLOBAL.stonesPerEnd - UsedStonesAce > 0)
+						{
+							NewStone("standard");
+							UsedStonesAce++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+						if (GLOBAL.activeTeam == "T2" && GLOBAL.stonesPerEnd - UsedStonesCharlie > 0)
+						{
+							NewStone("standard");
+							UsedStonesCharlie++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+						if (GLOBAL.activeTeam == "T3" && GLOBAL.stonesPerEnd - UsedStonesDuff > 0)
+						{
+							NewStone("standard");
+							UsedStonesDuff++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+						if (GLOBAL.activeTeam == "T4" && GLOBAL.stonesPerEnd - UsedStonesBaker > 0)
+						{
+							NewStone("standard");
+							UsedStonesBaker++;
+							selectNewStonePoster.guiTexture.enabled = false;
+							selectNewStonePoster.SetActiveRecursively(false);
+						}
+					}
+					BonusEquipmentPoster.SetActiveRecursively(false);
+				}
+				// Equipment options: alpha 0.5 means affordable, 0.1 means not. Tapping any option
+				// closes the poster. Only an affordable option charges the cost (rail guards 5,
+				// size/weight 30, curl 15, hatch 10). Every branch returns, which skips the rest
+				// of this frame's update.
+				if (BonusEquipmentPoster.active == true)
+				{
+					if (selectSafeRailGuards.HitTest(position, mainCamera.camera))
+					{
+						if (selectSafeRailGuards.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
+						{
+							BonusButton.texture = bonusActiveRailGuard;
+							float num5 = 0.5f;
+							Color color = BonusButton.color;
+							num4 = (color.a = num5);
+							Color color139 = (BonusButton.color = color);
+							if (GLOBAL.activeTeam == "T1")
+							{
+								GLOBAL.scoreBonusT1 -= 5;
+								GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT1.ToString();
+							}
+							if (GLOBAL.activeTeam == "T2")
+							{
+								GLOBAL.scoreBonusT2 -= 5;
+								GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT2.ToString();
+							}
+							if (GLOBAL.activeTeam == "T3")
+							{
+								GLOBAL.scoreBonusT3 -= 5;
+								GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT3.ToString();
+							}
+							if (GLOBAL.activeTeam == "T4")
+							{
+								GLOBAL.scoreBonusT4 -= 5;
+								GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT4.ToString();
+							}
+							GLOBAL.safeRailGuards = true;
+							RailGuardLeft.animation.Play("RailGuardUp2");
+							RailGuardRight.animation.Play("RailGuardUp");
+							RailGuardLeft.audio.Play();
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+						else
+						{
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+					}
+					if (selectExtraSizeWeight.HitTest(position, mainCamera.camera))
+					{
+						if (selectExtraSizeWeight.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
+						{
+							BonusButton.texture = bonusActiveExtraSizeWeight;
+							float num5 = 0.5f;
+							Color color = BonusButton.color;
+							num4 = (color.a = num5);
+							Color color140 = (BonusButton.color = color);
+							if (GLOBAL.activeTeam == "T1")
+							{
+								GLOBAL.scoreBonusT1 -= 30;
+								GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT1.ToString();
+							}
+							if (GLOBAL.activeTeam == "T2")
+							{
+								GLOBAL.scoreBonusT2 -= 30;
+								GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT2.ToString();
+							}
+							if (GLOBAL.activeTeam == "T3")
+							{
+								GLOBAL.scoreBonusT3 -= 30;
+								GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT3.ToString();
+							}
+							if (GLOBAL.activeTeam == "T4")
+							{
+								GLOBAL.scoreBonusT4 -= 30;
+								GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT4.ToString();
+							}
+							GLOBAL.extraSizeWeight = true;
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+						else
+						{
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+					}
+					if (selectExtraCurl.HitTest(position, mainCamera.camera))
+					{
+						if (selectExtraCurl.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
+						{
+							BonusButton.texture = bonusActiveExtraCurl;
+							float num5 = 0.5f;
+							Color color = BonusButton.color;
+							num4 = (color.a = num5);
+							Color color141 = (BonusButton.color = color);
+							if (GLOBAL.activeTeam == "T1")
+							{
+								GLOBAL.scoreBonusT1 -= 15;
+								GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT1.ToString();
+							}
+							if (GLOBAL.activeTeam == "T2")
+							{
+								GLOBAL.scoreBonusT2 -= 15;
+								GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT2.ToString();
+							}
+							if (GLOBAL.activeTeam == "T3")
+							{
+								GLOBAL.scoreBonusT3 -= 15;
+								GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT3.ToString();
+							}
+							if (GLOBAL.activeTeam == "T4")
+							{
+								GLOBAL.scoreBonusT4 -= 15;
+								GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT4.ToString();
+							}
+							GLOBAL.extraCurlEffect = true;
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+						else
+						{
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+					}
+					if (selectLockHatch.HitTest(position, mainCamera.camera))
+					{
+						if (selectLockHatch.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
+						{
+							BonusButton.texture = bonusActiveLockHatch;
+							float num5 = 0.5f;
+							Color color = BonusButton.color;
+							num4 = (color.a = num5);
+							Color color142 = (BonusButton.color = color);
+							if (GLOBAL.activeTeam == "T1")
+							{
+								GLOBAL.scoreBonusT1 -= 10;
+								GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT1.ToString();
+							}
+							if (GLOBAL.activeTeam == "T2")
+							{
+								GLOBAL.scoreBonusT2 -= 10;
+								GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT2.ToString();
+							}
+							if (GLOBAL.activeTeam == "T3")
+							{
+								GLOBAL.scoreBonusT3 -= 10;
+								GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT3.ToString();
+							}
+							if (GLOBAL.activeTeam == "T4")
+							{
+								GLOBAL.scoreBonusT4 -= 10;
+								GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+								BonusEquipmentPoints.text = GLOBAL.scoreBonusT4.ToString();
+							}
+							GLOBAL.lockFloorHatch = true;
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+						else
+						{
+							BonusEquipmentPoster.SetActiveRecursively(false);
+							selectNewStonePoster.guiTexture.enabled = true;
+							return;
+						}
+					}
+				}
+				// The bonus button only opens the equipment poster while its alpha is 0, meaning
+				// no equipment is bought yet this turn. Buying sets it to 0.5, so only one
+				// purchase is possible per turn.
+				if (GLOBAL.arcadeModus == true && BonusButton.HitTest(position, mainCamera.camera) && BonusButton.color.a == 0f && selectNewStonePoster.guiTexture.enabled == true && selectNewStonePoster.active == true && !selectRoundsPoster.active && !gadgetStoneSelector.active)
+				{
+					if (BonusEquipmentPoster.active == true)
+					{
+						BonusEquipmentPoster.SetActiveRecursively(false);
+					}
+					else
+					{
+						BonusEquipmentPoster.SetActiveRecursively(true);
+						// Affordability is read back from the points label text rather than the
+						// team's score. The label must therefore already show the active team's
+						// points before the poster opens.
+						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 5)
+						{
+							float num5 = 0.1f;
+							Color color = selectSafeRailGuards.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color143 = (selectSafeRailGuards.guiTexture.color = color);
+						}
+						else
+						{
+							float num5 = 0.5f;
+							Color color = selectSafeRailGuards.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color144 = (selectSafeRailGuards.guiTexture.color = color);
+						}
+						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 30)
+						{
+							float num5 = 0.1f;
+							Color color = selectExtraSizeWeight.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color145 = (selectExtraSizeWeight.guiTexture.color = color);
+						}
+						else
+						{
+							float num5 = 0.5f;
+							Color color = selectExtraSizeWeight.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color146 = (selectExtraSizeWeight.guiTexture.color = color);
+						}
+						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 15)
+						{
+							float num5 = 0.1f;
+							Color color = selectExtraCurl.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color147 = (selectExtraCurl.guiTexture.color = color);
+						}
+						else
+						{
+							float num5 = 0.5f;
+							Color color = selectExtraCurl.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color148 = (selectExtraCurl.guiTexture.color = color);
+						}
+						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 10)
+						{
+							float num5 = 0.1f;
+							Color color = selectLockHatch.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color149 = (selectLockHatch.guiTexture.color = color);
+						}
+						else
+						{
+							float num5 = 0.5f;
+							Color color = selectLockHatch.guiTexture.color;
+							num4 = (color.a = num5);
+							Color color150 = (selectLockHatch.guiTexture.color = color);
+						}
+						selectSafeRailGuards.guiTexture.enabled = true;
+						selectLockHatch.guiTexture.enabled = true;
+						selectExtraCurl.guiTexture.enabled = true;
+						selectExtraSizeWeight.guiTexture.enabled = true;
+						// On the shifted-input devices the stone poster texture is left on while
+						// equipment is chosen.
+						if (deviceGeneration != "iPad1Gen" && deviceGeneration != "iPhone4" && deviceGeneration != "iPodTouch4Gen")
+						{
+							selectNewStonePoster.guiTexture.enabled = false;
+						}
+					}
+				}
+				// Gadget costs: explosive 20, wall 50, clone 30. Love, elevating, burning, spycam
+				// and mini stones cost nothing here. Gadget 9 goes back to the standard stone
+				// poster.
+				if (gadgetStoneSelector.active == true && !selectNewStonePoster.active && !selectRoundsPoster.active && !BonusEquipmentPoster.active && GLOBAL.arcadeModus == true && !stoneInPlay)
+				{
+					if (selectNewStoneGadget1.HitTest(position, mainCamera.camera) && selectNewStoneGadget1.color.a == 0.5f && !stoneInPlay)
+					{
+						NewStone("explosive");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						if (GLOBAL.activeTeam == "T1")
+						{
+							GLOBAL.scoreBonusT1 -= 20;
+							GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+						}
+						if (GLOBAL.activeTeam == "T2")
+						{
+							GLOBAL.scoreBonusT2 -= 20;
+							GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+						}
+						if (GLOBAL.activeTeam == "T3")
+						{
+							GLOBAL.scoreBonusT3 -= 20;
+							GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+						}
+						if (GLOBAL.activeTeam == "T4")
+						{
+							GLOBAL.scoreBonusT4 -= 20;
+							GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+						}
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget2.HitTest(position, mainCamera.camera) && !stoneInPlay)
+					{
+						NewStone("love");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget3.HitTest(position, mainCamera.camera) && !stoneInPlay)
+					{
+						NewStone("elevating");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget4.HitTest(position, mainCamera.camera) && selectNewStoneGadget4.color.a == 0.5f && !stoneInPlay)
+					{
+						NewStone("wall");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						if (GLOBAL.activeTeam == "T1")
+						{
+							GLOBAL.scoreBonusT1 -= 50;
+							GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+						}
+						if (GLOBAL.activeTeam == "T2")
+						{
+							GLOBAL.scoreBonusT2 -= 50;
+							GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+						}
+						if (GLOBAL.activeTeam == "T3")
+						{
+							GLOBAL.scoreBonusT3 -= 50;
+							GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+						}
+						if (GLOBAL.activeTeam == "T4")
+						{
+							GLOBAL.scoreBonusT4 -= 50;
+							GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+						}
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget5.HitTest(position, mainCamera.camera) && selectNewStoneGadget5.color.a == 0.5f && !stoneInPlay)
+					{
+						NewStone("clone");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						if (GLOBAL.activeTeam == "T1")
+						{
+							GLOBAL.scoreBonusT1 -= 30;
+							GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+							BonusGadgetPoints.text = GLOBAL.scoreBonusT1.ToString();
+						}
+						if (GLOBAL.activeTeam == "T2")
+						{
+							GLOBAL.scoreBonusT2 -= 30;
+							GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+							BonusGadgetPoints.text = GLOBAL.scoreBonusT2.ToString();
+						}
+						if (GLOBAL.activeTeam == "T3")
+						{
+							GLOBAL.scoreBonusT3 -= 30;
+							GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+							BonusGadgetPoints.text = GLOBAL.scoreBonusT3.ToString();
+						}
+						if (GLOBAL.activeTeam == "T4")
+						{
+							GLOBAL.scoreBonusT4 -= 30;
+							GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+							BonusGadgetPoints.text = GLOBAL.scoreBonusT4.ToString();
+						}
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget6.HitTest(position, mainCamera.camera) && !stoneInPlay)
+					{
+						NewStone("burning");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget7.HitTest(position, mainCamera.camera) && !stoneInPlay)
+					{
+						NewStone("spycam");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget8.HitTest(position, mainCamera.camera) && !stoneInPlay)
+					{
+						NewStone("mini");
+						gadgetStoneSelector.SetActiveRecursively(false);
+						SetGadgetStoneStatus();
+					}
+					if (selectNewStoneGadget9.HitTest(position, mainCamera.camera) && !stoneInPlay)
+					{
+						gadgetStoneSelector.SetActiveRecursively(false);
+						selectNewStonePoster.guiTexture.enabled = true;
+						selectNewStonePoster.SetActiveRecursively(true);
+					}
+				}
+				if (selectNewStoneSpecial.HitTest(position, mainCamera.camera) && selectNewStonePoster.guiTexture.enabled == true && selectNewStonePoster.active == true && GLOBAL.arcadeModus == true)
+				{
+					if (BonusEquipmentPoster.active == true)
+					{
+						BonusEquipmentPoster.SetActiveRecursively(false);
+					}
+					// Priced gadgets start dimmed (0.25) and are lit to 0.5 only if the team can
+					// pay. If the team has already used its special stone, the method returns
+					// early and the selector does not open.
+					float num5 = 0.25f;
+					Color color = selectNewStoneGadget1.color;
+					num4 = (color.a = num5);
+					Color color151 = (selectNewStoneGadget1.color = color);
+					num5 = 0.25f;
+					color = selectNewStoneGadget5.color;
+					num4 = (color.a = num5);
+					Color color152 = (selectNewStoneGadget5.color = color);
+					num5 = 0.25f;
+					color = selectNewStoneGadget4.color;
+					num4 = (color.a = num5);
+					Color color153 = (selectNewStoneGadget4.color = color);
+					if (GLOBAL.activeTeam == "T1" && usedSpecialStoneAce)
+					{
+						return;
+					}
+					if (GLOBAL.activeTeam == "T2" && usedSpecialStoneCharlie)
+					{
+						return;
+					}
+					if (GLOBAL.activeTeam == "T3" && usedSpecialStoneDuff)
+					{
+						return;
+					}
+					if (GLOBAL.activeTeam == "T4" && usedSpecialStoneBaker)
+					{
+						return;
+					}
+					if (GLOBAL.activeTeam == "T1")
+					{
+						if (GLOBAL.scoreBonusT1 >= 20)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget1.color;
+							num4 = (color.a = num5);
+							Color color155 = (selectNewStoneGadget1.color = color);
+						}
+						if (GLOBAL.scoreBonusT1 >= 30)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget5.color;
+							num4 = (color.a = num5);
+							Color color157 = (selectNewStoneGadget5.color = color);
+						}
+						if (GLOBAL.scoreBonusT1 >= 50)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget4.color;
+							num4 = (color.a = num5);
+							Color color159 = (selectNewStoneGadget4.color = color);
+						}
+					}
+					if (GLOBAL.activeTeam == "T2")
+					{
+						if (GLOBAL.scoreBonusT2 >= 20)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget1.color;
+							num4 = (color.a = num5);
+							Color color161 = (selectNewStoneGadget1.color = color);
+						}
+						if (GLOBAL.scoreBonusT2 >= 30)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget5.color;
+							num4 = (color.a = num5);
+							Color color163 = (selectNewStoneGadget5.color = color);
+						}
+						if (GLOBAL.scoreBonusT2 >= 50)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget4.color;
+							num4 = (color.a = num5);
+							Color color165 = (selectNewStoneGadget4.color = color);
+						}
+					}
+					if (GLOBAL.activeTeam == "T3")
+					{
+						if (GLOBAL.scoreBonusT3 >= 20)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget1.color;
+							num4 = (color.a = num5);
+							Color color167 = (selectNewStoneGadget1.color = color);
+						}
+						if (GLOBAL.scoreBonusT3 >= 30)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget5.color;
+							num4 = (color.a = num5);
+							Color color169 = (selectNewStoneGadget5.color = color);
+						}
+						if (GLOBAL.scoreBonusT3 >= 50)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget4.color;
+							num4 = (color.a = num5);
+							Color color171 = (selectNewStoneGadget4.color = color);
+						}
+					}
+					if (GLOBAL.activeTeam == "T4")
+					{
+						if (GLOBAL.scoreBonusT4 >= 20)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget1.color;
+							num4 = (color.a = num5);
+							Color color173 = (selectNewStoneGadget1.color = color);
+						}
+						if (GLOBAL.scoreBonusT4 >= 30)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget5.color;
+							num4 = (color.a = num5);
+							Color color175 = (selectNewStoneGadget5.color = color);
+						}
+						if (GLOBAL.scoreBonusT4 >= 50)
+						{
+							num5 = 0.5f;
+							color = selectNewStoneGadget4.color;
+							num4 = (color.a = num5);
+							Color color177 = (selectNewStoneGadget4.color = color);
+						}
+					}
+					selectNewStonePoster.guiTexture.enabled = false;
+					selectNewStonePoster.SetActiveRecursively(false);
+					BonusEquipmentPoster.SetActiveRecursively(false);
+					gadgetStoneSelector.SetActiveRecursively(true);
+				}
+				if (helpButton.HitTest(position, mainCamera.camera) && !HelpPoster.active)
+				{
+					HelpPoster.SetActiveRecursively(true);
+					helpButton.texture = helpButtonON;
+				}
+				if (forceMeter.guiTexture.HitTest(position, mainCamera.camera))
+				{
+					// The force meter switches between left and right screen positions. The exact
+					// float compare depends on x only ever being set to these literals.
+					if (forceMeter.transform.localPosition.x == 0.073f)
+					{
+						float num6 = 0.974f;
+						Vector3 localPosition = forceMeter.transform.localPosition;
+						num57 = (localPosition.x = num6);
+						Vector3 localPosition3 = (forceMeter.transform.localPosition = localPosition);
+						float num7 = 0.992f;
+						localPosition = HEAVY.transform.localPosition;
+						num57 = (localPosition.x = num7);
+						Vector3 localPosition5 = (HEAVY.transform.localPosition = localPosition);
+					}
+					else
+					{
+						float num6 = 0.073f;
+						Vector3 localPosition = forceMeter.transform.localPosition;
+						num57 = (localPosition.x = num6);
+						Vector3 localPosition6 = (forceMeter.transform.localPosition = localPosition);
+						float num7 = 0.091f;
+						localPosition = HEAVY.transform.localPosition;
+						num57 = (localPosition.x = num7);
+						Vector3 localPosition8 = (HEAVY.transform.localPosition = localPosition);
+					}
+				}
+				if (tutorialButton.guiTexture.HitTest(position, mainCamera.camera) && tutorialButton.active == true && GLOBAL.trainingModus == true)
+				{
+					// The tutorial toggle is saved to PlayerPrefs so it persists. Turning it on
+					// shows the prompt for the current phase. Turning it off after the last phase
+					// (4) resets the tutorial.
+					if (tutorialButton.guiTexture.texture == tutorialButtonOFF)
+					{
+						tutorialButton.guiTexture.texture = tutorialButtonON;
+						PlayerPrefs.SetFloat("Tutorial", 1f);
+						if (GLOBAL.tutorialPhase == 0)
+						{
+							tutorialImageHolder.enabled = true;
+							tutorialPromtBox.SetActiveRecursively(true);
+							tutorialPromtText.text = "This tutorial will guide you\nthrough the basic gameplay\nof Curlington.\n\nSelect a Standard Stone in the\nmenu below to get started...";
+							tutorialImageHolder.texture = tutorialImage[0];
+						}
+						if (GLOBAL.tutorialPhase == 1)
+						{
+							tutorialImageHolder.enabled = true;
+							tutorialPromtBox.SetActiveRecursively(true);
+							tutorialPromtText.text = "GREAT!\nNow drag the stone slowly\naround behinde the line in\nfront of you and feel how the\nstone behaves.";
+							tutorialImageHolder.texture = tutorialImage[1];
+						}
+						if (GLOBAL.tutorialPhase == 2)
+						{
+							tutorialImageHolder.enabled = true;
+							tutorialPromtBox.SetActiveRecursively(true);
+							float num6 = 0.85f;
+							Vector3 localPosition = tutorialPromtBox.transform.localPosition;
+							num57 = (localPosition.x = num6);
+							Vector3 localPosition10 = (tutorialPromtBox.transform.localPosition = localPosition);
+							tutorialPromtText.text = "Good! Get a new stone if its lost.\n\nNow drag forward in a loong slide.\nThe stone will be released when\nyou pass the blue line.";
+							tutorialImageHolder.texture = tutorialImage[2];
+						}
+						if (GLOBAL.tutorialPhase == 3)
+						{
+							tutorialImageHolder.enabled = true;
+							tutorialPromtBox.SetActiveRecursively(true);
+							tutorialPromtText.text = "immediately after release use a\ntwo finger slide to add rotation\nto the stone.\n\nTry several stones and\nperform a rotation.";
+							tutorialImageHolder.texture = tutorialImage[3];
+						}
+					}
+					else
+					{
+						tutorialButton.guiTexture.texture = tutorialButtonOFF;
+						PlayerPrefs.SetFloat("Tutorial", 0f);
+						tutorialPromtBox.SetActiveRecursively(false);
+						if (GLOBAL.tutorialPhase == 4)
+						{
+							GLOBAL.tutorialPhase = 0;
+						}
+					}
+				}
+				if (scoreEndButton.HitTest(position, mainCamera.camera) && scoreEndButton.enabled == true)
+				{
+					EndSummary(GLOBAL.ends);
+				}
+				// End-of-turn handover: temporary equipment is cleared, the bonus button is
+				// re-enabled (alpha 0), the current team's icon is dimmed, and play moves to the
+				// next team in arrTeams, wrapping to 0.
+				if (scorePosterButton.HitTest(position, mainCamera.camera) && scorePosterButton.enabled == true)
+				{
+					if (GLOBAL.safeRailGuards == true)
+					{
+						RailGuardLeft.animation.Play("RailGuardDown2");
+						RailGuardRight.animation.Play("RailGuardDown");
+						GLOBAL.safeRailGuards = false;
+					}
+					float num5 = 0f;
+					Color color = BonusButton.color;
+					num4 = (color.a = num5);
+					Color color178 = (BonusButton.color = color);
+					float num8 = 0.5f;
+					color = selectSafeRailGuards.guiTexture.color;
+					num4 = (color.a = num8);
+					Color color180 = (selectSafeRailGuards.guiTexture.color = color);
+					GLOBAL.lockFloorHatch = false;
+					GLOBAL.extraCurlEffect = false;
+					GLOBAL.extraSizeWeight = false;
+					GLOBAL.safeRailGuards = false;
+					GLOSSARY.enabled = false;
+					if (GLOBAL.activeTeam == "T1")
+					{
+						float num9 = 0.2f;
+						color = teamOneIcon.color;
+						num4 = (color.a = num9);
+						Color color181 = (teamOneIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "T2")
+					{
+						float num10 = 0.2f;
+						color = teamTwoIcon.color;
+						num4 = (color.a = num10);
+						Color color182 = (teamTwoIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "T3")
+					{
+						float num11 = 0.2f;
+						color = teamThreeIcon.color;
+						num4 = (color.a = num11);
+						Color color183 = (teamThreeIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "T4")
+					{
+						float num12 = 0.2f;
+						color = teamFourIcon.color;
+						num4 = (color.a = num12);
+						Color color184 = (teamFourIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "AI")
+					{
+						float num13 = 0.2f;
+						color = teamAIIcon.color;
+						num4 = (color.a = num13);
+						Color color185 = (teamAIIcon.color = color);
+					}
+					roundCount++;
+					if (lastActiveTeam < teamCount - 1)
+					{
+						GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[lastActiveTeam + 1], typeof(string)) as string;
+						lastActiveTeam++;
+					}
+					else
+					{
+						GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[0], typeof(string)) as string;
+						lastActiveTeam = 0;
+					}
+					scorePosterButton.enabled = false;
+					scorePoster.SetActiveRecursively(false);
+					GLOBAL.turns++;
+					// When every team has thrown all its stones, the end is over. The team after
+					// the current one gets to start, the hammer marker is moved, and end scoring
+					// runs. Otherwise the next stone is chosen: by the AI, or through the selector
+					// for a player.
+					if (GLOBAL.turns == GLOBAL.stonesPerEnd * teamCount)
+					{
+						GLOBAL.turns = 0;
+						GLOBAL.ends++;
+						// lastActiveTeam has already moved forward above. This second step means
+						// the new end starts one team further along.
+						if (lastActiveTeam < teamCount - 1)
+						{
+							GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[lastActiveTeam + 1], typeof(string)) as string;
+							if (teamCount == 4)
+							{
+								if (lastActiveTeam == 0)
+								{
+									HammerSpot1.enabled = true;
+									HammerSpot2.enabled = false;
+									HammerSpot3.enabled = false;
+									HammerSpot4.enabled = false;
+								}
+								if (lastActiveTeam == 1)
+								{
+									HammerSpot1.enabled = false;
+									HammerSpot2.enabled = true;
+									HammerSpot3.enabled = false;
+									HammerSpot4.enabled = false;
+								}
+								if (lastActiveTeam == 2)
+								{
+									HammerSpot1.enabled = false;
+									HammerSpot2.enabled = false;
+									HammerSpot3.enabled = true;
+									HammerSpot4.enabled = false;
+								}
+								if (lastActiveTeam == 3)
+								{
+									HammerSpot1.enabled = false;
+									HammerSpot2.enabled = false;
+									HammerSpot3.enabled = false;
+									HammerSpot4.enabled = true;
+								}
+							}
+							if (teamCount == 3)
+							{
+								if (lastActiveTeam == 0)
+								{
+									HammerSpot1.enabled = true;
+									HammerSpot2.enabled = false;
+									HammerSpot3.enabled = false;
+								}
+								if (lastActiveTeam == 1)
+								{
+									HammerSpot1.enabled = false;
+									HammerSpot2.enabled = true;
+									HammerSpot3.enabled = false;
+								}
+								if (lastActiveTeam == 2)
+								{
+									HammerSpot1.enabled = false;
+									HammerSpot2.enabled = false;
+									HammerSpot3.enabled = true;
+								}
+							}
+							if (teamCount == 2)
+							{
+								if (lastActiveTeam == 0)
+								{
+									HammerSpot1.enabled = true;
+									HammerSpot2.enabled = false;
+								}
+								if (lastActiveTeam == 1)
+								{
+									HammerSpot1.enabled = false;
+									HammerSpot2.enabled = true;
+								}
+							}
+							lastActiveTeam++;
+						}
+						else
+						{
+							GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[0], typeof(string)) as string;
+							if (teamCount == 2)
+							{
+								HammerSpot1.enabled = false;
+								HammerSpot2.enabled = true;
+								HammerSpot3.enabled = false;
+								HammerSpot4.enabled = false;
+							}
+							if (teamCount == 3)
+							{
+								HammerSpot1.enabled = false;
+								HammerSpot2.enabled = false;
+								HammerSpot3.enabled = true;
+								HammerSpot4.enabled = false;
+							}
+							if (teamCount == 4)
+							{
+								HammerSpot1.enabled = false;
+								HammerSpot2.enabled = false;
+								HammerSpot3.enabled = false;
+								HammerSpot4.enabled = true;
+							}
+							lastActiveTeam = 0;
+						}
+						StartCoroutine_Auto(countEndScore(GLOBAL.ends));
+					}
+					else
+					{
+						GLOBAL.roundFinished = true;
+						if (GLOBAL.activeTeam == "AI")
+						{
+							NewStoneAI();
+						}
+						else
+						{
+							NewStoneSelector();
+						}
+					}
+					// The icon of the new active team is shown at full opacity to mark whose turn
+					// it is.
+					if (GLOBAL.activeTeam == "T1")
+					{
+						float num14 = 1f;
+						color = teamOneIcon.color;
+						num4 = (color.a = num14);
+						Color color186 = (teamOneIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "T2")
+					{
+						float num15 = 1f;
+						color = teamTwoIcon.color;
+						num4 = (color.a = num15);
+						Color color187 = (teamTwoIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "T3")
+					{
+						float num16 = 1f;
+						color = teamThreeIcon.color;
+						num4 = (color.a = num16);
+						Color color188 = (teamThreeIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "T4")
+					{
+						float num17 = 1f;
+						color = teamFourIcon.color;
+						num4 = (color.a = num17);
+						Color color189 = (teamFourIcon.color = color);
+					}
+					if (GLOBAL.activeTeam == "AI")
+					{
+						float num18 = 1f;
+						color = teamAIIcon.color;
+						num4 = (color.a = num18);
+						Color color190 = (teamAIIcon.color = color);
+					}
+				}
+			}
+		}
+		// The damage flag is consumed here so the overlay coroutine starts only once for each hit.
+		// This runs even while paused.
+		if (GLOBAL.playerDamage == true)
+		{
+			StartCoroutine_Auto(showPlayerDamage());
+			GLOBAL.playerDamage = false;
+		}
+		// Everything from here runs only while a stone is thrown: either still tagged
+		// "ActiveStone", or a wall stone that has finished building ("wallStoneDone"). It also
+		// runs while paused, because it sits outside the gamePaused check.
+		if (GLOBAL.activeStone != null && GLOBAL.activeStone.tag == "ActiveStone" || GLOBAL.activeStone != null && GLOBAL.activeStone.tag == "wallStoneDone")
+		{
+			float num19 = Vector3.Distance(HouseCenter.transform.position, GLOBAL.activeStone.transform.position);
+			if (num19 > 9.9f)
+			{
+				distanceGuiText.text = num19.ToString("0");
+			}
+			else
+			{
+				distanceGuiText.text = num19.ToString("0.0");
+			}
+			// Before the hog line: the stone is below z 20.07 and moving forward slower than 2.
+			// animStatus lets the looping marker animation start only once until it is reset after
+			// the stone crosses z 3.3.
+			if (!(GLOBAL.activeStone.transform.position.z >= 20.07f) && !(GLOBAL.activeStone.rigidbody.velocity.z >= 2f))
+			{
+				if (!hogMarker.animation.isPlaying && animStatus == true)
+				{
+					hogMarker.guiTexture.enabled = true;
+					hogMarker.animation.wrapMode = WrapMode.Loop;
+					hogMarker.animation.Play();
+					animStatus = false;
+				}
+				if (GLOBAL.activeStone.transform.position.z > 3.3f)
+				{
+					hogMarker.guiTexture.texture = hogFault;
+				}
+			}
+			else
+			{
+				// Once past the hog line, or while moving forward at 2 or faster, the hammer
+				// reminder and hog marker are hidden.
+				hammerReminder.enabled = false;
+				hogMarker.guiTexture.enabled = false;
+				if (GLOBAL.activeStone.transform.position.z > 3.3f)
+				{
+					hogMarker.guiTexture.texture = hogFault;
+					animStatus = true;
+				}
+			}
+			if (hogMarker.guiTexture.enabled == true)
+			{
+				// The marker follows the hog line's screen position. The x offset of 320 puts the
+				// pixel inset relative to the GUI texture's anchor; this code assumes that anchor
+				// sits at the screen's horizontal centre.
+				Vector3 vector3 = mainCamera.camera.WorldToScreenPoint(HOGLINE.position);
+				float num = vector3.x - 320f;
+				Rect rect = hogMarker.guiTexture.pixelInset;
+				num57 = (rect.x = num);
+				Rect rect3 = (hogMarker.guiTexture.pixelInset = rect);
+				num = vector3.y;
+				rect = hogMarker.guiTexture.pixelInset;
+				num57 = (rect.y = num);
+				Rect rect5 = (hogMarker.guiTexture.pixelInset = rect);
+			}
+			if (deviceGeneration == "iPad1Gen" || deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
+			{
+				// The force meter is only drawn on these three devices. Its colour goes from cool
+				// to warm as forward speed runs from 0 to 10. The fill height is speed*55, capped
+				// at 450 pixels. At the cap (from speed above about 8.18) the HEAVY warning shows.
+				Color color2 = Color.Lerp(touchMarkerCool, touchMarkerWarm, GLOBAL.activeStone.rigidbody.velocity.z / 10f);
+				forceMeterFill.guiTexture.color = color2;
+				float num21 = 0f;
+				if (!(GLOBAL.activeStone.rigidbody.velocity.z <= 0f))
+				{
+					// If the speed times 55 equals exactly 450, neither branch runs, so the fill
+					// stays 0 for that frame.
+					if (!(GLOBAL.activeStone.rigidbody.velocity.z * 55f >= 450f))
+					{
+						num21 = GLOBAL.activeStone.rigidbody.velocity.z * 55f;
+						HEAVY.enabled = false;
+						HEAVY.animation.Stop();
+					}
+					else if (!(GLOBAL.activeStone.rigidbody.velocity.z * 55f <= 450f))
+					{
+						num21 = 450f;
+						HEAVY.enabled = true;
+						HEAVY.animation.Play();
+					}
+				}
+				forceMeterFill.guiTexture.pixelInset = new Rect(-25f, -240f, 18f, num21);
+			}
+			// Fault rule: once the stone is past the release line (overLine) but has stopped short
+			// of z 3.3, calcScore("fault") is called. This check runs every frame the condition
+			// holds, not just once. Levitating stones are exempt while elevation is set.
+			if (!(GLOBAL.activeStone.transform.position.z >= 20.07f) && GLOBAL.overLine == true && !GLOBAL.elevation)
+			{
+				if (GLOBAL.activeStone.transform.position.z < 3.3f)
+				{
+					StartCoroutine_Auto(calcScore("fault"));
+				}
+				else if (GLOBAL.activeStoneType == "explosive")
+				{
+					StoneFunctionButton.enabled = false;
+				}
+			}
+			// The help hint shows tilt while levitating after release. It shows swipe-to-curl
+			// between z 5 and 20 once curling is enabled. animStatusHelp lets the hint animation
+			// start only once.
+			if (GLOBAL.elevation == true && GLOBAL.overLine == true)
+			{
+				HELP.texture = TiltTurn;
+				if (animStatusHelp == true)
+				{
+					HELP.enabled = true;
+					HELP.animation.Play();
+					animStatusHelp = false;
+				}
+			}
+			else
+			{
+				if (curlStatus == true && !(GLOBAL.activeStone.transform.position.z <= 5f) && !(GLOBAL.activeStone.transform.position.z >= 20f))
+				{
+					HELP.texture = SwipeCurl;
+					if (animStatusHelp == true)
+					{
+						HELP.enabled = true;
+						HELP.animation.Play();
+						animStatusHelp = false;
+					}
+				}
+				else
+				{
+					HELP.enabled = false;
+				}
+			}
+			if (curlStatus == true && !radioControl)
+			{
+				zVelocity = GLOBAL.activeStone.rigidbody.velocity.z;
+				angularVelo = GLOBAL.activeStone.rigidbody.angularVelocity.magnitude * 2f;
+				// angularVelo - angularVelo * 2 is simply -angularVelo. So for a negative curl,
+				// torque keeps being added until the spin magnitude, doubled, reaches
+				// |curlRotation|. The positive branch below does the same for a positive curl.
+				if (curlRotation < 0f && zVelocity > 2f && angularVelo - angularVelo * 2f > curlRotation)
+				{
+					GLOBAL.activeStone.rigidbody.AddRelativeTorque(0f, curlRotation, 0f);
+				}
+				if (curlRotation > 0f && zVelocity > 2f && angularVelo < curlRotation)
+				{
+					GLOBAL.activeStone.rigidbody.AddRelativeTorque(0f, curlRotation, 0f);
+				}
+				// The sideways curl force is divided by forward speed, so it grows as the stone
+				// slows. It only applies between 2 and 10 units/s, which keeps the force finite.
+				// Example: curlRotation 1 at z-speed 4 gives 1/(4*2.5) = 0.1 normally, and 1/4 =
+				// 0.25 with extraCurlEffect.
+				if (zVelocity < 10f && zVelocity > 2f && curlRotation != 0f)
+				{
+					if (GLOBAL.extraCurlEffect == true)
+					{
+						GLOBAL.activeStone.rigidbody.AddForce(curlRotation / (zVelocity * 1f), 0f, 0f);
+					}
+					if (!GLOBAL.extraCurlEffect)
+					{
+						GLOBAL.activeStone.rigidbody.AddForce(curlRotation / (zVelocity * 2.5f), 0f, 0f);
+					}
+				}
+			}
+			float stoneZ = GLOBAL.activeStone.transform.position.z;
+			// Curl input is only enabled once the stone is past z 4.3, a unit beyond the release
+			// line. Before that, a two-finger drag only adds to the throw.
+			if (stoneZ > 4.3f)
+			{
+				curlStatus = true;
+			}
+			// Behind the release zone (z < 3.3), or after the game has ended, the camera stays
+			// locked behind the stone. Distance and tilt depend on the device: iPad1Gen 3.6/20°,
+			// iPhone4/iPodTouch4Gen 5.6/12°, others 7.6/6°. Height is fixed at 2.5.
+			if (stoneZ < 3.3f || GLOBAL.gameFinished == true)
+			{
+				float camDistance;
+				if (deviceGeneration == "iPad1Gen")
+				{
+					camDistance = 3.6f;
+					mainCamRotationAngle = 20;
+				}
+				else if (deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
+				{
+					camDistance = 5.6f;
+					mainCamRotationAngle = 12;
+				}
+				else
+				{
+					camDistance = 7.6f;
+					mainCamRotationAngle = 6;
+				}
+				Vector3 camPosition = mainCamera.transform.position;
+				camPosition.z = GLOBAL.activeStone.transform.position.z - camDistance;
+				mainCamera.transform.position = camPosition;
+				camPosition = mainCamera.transform.position;
+				camPosition.x = GLOBAL.activeStone.transform.position.x;
+				mainCamera.transform.position = camPosition;
+				camPosition = mainCamera.transform.position;
+				camPosition.y = 2.5f;
+				mainCamera.transform.position = camPosition;
+				if (mainCamera.transform.rotation != Quaternion.Euler(mainCamRotationAngle, 0f, 0f))
+				{
+					mainCamera.transform.rotation = Quaternion.Euler(mainCamRotationAngle, 0f, 0f);
+				}
+				// This frame stamp is the reference point for the 700-frame forced stop further
+				// down.
+				GLOBAL.lastFrameCount = Time.frameCount;
+			}
+			else
+			{
+				// After release, the camera keeps chasing the stone only for the preset-2 devices
+				// or a spycam stone. Spycam rides 1 unit above the stone; preset 2 rides 2.27
+				// above. Otherwise the camera eases toward a fixed overview point at x = stone, y
+				// 4, z 4.
+				if (camPosPreset2 == true || GLOBAL.spycam == true)
+				{
+					float camDistance;
+					if (deviceGeneration == "iPad1Gen")
+					{
+						camDistance = 3.6f;
+						mainCamRotationAngle = 20;
+					}
+					else if (deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
+					{
+						camDistance = 5.6f;
+						mainCamRotationAngle = 12;
+					}
+					else
+					{
+						camDistance = 7.6f;
+						mainCamRotationAngle = 6;
+					}
+					Vector3 camPosition = mainCamera.transform.position;
+					camPosition.z = GLOBAL.activeStone.transform.position.z - camDistance;
+					mainCamera.transform.position = camPosition;
+					camPosition = mainCamera.transform.position;
+					camPosition.x = GLOBAL.activeStone.transform.position.x;
+					mainCamera.transform.position = camPosition;
+					if (GLOBAL.spycam == true)
+					{
+						camPosition = mainCamera.transform.position;
+						camPosition.y = GLOBAL.activeStone.transform.position.y + 1f;
+						mainCamera.transform.position = camPosition;
+					}
+					else
+					{
+						camPosition = mainCamera.transform.position;
+						camPosition.y = GLOBAL.activeStone.transform.position.y + 2.27f;
+						mainCamera.transform.position = camPosition;
+					}
+					if (mainCamera.transform.rotation != Quaternion.Euler(mainCamRotationAngle, 0f, 0f))
+					{
+						mainCamera.transform.rotation = Quaternion.Euler(mainCamRotationAngle, 0f, 0f);
+					}
+				}
+				else
+				{
+					if (deviceGeneration == "iPad1Gen")
+					{
+						mainCamRotationAngle = 20;
+					}
+					else if (deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
+					{
+						mainCamRotationAngle = 14;
+					}
+					else
+					{
+						mainCamRotationAngle = 10;
+					}
+					if (mainCamera.transform.rotation != Quaternion.Euler(mainCamRotationAngle, 0f, 0f))
+					{
+						mainCamera.transform.rotation = Quaternion.Euler(mainCamRotationAngle, 0f, 0f);
+					}
+					mainCamera.transform.position = Vector3.Lerp(mainCamera.transform.position, new Vector3(GLOBAL.activeStone.transform.position.x, 4f, 4f), Time.deltaTime / 2f * smooth);
+				}
+				activeStatus = false;
+				// Crossing z 3.3 marks the stone as released. From here throw forces stop
+				// (activeStatus false) and the fault check above becomes live.
+				GLOBAL.overLine = true;
+				if (PlayerPrefs.GetFloat("Tutorial") == 1f && GLOBAL.tutorialPhase == 2 && GLOBAL.trainingModus == true)
+				{
+					StartCoroutine_Auto(TutorialControl("overline"));
+				}
+				// Safety stop: 700 frames after the camera last followed the stone from behind
+				// (lastFrameCount is only set in that branch), the stone is forced to sleep. This
+				// ends the turn even if the physics never settle, and it also disables the gadget
+				// button.
+				if (Time.frameCount > GLOBAL.lastFrameCount + 700)
+				{
+					GLOBAL.activeStone.rigidbody.Sleep();
+					motionStatus = false;
+					StoneFunctionButton.enabled = false;
+				}
+				// Scoring starts once the stone is asleep, unless an explosion is still running. A
+				// finished wall stone scores at once, without waiting for sleep. calcStatus makes
+				// sure calcScore("ok") starts only once per stone.
+				if (GLOBAL.activeStone.tag == "wallStoneDone" || GLOBAL.activeStone.rigidbody.IsSleeping() && !GLOBAL.explosion)
+				{
+					activeStatus = false;
+					curlStatus = false;
+					// While any "TakeOutAttempt" objects exist, motionStatus stays as it was. That
+					// can hold off scoring until the struck stones have stopped.
+					GameObject[] takeOutAttempts = GameObject.FindGameObjectsWithTag("TakeOutAttempt");
+					if (takeOutAttempts.Length == 0)
+					{
+						GLOBAL.activeTakeOutStone = null;
+						motionStatus = false;
+					}
+					if (!motionStatus && calcStatus == true)
+					{
+						GLOBAL.inactiveStoneMotion = false;
+						GLOBAL.activeTakeOutStone = null;
+						StartCoroutine_Auto(calcScore("ok"));
+						calcStatus = false;
+					}
+				}
+			}
+			if (GLOBAL.elevation == true && GLOBAL.overLine == true)
+			{
+				// Tilt steering for levitating stones: accelerometer y is scaled by 30 and clamped
+				// to ±10. The sign of the force is flipped to match the stored device orientation.
+				// Example: acceleration.y 0.2 gives 6, so a force of -6 or +6 on x.
+				tilt.x = Input.acceleration.y * 30f;
+				float num25 = Mathf.Clamp(tilt.x, -10f, 10f);
+				if (iPadOriantation == "left")
+				{
+					GLOBAL.activeStone.rigidbody.AddForce(0f - num25, 0f, 0f);
+				}
+				if (iPadOriantation == "right")
+				{
+					GLOBAL.activeStone.rigidbody.AddForce(num25, 0f, 0f);
+				}
+			}
+			// A finger resting still stops the sweeping effect.
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Stationary)
+			{
+				brushingEffect = 0f;
+			}
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
+			{
+				GLOBAL.initTouchRound = true;
+				Vector2 lhs = Input.GetTouch(0).deltaPosition;
+				Touch touch = Input.GetTouch(0);
+				if (brushButton.guiTexture.HitTest(touch.position, overviewCamera))
+				{
+					if (GLOBAL.activeTakeOutStone != null && Input.touchCount > 1)
+					{
+						// With two fingers down and a take-out stone moving, the brush sweeps in
+						// front of that stone instead of the thrown one. The brush sits 0.9 to the
+						// right of the stone, shifted by the drag delta divided by 50.
+						float num22 = GLOBAL.activeTakeOutStone.transform.position.x + lhs.x / 50f + 0.9f;
+						Vector3 position = brush.transform.position;
+						num57 = (position.x = num22);
+						Vector3 position3 = (brush.transform.position = position);
+						num22 = GLOBAL.activeTakeOutStone.transform.position.z + 0f;
+						position = brush.transform.position;
+						num57 = (position.z = num22);
+						Vector3 position5 = (brush.transform.position = position);
+					}
+					else if (GLOBAL.activeStone != null)
+					{
+						float num22 = GLOBAL.activeStone.transform.position.x + lhs.x / 50f + 0.9f;
+						Vector3 position = brush.transform.position;
+						num57 = (position.x = num22);
+						Vector3 position6 = (brush.transform.position = position);
+						num22 = GLOBAL.activeStone.transform.position.z + 0f;
+						position = brush.transform.position;
+						num57 = (position.z = num22);
+						Vector3 position8 = (brush.transform.position = position);
+					}
+					// Sweeping left adds to the effect, a bit at a time (÷250). Sweeping right
+					// replaces the effect with a larger value (÷130). Both raise forward force and
+					// the brush sound pitch.
+					if (lhs.x < 0f && GLOBAL.activeTeam != "AI")
+					{
+						brushingEffect -= lhs.x / 250f;
+					}
+					if (lhs.x > 0f && GLOBAL.activeTeam != "AI")
+					{
+						brushingEffect = lhs.x / 130f;
+					}
+					// A straight downward drag (|x| below 0.1) acts as a brake, because lhs.y is
+					// negative there. It only works while the stone still moves forward faster
+					// than 1.
+					if (lhs.y < 0f && lhs.x > -0.1f && lhs.x < 0.1f && GLOBAL.activeTeam != "AI" && !(GLOBAL.activeStone.rigidbody.velocity.z <= 1f))
+					{
+						print("braking: " + lhs.y + " Nullzone: " + lhs.x);
+						brushingEffect += lhs.y / 30f;
+					}
+					// When the AI throws, the player may only sweep past z 31.5, and here both
+					// sweep directions reduce the stone's forward force.
+					if (lhs.x < 0f && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
+					{
+						brushingEffect -= lhs.x / 250f;
+					}
+					if (lhs.x > 0f && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
+					{
+						brushingEffect -= lhs.x / 130f;
+					}
+					brushButton.audio.pitch = 0.5f + brushingEffect * 1.5f;
+					if (GLOBAL.activeTakeOutStone != null)
+					{
+						GLOBAL.activeTakeOutStone.rigidbody.AddForce(0f, 0f, brushingEffect * 1f);
+					}
+					else if (GLOBAL.activeStone != null)
+					{
+						GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, brushingEffect * 1f);
+					}
+				}
+				else if (GLOBAL.activeStone != null && GLOBAL.activeTeam != "AI")
+				{
+					if (activeStatus == true)
+					{
+						brushingEffect = 0f;
+						// While the stone is still held (before release), a drag pushes it.
+						// Forward push is drag y × (throwForce + 0.5) × the number of touches, so
+						// two fingers throw twice as hard.
+						GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, lhs.y * (GLOBAL.throwForce + 0.5f) * (float)Input.touchCount);
+						GLOBAL.activeStone.rigidbody.AddForce(lhs.x, 0f, 0f);
+					}
+					else if (radioControl == true && !(GLOBAL.activeStone.rigidbody.velocity.z <= 1f))
+					{
+						GLOBAL.activeStone.rigidbody.AddForce(lhs.x, 0f, 0f);
+					}
+					if (curlStatus == true && !radioControl)
+					{
+						if (!(GLOBAL.activeStone.transform.position.z <= 5f) && !(GLOBAL.activeStone.transform.position.z >= 20.07f))
+						{
+							// After a two-finger release, the curl is frozen at the value held
+							// when the fingers lifted. Further drags cannot change it for this
+							// stone.
+							if (curlInputEnd == true)
+							{
+								curlRotation = lastCurlRotation;
+							}
+							else if (Input.touchCount > 1 && !(GLOBAL.activeStone.transform.position.z >= 20f))
+							{
+								// Each two-finger drag step adds x/120 to curlRotation. Example:
+								// 60 px right adds 0.5. Curl input only counts between z 5 and 20.
+								curlRotation += lhs.x / 120f;
+								if (GLOBAL.tutorialPhase >= 3 && GLOBAL.trainingModus == true && curlRotation != 0f)
+								{
+									StartCoroutine_Auto(TutorialControl("curl"));
+								}
+							}
+						}
+						else
+						{
+							curlRotation = 0f;
+						}
+					}
+				}
+			}
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
+			{
+				Touch touch = Input.GetTouch(0);
+				Vector2 position = touch.position;
+				// The brush sound and texture start on a touch of the brush button: always for
+				// players, and only past z 31.5 when the AI throws.
+				if (brushButton.guiTexture.HitTest(position, overviewCamera) && GLOBAL.activeTeam != "AI")
+				{
+					brushButton.audio.loop = true;
+					brushButton.audio.Play();
+					brush.renderer.material.mainTexture = brushON;
+				}
+				if (brushButton.guiTexture.HitTest(position, overviewCamera) && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
+				{
+					brushButton.audio.loop = true;
+					brushButton.audio.Play();
+					brush.renderer.material.mainTexture = brushON;
+				}
+			}
+			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended)
+			{
+				// touchCount still counts the ending touch in this frame, so this detects the end
+				// of a two-finger curl gesture.
+				if (Input.touchCount > 1)
+				{
+					lastCurlRotation = curlRotation;
+					if (curlStatus == true)
+					{
+						curlInputEnd = true;
+					}
+				}
+				brushingEffect = 0f;
+				brushButton.audio.loop = false;
+				brushButton.audio.Pause();
+				brush.renderer.material.mainTexture = brushOFF;
+			}
+		}
+		// Blood overlay: while damaged it fades in by 0.01 a frame until alpha reaches about 0.25,
+		// roughly 25 frames. Once damage is off it fades out by 0.005 a frame, about twice as
+		// slowly.
+		if (damageStatus == true && blood.guiTexture.color.a < 0.25f)
+		{
+			Color bloodColor = blood.guiTexture.color;
+			bloodColor.a = blood.guiTexture.color.a + 0.01f;
+			blood.guiTexture.color = bloodColor;
+		}
+		if (!damageStatus && blood.guiTexture.color.a > 0f)
+		{
+			Color bloodColor = blood.guiTexture.color;
+			bloodColor.a = blood.guiTexture.color.a - 0.005f;
+			blood.guiTexture.color = bloodColor;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MetalBoard : MonoBehaviour
+{
+	public void OnCollisionEnter(Collision collision) {
+		// Impact speed of 16 gives full volume; slower hits are quieter.
+		PlayAudio ((collision.relativeVelocity.magnitude/16));
+	}
+	
+	public void PlayAudio (object param) {
+		float p1 = System.Convert.ToSingle(param);
+		audio.volume = p1;
+		audio.Play();
+	}
+	
+	public void Main () {
+		
+	}
+}
