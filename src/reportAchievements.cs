@@ -16,6 +16,7 @@ public class reportAchievements : MonoBehaviour
 	public virtual void Awake()
 	{
 		UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
+		GLOBAL.reportAchievementsObject = gameObject;
 	}
 
 	public virtual void MyReportAchievement(string param, float param2)

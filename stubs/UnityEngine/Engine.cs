@@ -34,8 +34,7 @@ namespace UnityEngine
 		/// <summary>Empties the world and sets time, input and randomness back to the start.</summary>
 		public static void Reset()
 		{
-			foreach (var o in objects.ToArray()) o.destroyed = true;
-			objects.Clear(); coroutines.Clear(); doomed.Clear(); Errors.Clear();
+			foreach (var o in objects.ToArray()) Remove(o); coroutines.Clear(); doomed.Clear(); Errors.Clear();
 			Time.Reset(); Input.Clear(); fixedTime = 0;
 			pendingScene = null; pendingLoad = null; building = false;
 			Application.loadedLevel = 0;
@@ -238,7 +237,7 @@ namespace UnityEngine
 			var c = waitFor as Coroutine;
 			if (c != null) return c.done;
 			if (waitFor is WaitForSeconds) return Time.time >= resumeAt - 1e-5f;
-			if (waitFor is WWW) return ((WWW)waitFor).isDone;
+			if (waitFor is WWW) return ((WWW)waitFor).WaitDone();
 			if (waitFor is AsyncOperation) return ((AsyncOperation)waitFor).isDone;
 			return true;
 		}

@@ -28,6 +28,15 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 f) { force = force + f; sleeping = false; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		/// <summary>A force away from the point, weaker with distance and none beyond the radius; upwards lifts the push.</summary>
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
+		{
+			var away = transform.position - (explosionPosition - new Vector3(0, upwardsModifier, 0));
+			float distance = Vector3.Distance(transform.position, explosionPosition);
+			if (explosionRadius > 0 && distance > explosionRadius) return;
+			float strength = explosionRadius > 0 ? 1f - distance / explosionRadius : 1f;
+			AddForce(away.normalized * (explosionForce * strength));
+		}
 		public void AddTorque(float x, float y, float z) { angularVelocity = angularVelocity + new Vector3(x, y, z) * (Time.deltaTime / mass); sleeping = false; }
 		public void AddRelativeTorque(float x, float y, float z) { AddTorque(x, y, z); }
 

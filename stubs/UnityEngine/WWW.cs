@@ -1,6 +1,7 @@
 // Stand-in for the engine's download class (UnityEngine.WWW): a real HTTP GET through .NET's
-// HttpClient, which honours the HTTP_PROXY setting. A coroutine that yields it resumes when the
-// answer is in; text, texture (a Texture2D made from the bytes) and error are then read.
+// HttpClient, which honours the HTTP_PROXY setting. A coroutine that yields it waits for the answer
+// (game time does not pass meanwhile, as frames here take no real time) and resumes on the next
+// frame; text, texture (a Texture2D made from the bytes) and error are then read.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -36,6 +37,13 @@ namespace UnityEngine
 				catch (AggregateException e) { failure = e.InnerException.Message; }
 				return finished = true;
 			}
+		}
+
+		/// <summary>Waits for the answer: the frame loop calls it for a coroutine that yields this download.</summary>
+		internal bool WaitDone()
+		{
+			((System.IAsyncResult)request).AsyncWaitHandle.WaitOne();
+			return isDone;
 		}
 
 		public string error { get { return isDone ? failure : null; } }

@@ -13,15 +13,26 @@ public abstract class GameTest : IDisposable
 	protected readonly Host host = new Host();
 	protected readonly StringWriter output = new StringWriter();
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+	/// <summary>The message server stand-in, reached as the proxy, serving from a folder of the tests' own.</summary>
+	protected static readonly MessageServer messages;
+	protected static readonly string messageFolder = Path.Combine(Path.GetTempPath(), "messages-" + Guid.NewGuid());
+
+	static readonly FieldInfo[] globals = typeof(GLOBAL).GetFields(BindingFlags.Static | BindingFlags.Public);
+	static readonly object[] startValues = globals.Select(f => f.GetValue(null)).ToArray();
+
+	static GameTest()
+	{
+		Directory.CreateDirectory(messageFolder);
+		messages = new MessageServer(messageFolder, 0);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + messages.Port);
+	}
 
 	protected GameTest()
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
 		Environment.SetEnvironmentVariable("GAME_EDITION", null);
 		Engine.Output = output;
-		foreach (var f in typeof(GLOBAL).GetFields(BindingFlags.Static | BindingFlags.Public))
-			f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-		typeof(GLOBAL).TypeInitializer.Invoke(null, null);
+		for (int i = 0; i < globals.Length; i++) globals[i].SetValue(null, startValues[i]);
 	}
 
 	protected void Run(params string[] lines) { foreach (var line in lines) host.Execute(line); }
