@@ -1,6 +1,9 @@
 // Stand-in for the engine's physics (UnityEngine), plain: a rigidbody keeps mass, drag, velocity
 // and isKinematic; forces change its velocity at the next step; a step moves it, applies drag and
-// a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s.
+// a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s. Colliders are
+// spheres: two that overlap, one of them on a moving rigidbody, send OnCollisionEnter, Stay and
+// Exit to both, and two rigidbodies push apart by an exchange of velocity along the line between
+// their centres. Raycast and OverlapSphere test the same spheres.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,7 +60,23 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Component { }
+	public class Collider : Component
+	{
+		/// <summary>The rigidbody this collider moves with, or null.</summary>
+		public new Rigidbody rigidbody { get { return gameObject.GetComponent<Rigidbody>(); } }
+	}
+
+	/// <summary>A sphere around the object's position; its radius is scene data.</summary>
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+		internal Vector3 centre { get { return transform.position; } }
+		internal float size { get { return radius * Math.Abs(transform.localScale.x); } }
+		internal bool moving
+		{
+			get { var rb = rigidbody; return rb != null && !rb.isKinematic && !rb.IsSleeping(); }
+		}
+	}
 
 	public class Joint : Component
 	{
@@ -90,19 +109,103 @@ namespace UnityEngine
 		/// <summary>Deceleration of a sliding body on the ice, in units/s².</summary>
 		public static float slidingFriction = 0.5f;
 
+		static readonly HashSet<KeyValuePair<SphereCollider, SphereCollider>> touching = new HashSet<KeyValuePair<SphereCollider, SphereCollider>>();
+
 		internal static void Step(float dt)
 		{
 			foreach (var o in Engine.objects.ToArray())
 				if (o.active && !o.destroyed)
 					foreach (var rb in o.components.OfType<Rigidbody>().ToArray()) rb.Step(dt);
+			var spheres = Spheres().ToArray();
+			for (int i = 0; i < spheres.Length; i++)
+				for (int j = i + 1; j < spheres.Length; j++) Contact(spheres[i], spheres[j]);
+			foreach (var pair in touching.ToArray())
+				if (!Engine.Live(pair.Key) || !Engine.Live(pair.Value) || !Overlap(pair.Key, pair.Value))
+				{
+					touching.Remove(pair);
+					if (Engine.Live(pair.Key) && Engine.Live(pair.Value)) Tell(pair.Key, pair.Value, "OnCollisionExit");
+				}
+		}
+
+		static IEnumerable<SphereCollider> Spheres()
+		{
+			return Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<SphereCollider>());
+		}
+
+		static bool Overlap(SphereCollider a, SphereCollider b)
+		{
+			return Vector3.Distance(a.centre, b.centre) < a.size + b.size + 0.001f;
+		}
+
+		static void Contact(SphereCollider a, SphereCollider b)
+		{
+			if (!(a.moving || b.moving) || a.gameObject == b.gameObject || !Overlap(a, b)) return;
+			var pair = new KeyValuePair<SphereCollider, SphereCollider>(a, b);
+			bool entered = touching.Add(pair);
+			Tell(a, b, entered ? "OnCollisionEnter" : "OnCollisionStay");
+			Bounce(a.rigidbody, b.rigidbody, a, b);
+		}
+
+		/// <summary>Two dynamic bodies that approach each other exchange velocity along the line between their centres, and are set apart.</summary>
+		static void Bounce(Rigidbody ra, Rigidbody rb, SphereCollider a, SphereCollider b)
+		{
+			if (ra == null || rb == null || ra.isKinematic || rb.isKinematic) return;
+			var normal = (b.centre - a.centre).normalized;
+			float approach = Vector3.Dot(ra.velocity - rb.velocity, normal);
+			if (approach <= 0) return;
+			float total = ra.mass + rb.mass;
+			ra.velocity = ra.velocity - normal * (2 * rb.mass / total * approach);
+			rb.velocity = rb.velocity + normal * (2 * ra.mass / total * approach);
+			float gap = a.size + b.size - Vector3.Distance(a.centre, b.centre);
+			if (gap > 0) b.transform.position = b.transform.position + normal * gap;
+		}
+
+		static void Tell(SphereCollider a, SphereCollider b, string message)
+		{
+			var va = a.rigidbody == null ? Vector3.zero : a.rigidbody.velocity;
+			var vb = b.rigidbody == null ? Vector3.zero : b.rigidbody.velocity;
+			var point = a.centre + (b.centre - a.centre).normalized * a.size;
+			Deliver(a, new Collision { gameObject = b.gameObject, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point } } }, message);
+			Deliver(b, new Collision { gameObject = a.gameObject, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point } } }, message);
+		}
+
+		static void Deliver(Collider to, Collision collision, string message)
+		{
+			foreach (var mb in to.gameObject.components.OfType<MonoBehaviour>().ToArray())
+				if (Engine.Live(mb) && mb.enabled && Engine.Live(to))
+				{
+					Engine.EnsureStarted(mb);
+					Engine.Send(mb, message, collision);
+				}
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity); }
+
+		/// <summary>The nearest sphere along the ray; one that holds the origin is not hit.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
-			return false;
+			var dir = direction.normalized;
+			float best = distance;
+			bool found = false;
+			foreach (var s in Spheres())
+			{
+				var toCentre = s.centre - origin;
+				if (toCentre.magnitude <= s.size) continue;
+				float along = Vector3.Dot(toCentre, dir), miss = toCentre.sqrMagnitude - along * along;
+				if (along < 0 || miss > s.size * s.size) continue;
+				float t = along - (float)Math.Sqrt(s.size * s.size - miss);
+				if (t > best) continue;
+				best = t;
+				found = true;
+				hit = new RaycastHit { point = origin + dir * t, transform = s.transform };
+			}
+			return found;
 		}
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		{
+			return Spheres().Where(s => Vector3.Distance(s.centre, position) <= s.size + radius).ToArray();
+		}
 	}
 }
