@@ -1,9 +1,9 @@
 // Stand-in for the engine's physics (UnityEngine), plain: a rigidbody keeps mass, drag, velocity
 // and isKinematic; forces change its velocity at the next step; a step moves it, applies drag and
-// a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s. Colliders are
-// spheres: two that overlap, one of them on a moving rigidbody, send OnCollisionEnter, Stay and
-// Exit to both, and two rigidbodies push apart by an exchange of velocity along the line between
-// their centres. Raycast and OverlapSphere test the same spheres.
+// a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s in a step with
+// no force. Colliders are spheres: two that overlap, one of them on a moving rigidbody, send
+// OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by an exchange of
+// velocity along the line between their centres. Raycast and OverlapSphere test the same spheres.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +46,7 @@ namespace UnityEngine
 		internal void Step(float dt)
 		{
 			if (kinematic) { force = Vector3.zero; return; }
+			bool pushed = force != Vector3.zero;
 			v = v + force * (dt / mass);
 			force = Vector3.zero;
 			if (sleeping) return;
@@ -56,7 +57,7 @@ namespace UnityEngine
 			angularVelocity = angularVelocity * Math.Max(0f, 1f - angularDrag * dt);
 			if (!freezeRotation && angularVelocity.sqrMagnitude > 0)
 				transform.rotation = Quaternion.Euler(angularVelocity * (dt * 57.29578f)) * transform.rotation;
-			if (v.magnitude < SleepVelocity && angularVelocity.magnitude < SleepVelocity) Sleep();
+			if (!pushed && v.magnitude < SleepVelocity && angularVelocity.magnitude < SleepVelocity) Sleep();
 		}
 	}
 
