@@ -64,6 +64,7 @@ public partial class Host
 		var element = Engine.Objects.FirstOrDefault(o => o.name == name && o.active && o.GetComponent<GUITexture>() != null);
 		if (element == null) { Engine.Output.WriteLine("no GUI element " + name); return; }
 		var cam = cameraName == null ? null : Engine.Objects.FirstOrDefault(o => o.name == cameraName)?.GetComponent<Camera>();
+		GiveRect(element.GetComponent<GUITexture>());
 		var r = element.GetComponent<GUITexture>().PixelRect(cam);
 		var view = cam == null ? new Rect(0, 0, 1, 1) : cam.rect;
 		float x = view.x * Screen.width + r.x + r.width / 2, y = view.y * Screen.height + r.y + r.height / 2;
@@ -135,6 +136,9 @@ public partial class Host
 		foreach (var n in names) Obj(n).active = false;
 	}
 
+	/// <summary>Sets an object and its children active or not.</summary>
+	public void SetActive(string name, bool state) { Obj(name).SetActiveRecursively(state); }
+
 	/// <summary>Fills every public reference field a script leaves empty, then gives each GUI texture a rect of its own.</summary>
 	void Fill()
 	{
@@ -150,12 +154,15 @@ public partial class Host
 							if (filled != null) f.SetValue(mb, filled);
 						}
 					}
-		foreach (var t in Engine.Objects.Select(o => o.GetComponent<GUITexture>()).Where(t => t != null))
-			if (t.pixelInset.width == 0)
-			{
-				t.pixelInset = new Rect(6 * (guiRows / 190), 4 * (guiRows % 190), 4, 4);
-				guiRows++;
-			}
+		foreach (var t in Engine.Objects.Select(o => o.GetComponent<GUITexture>()).Where(t => t != null)) GiveRect(t);
+	}
+
+	/// <summary>A GUI texture without a rect gets one of its own: a 4-pixel square in a row no other takes.</summary>
+	void GiveRect(GUITexture t)
+	{
+		if (t.pixelInset.width != 0) return;
+		t.pixelInset = new Rect(6 * (guiRows / 190), 4 * (guiRows % 190), 4, 4);
+		guiRows++;
 	}
 
 	readonly List<GameObject> prefabs = new List<GameObject>();

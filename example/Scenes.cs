@@ -7,7 +7,7 @@ public partial class Host
 {
 	public static readonly string[] SceneOrder = { "Title", "Airbase", "PlayStandard", "PlayRunway", "Aircraft", "AircraftBowling" };
 
-	static readonly Action<Host>[] Scenes = { Title, Airbase };
+	static readonly Action<Host>[] Scenes = { Title, Airbase, PlayStandard, PlayRunway };
 
 	static void Title(Host h)
 	{
@@ -27,5 +27,65 @@ public partial class Host
 		h.Script<GameCenterControl>("GameCenterControl");
 		h.Child("selectPlayerMenu", "OnePlayer", "TwoPlayer", "ThreePlayer", "FourPlayer");
 		h.Inactive("selectPlayerMenu", "OnePlayer", "TwoPlayer", "ThreePlayer", "FourPlayer", "alertBubble", "playersBadge", "oMessageButtonObject");
+	}
+
+	/// <summary>A stone prefab: its script, the team that owns it, a rigidbody and a sphere collider.</summary>
+	GameObject Stone(string name, Type script, float mass)
+	{
+		var stone = Prefab(name, script, typeof(StoneOwner), typeof(Rigidbody), typeof(SphereCollider));
+		stone.GetComponent<Rigidbody>().mass = mass;
+		stone.GetComponent<SphereCollider>().radius = 0.4f;
+		return stone;
+	}
+
+	/// <summary>What both sheet scenes share: the stone prefabs, the posters with their buttons, hidden or disabled as the match starts.</summary>
+	void Sheet(MonoBehaviour controller, float stoneMass)
+	{
+		mainCameraName = "mainCamera";
+		Script<RenderWater>("mainCamera");
+		Script<CheckComeAround>("ComeAroundChecker");
+		Script<inGameMenu>("HelpPoster");
+		var stones = new[] { "standardStone", "burningStone", "explosiveStone", "elevatingStone", "loveStone", "wallStone", "cloneStone" };
+		var scripts = new[] { typeof(StandardStone), typeof(BurningStone), typeof(ExplosiveStone), typeof(LevitateStone), typeof(LoveStone), typeof(WallStone), typeof(ci) };
+		for (int i = 0; i < stones.Length; i++)
+			// The burning stone's name must start with "Burning": the other stones test it.
+			controller.GetType().GetField(stones[i]).SetValue(controller, Stone(i == 1 ? "BurningStone" : stones[i], scripts[i], stoneMass));
+		Child("selectRoundsPoster", "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "selectStoneCount", "selectRoundsTime");
+		Child("selectNewStonePoster", "selectNewStoneStandard", "selectNewStoneSpecial", "BonusButton");
+		Child("gadgetStoneSelector", "selectNewStoneGadget1", "selectNewStoneGadget2", "selectNewStoneGadget3", "selectNewStoneGadget4", "selectNewStoneGadget5", "selectNewStoneGadget6", "selectNewStoneGadget7", "selectNewStoneGadget8", "selectNewStoneGadget9", "BonusGadgetPoints");
+		Child("BonusEquipmentPoster", "selectSafeRailGuards", "selectExtraSizeWeight", "selectExtraCurl", "selectLockHatch", "BonusEquipmentPoints");
+		Child("scorePoster", "ScorePosterDistance", "ScorePosterGlossary");
+		Child("winnerPoster", "winnerPosterGUI");
+		Child("winnerSuitcase", "winnerPosterReply");
+		Child("tutorialPromtBox", "tutorialPromtText", "tutorialImageHolder");
+		foreach (var n in new[] { "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "BonusButton", "blood" })
+			Obj(n).guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0f);
+		foreach (var n in new[] { "scoreEndButton", "scorePosterButton", "winnerPosterGUI", "StoneFunctionButton", "HELP", "GLOSSARY", "HEAVY", "hammerReminder", "hogMarker" })
+			Obj(n).guiTexture.enabled = false;
+		foreach (var n in new[] { "selectRoundsPoster", "selectNewStonePoster", "gadgetStoneSelector", "BonusEquipmentPoster", "scorePoster", "winnerPoster", "winnerSuitcase", "tutorialPromtBox" })
+			SetActive(n, false);
+		Inactive("duellPoster", "HelpPoster", "tutorialButton", "ComeAroundChecker", "teamOneScoreGlow", "teamTwoScoreGlow", "teamThreeScoreGlow", "teamFourScoreGlow", "teamAIScoreGlow");
+	}
+
+	static void PlayStandard(Host h)
+	{
+		h.Sheet(h.Script<GAMEPLAY>("GAMEPLAY"), 1.5f);
+		h.Script<AIPlayerHangar>("GAMEPLAY");
+		Physics.slidingFriction = 0.5f;
+		h.Obj("HouseCenter").transform.position = new Vector3(0, 0, 31.5f);
+		h.Obj("HOGLINE").transform.position = new Vector3(0, 0, 20.07f);
+		h.Obj("ComeAroundChecker").transform.position = new Vector3(0, 0, 20f);
+	}
+
+	static void PlayRunway(Host h)
+	{
+		h.Sheet(h.Script<GamePlayRUNWAY>("GamePlay"), 1f);
+		h.Script<AIPlayerRunway>("GamePlay");
+		Physics.slidingFriction = 0.88f;
+		h.Obj("mainCamera").camera.rect = new Rect(0.25f, 0, 0.75f, 1);
+		h.Obj("overviewCamera").camera.rect = new Rect(0, 0, 0.25f, 1);
+		h.Obj("HouseCenter").transform.position = new Vector3(0, 0, 82.85f);
+		h.Obj("HOGLINE").transform.position = new Vector3(0, 0, 66.65f);
+		h.Obj("ComeAroundChecker").transform.position = new Vector3(0, 0, 64f);
 	}
 }

@@ -557,6 +557,68 @@ public partial class GAMEPLAY : MonoBehaviour {
 	}
 	
 	/// <summary>
+	/// Opens the rounds menu; the confirm buttons in it choose how many ends are played.
+	/// </summary>
+	void RoundsSelector() {
+		selectRoundsPoster.SetActiveRecursively(true);
+	}
+	
+	/// <summary>
+	/// Opens the stone menu for the active team, showing the team's stone on the standard stone
+	/// button and its bonus points, which the equipment menu reads back to price its items.
+	/// </summary>
+	void NewStoneSelector() {
+		stoneInPlay = false;
+		selectNewStonePoster.SetActiveRecursively(true);
+		selectNewStonePoster.guiTexture.enabled = true;
+		if(GLOBAL.activeTeam == "T1")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneAceIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT1.ToString();
+		}
+		if(GLOBAL.activeTeam == "T2")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneCharlieIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT2.ToString();
+		}
+		if(GLOBAL.activeTeam == "T3")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneDuffIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT3.ToString();
+		}
+		if(GLOBAL.activeTeam == "T4")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneBakerIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT4.ToString();
+		}
+		BonusGadgetPoints.text = BonusEquipmentPoints.text;
+	}
+	
+	/// <summary>
+	/// Moves the scoreboard's round marker: plays the marker's clip of that name and writes the
+	/// round's number.
+	/// </summary>
+	void ChangeRoundMarker(string marker, float round) {
+		roundMarker.animation.Play(marker);
+		if(round == 1)
+			roundMarker.set1();
+		if(round == 2)
+			roundMarker.set2();
+		if(round == 3)
+			roundMarker.set3();
+		if(round == 4)
+			roundMarker.set4();
+		if(round == 5)
+			roundMarker.set5();
+		if(round == 6)
+			roundMarker.set6();
+		if(round == 7)
+			roundMarker.set7();
+		if(round == 8)
+			roundMarker.set8();
+	}
+	
+	/// <summary>
 	/// Vector3 is a struct, so these helpers change a copy, and the result must be assigned back to
 	/// localPosition or localEulerAngles to take effect.
 	/// </summary>

@@ -1,9 +1,249 @@
+using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
 using Boo.Lang.Runtime;
 
 public partial class GAMEPLAY : MonoBehaviour
 {
+	//sheet, cameras and stones
+	public GameObject mainCamera;
+	public Camera overviewCamera;
+	public GameObject HouseCenter;
+	public Transform HOGLINE;
+	public GameObject iceReflection;
+	public GameObject ScoreBoard;
+	public ScoreBoardMarker roundMarker;
+	public GameObject JUMP;
+	public GameObject RailGuardLeft;
+	public GameObject RailGuardRight;
+	public GameObject brush;
+	public GameObject sparks;
+	public GameObject ComeAroundChecker;
+	public GameObject standardStone;
+	public GameObject burningStone;
+	public GameObject explosiveStone;
+	public GameObject elevatingStone;
+	public GameObject loveStone;
+	public GameObject wallStone;
+	public GameObject cloneStone;
+	// A non-zero rate is needed for the overview camera to ease towards the stone.
+	public float smooth = 3.0f;
+	// Written by AIPlayerHangar for its throws.
+	public float curlRotation;
+
+	//posters and menus
+	public GameObject HelpPoster;
+	public GameObject selectRoundsPoster;
+	public GameObject selectNewStonePoster;
+	public GameObject BonusEquipmentPoster;
+	public GameObject gadgetStoneSelector;
+	public GameObject scorePoster;
+	public GameObject duellPoster;
+	public GameObject winnerPoster;
+	public GameObject winnerSuitcase;
+	public GameObject suitcase;
+	public GameObject goldLight;
+	public GameObject ShowAchievementsNotification;
+	public GameObject downloadFullButton;
+	public GameObject tutorialButton;
+	public GameObject tutorialPromtBox;
+	public GameObject hogMarker;
+	public GameObject forceMeter;
+	public GameObject forceMeterFill;
+	public GameObject blood;
+	public GameObject teamOneScoreGlow;
+	public GameObject teamTwoScoreGlow;
+	public GameObject teamThreeScoreGlow;
+	public GameObject teamFourScoreGlow;
+	public GameObject teamAIScoreGlow;
+
+	//buttons and images
+	public GUITexture StoneFunctionButton;
+	public GUITexture BonusButton;
+	public GUITexture StartMenuButton;
+	public GUITexture helpButton;
+	public GUITexture brushButton;
+	public GUITexture showAchievementsButton;
+	public GUITexture scoreEndButton;
+	public GUITexture scorePosterButton;
+	public GUITexture winnerPosterGUI;
+	public GUITexture winnerPosterReply;
+	public GUITexture HELP;
+	public GUITexture GLOSSARY;
+	public GUITexture HEAVY;
+	public GUITexture hammerReminder;
+	public GUITexture warningStripeOne;
+	public GUITexture warningStripeTwo;
+	public GUITexture tutorialImageHolder;
+	public GUITexture confirm1;
+	public GUITexture confirm2;
+	public GUITexture confirm3;
+	public GUITexture confirm4;
+	public GUITexture confirm5;
+	public GUITexture confirm6;
+	public GUITexture confirm7;
+	public GUITexture confirm8;
+	public GUITexture selectNewStoneStandard;
+	public GUITexture selectNewStoneSpecial;
+	public GUITexture selectNewStoneGadget1;
+	public GUITexture selectNewStoneGadget2;
+	public GUITexture selectNewStoneGadget3;
+	public GUITexture selectNewStoneGadget4;
+	public GUITexture selectNewStoneGadget5;
+	public GUITexture selectNewStoneGadget6;
+	public GUITexture selectNewStoneGadget7;
+	public GUITexture selectNewStoneGadget8;
+	public GUITexture selectNewStoneGadget9;
+	public GUITexture selectSafeRailGuards;
+	public GUITexture selectExtraSizeWeight;
+	public GUITexture selectExtraCurl;
+	public GUITexture selectLockHatch;
+	public GUITexture teamOneIcon;
+	public GUITexture teamTwoIcon;
+	public GUITexture teamThreeIcon;
+	public GUITexture teamFourIcon;
+	public GUITexture teamAIIcon;
+	public GUITexture ScoreBoardSpot1;
+	public GUITexture ScoreBoardSpot2;
+	public GUITexture ScoreBoardSpot3;
+	public GUITexture ScoreBoardSpot4;
+	public GUITexture HammerSpot1;
+	public GUITexture HammerSpot2;
+	public GUITexture HammerSpot3;
+	public GUITexture HammerSpot4;
+
+	//texts
+	public GUIText BonusEquipmentPoints;
+	public GUIText BonusGadgetPoints;
+	public GUIText GuiBonusT1;
+	public GUIText GuiBonusT2;
+	public GUIText GuiBonusT3;
+	public GUIText GuiBonusT4;
+	public GUIText GuiBonusAI;
+	public GUIText GuiNameT1;
+	public GUIText GuiNameT2;
+	public GUIText GuiNameT3;
+	public GUIText GuiNameT4;
+	public GUIText distanceGuiText;
+	public GUIText selectStoneCount;
+	public GUIText selectRoundsTime;
+	public GUIText tiltText;
+	public GUIText tutorialPromtText;
+	public GUIText ScorePosterDistance;
+	public GUIText ScorePosterGlossary;
+	// One cell per end, eight ends on the scoreboard.
+	public GUIText[] spot1;
+	public GUIText[] spot2;
+	public GUIText[] spot3;
+	public GUIText[] spot4;
+	public GUIText spot1total;
+	public GUIText spot2total;
+	public GUIText spot3total;
+	public GUIText spot4total;
+	public Font distanceFont;
+	public Font distanceFontSmall;
+	public Material distanceMaterial;
+	public Material distanceMaterialSmall;
+
+	//textures, sounds and colours
+	public Texture2D bonusActiveRailGuard;
+	public Texture2D bonusActiveExtraSizeWeight;
+	public Texture2D bonusActiveExtraCurl;
+	public Texture2D bonusActiveLockHatch;
+	public Texture2D brushON;
+	public Texture2D brushOFF;
+	public Texture2D helpButtonON;
+	public Texture2D helpButtonOFF;
+	public Texture2D hogFault;
+	public Texture2D SwipeCurl;
+	public Texture2D TiltTurn;
+	public Texture2D tutorialButtonON;
+	public Texture2D tutorialButtonOFF;
+	public Texture2D teamOneSpot;
+	public Texture2D teamTwoSpot;
+	public Texture2D teamThreeSpot;
+	public Texture2D teamFourSpot;
+	public Texture2D teamAISpot;
+	public Texture2D biterTex;
+	public Texture2D buttonTex;
+	public Texture2D takeoutTex;
+	public Texture2D takeoutDoubleTex;
+	public Texture2D takeoutTrippleTex;
+	public Texture2D comeAroundTex;
+	// Indexed by the team's stored logo number.
+	public Texture2D[] PlayerOneIcon;
+	public Texture2D[] PlayerTwoIcon;
+	public Texture2D[] PlayerThreeIcon;
+	public Texture2D[] PlayerFourIcon;
+	public Texture2D[] newStoneAce;
+	public Texture2D[] newStoneCharlie;
+	public Texture2D[] newStoneDuff;
+	public Texture2D[] newStoneBaker;
+	// One image per tutorial phase.
+	public Texture2D[] tutorialImage;
+	public AudioClip bonusMusicOne;
+	public AudioClip bonusMusicTwo;
+	public AudioClip bonusMusicThree;
+	public AudioClip bonusMusicFour;
+	public AudioClip bonusMusicFive;
+	public AudioClip bonusMusicSix;
+	public Color teamOneColor;
+	public Color teamTwoColor;
+	public Color teamThreeColor;
+	public Color teamFourColor;
+	public Color teamAIColor;
+	public Color touchMarkerCool;
+	public Color touchMarkerWarm;
+
+	//device and camera state
+	private string deviceModel = "";
+	private string deviceGeneration = "";
+	private string iPadOriantation = "";
+	private Camera activeCamera;
+	// A float, so that the division by Screen.width in Start keeps its fraction.
+	private float mainCameraWidthPixels;
+	private float mainCameraWidthPercent;
+	private float overViewCameraPersent;
+	private float mainCamRotationAngle;
+	private bool camPosPreset2;
+
+	//teams, turns and score
+	private UnityScript.Lang.Array arrTeams;
+	private int teamCount;
+	private int lastActiveTeam;
+	private int roundCount;
+	private int trainingStoneCount;
+	private int spot1totalScore;
+	private int spot2totalScore;
+	private int spot3totalScore;
+	private int spot4totalScore;
+	private int UsedStonesAce;
+	private int UsedStonesCharlie;
+	private int UsedStonesDuff;
+	private int UsedStonesBaker;
+	private bool usedSpecialStoneAce;
+	private bool usedSpecialStoneCharlie;
+	private bool usedSpecialStoneDuff;
+	private bool usedSpecialStoneBaker;
+	private bool suitcaseOpen;
+	private bool damageStatus;
+
+	//stone in play, set again for every stone by NewStone
+	private bool stoneInPlay;
+	private bool activeStatus = true;
+	private bool calcStatus = true;
+	private bool motionStatus = true;
+	private bool animStatus = true;
+	private bool animStatusHelp = true;
+	private bool curlStatus;
+	private bool curlInputEnd;
+	private bool radioControl;
+	private float lastCurlRotation;
+	private float zVelocity;
+	private float angularVelo;
+	private float brushingEffect;
+	private Vector3 tilt;
+
 	public virtual void Update ()
 	{
 		float num57;
@@ -2142,6 +2382,795 @@ public partial class GAMEPLAY : MonoBehaviour
 			Color bloodColor = blood.guiTexture.color;
 			bloodColor.a = blood.guiTexture.color.a - 0.005f;
 			blood.guiTexture.color = bloodColor;
+		}
+	}
+
+	/// <summary>
+	/// Scores the active stone once it has stopped or gone out. "fault", or a stone short of the hog
+	/// line (z 20.07) that hit no opponent, loses a bonus point and is removed; otherwise it earns
+	/// distance points and glossary words, then showPlayerScore runs. A stone is scored once: the
+	/// fault check in Update starts this every frame and the stone scripts may report the same
+	/// fault twice, so every later start for the same stone ends at once.
+	/// </summary>
+	public virtual IEnumerator calcScore (string param)
+	{
+		if (!calcStatus)
+		{
+			yield break;
+		}
+		calcStatus = false;
+		bool doNotDestroy = false;
+		HEAVY.enabled = false;
+		HEAVY.animation.Stop();
+		brushButton.audio.loop = false;
+		brushButton.audio.Pause();
+		GLOBAL.initTouchRound = false;
+		// && binds tighter than ||, so any "fault" takes this branch whatever its position or
+		// hits.
+		if (param == "fault" || GLOBAL.activeStone.transform.position.z < 20.07f && !GLOBAL.didHitOpponentStone)
+		{
+			doNotDestroy = true;
+			if (GLOBAL.activeTeam == "T1")
+			{
+				if (GLOBAL.scoreBonusT1 > 0)
+				{
+					GLOBAL.scoreBonusT1--;
+				}
+				if (!GLOBAL.faultActivated)
+				{
+					GLOBAL.faultsT1++;
+				}
+			}
+			if (GLOBAL.activeTeam == "T2")
+			{
+				if (GLOBAL.scoreBonusT2 > 0)
+				{
+					GLOBAL.scoreBonusT2--;
+				}
+				if (!GLOBAL.faultActivated)
+				{
+					GLOBAL.faultsT2++;
+				}
+			}
+			if (GLOBAL.activeTeam == "T3")
+			{
+				if (GLOBAL.scoreBonusT3 > 0)
+				{
+					GLOBAL.scoreBonusT3--;
+				}
+				if (!GLOBAL.faultActivated)
+				{
+					GLOBAL.faultsT3++;
+				}
+			}
+			if (GLOBAL.activeTeam == "T4")
+			{
+				if (GLOBAL.scoreBonusT4 > 0)
+				{
+					GLOBAL.scoreBonusT4--;
+				}
+				if (!GLOBAL.faultActivated)
+				{
+					GLOBAL.faultsT4++;
+				}
+			}
+			// The AI keeps no fault count, only its bonus is reduced.
+			if (GLOBAL.activeTeam == "AI" && GLOBAL.scoreBonusAI > 0)
+			{
+				GLOBAL.scoreBonusAI--;
+			}
+			GLOBAL.faultActivated = true;
+		}
+		else
+		{
+			// Cleared here so the next stone's short-of-line check starts fresh.
+			GLOBAL.didHitOpponentStone = false;
+			// Points fall as the stone lies further from the centre: 6 at 1.0, 3 at 4.0, nothing
+			// beyond 4.769, the outer edge of the house.
+			float stoneDistance = Vector3.Distance(HouseCenter.transform.position, GLOBAL.activeStone.transform.position);
+			float scoreEarned = 0f;
+			if (stoneDistance < 4.769f)
+			{
+				scoreEarned = 7f - stoneDistance;
+			}
+			// Close to the centre one of the six bonus tunes plays.
+			if (stoneDistance < 2f)
+			{
+				int bonusSound = Random.Range(0, 6);
+				if (bonusSound == 0)
+				{
+					audio.clip = bonusMusicOne;
+				}
+				if (bonusSound == 1)
+				{
+					audio.clip = bonusMusicTwo;
+				}
+				if (bonusSound == 2)
+				{
+					audio.clip = bonusMusicThree;
+				}
+				if (bonusSound == 3)
+				{
+					audio.clip = bonusMusicFour;
+				}
+				if (bonusSound == 4)
+				{
+					audio.clip = bonusMusicFive;
+				}
+				if (bonusSound == 5)
+				{
+					audio.clip = bonusMusicSix;
+				}
+				audio.Play();
+				GLOSSARY.audio.Play();
+			}
+			// The glossary word is placed over the stone on screen; the small screens use a
+			// narrower glossary texture, so it is offset by 40 pixels instead of 320.
+			Vector3 positionStone = mainCamera.camera.WorldToScreenPoint(GLOBAL.activeStone.transform.position);
+			Rect glossaryInset = GLOSSARY.pixelInset;
+			if (deviceGeneration == "iPodTouch1Gen" || deviceGeneration == "iPodTouch2Gen" || deviceGeneration == "iPhone" || deviceGeneration == "iPhone3G" || deviceGeneration == "iPhone3GS" || deviceGeneration == "iPodTouch3Gen")
+			{
+				glossaryInset.x = positionStone.x - 40f;
+			}
+			else
+			{
+				glossaryInset.x = positionStone.x - 320f;
+			}
+			glossaryInset.y = positionStone.y + 10f;
+			GLOSSARY.pixelInset = glossaryInset;
+			// The biter ring lies between 4 and 4.769, the button within 1.08.
+			if (stoneDistance < 4.769f && stoneDistance > 4f)
+			{
+				GLOBAL.glossaryBiter = true;
+				GLOSSARY.texture = biterTex;
+				GLOSSARY.enabled = true;
+				GLOSSARY.animation.Play();
+				GLOSSARY.audio.Play();
+			}
+			if (stoneDistance < 1.08f)
+			{
+				// Waits so the biter word is seen before the button word replaces it.
+				if (GLOBAL.glossaryBiter)
+				{
+					yield return new WaitForSeconds(1f);
+				}
+				GLOBAL.glossaryButton = true;
+				GLOSSARY.texture = buttonTex;
+				GLOSSARY.enabled = true;
+				GLOSSARY.animation.Play();
+				GLOSSARY.audio.Play();
+			}
+			// Each take-out word waits a second after a biter or button word so the words show in
+			// turn. Disabling before the texture swap restarts the glossary display.
+			if (GLOBAL.glossaryTakeOut >= 1 && GLOBAL.glossaryTakeOut <= 3)
+			{
+				if (GLOBAL.glossaryBiter || GLOBAL.glossaryButton)
+				{
+					yield return new WaitForSeconds(1f);
+				}
+				GLOSSARY.enabled = false;
+				if (GLOBAL.glossaryTakeOut == 1)
+				{
+					GLOSSARY.texture = takeoutTex;
+				}
+				if (GLOBAL.glossaryTakeOut == 2)
+				{
+					GLOSSARY.texture = takeoutDoubleTex;
+					GLOSSARY.audio.Play();
+				}
+				if (GLOBAL.glossaryTakeOut == 3)
+				{
+					GLOSSARY.texture = takeoutTrippleTex;
+					audio.Play();
+					GLOSSARY.audio.Play();
+				}
+				GLOSSARY.enabled = true;
+				GLOSSARY.animation.Play();
+			}
+			// Come around: the checker is moved to the stone's x and enabled briefly; a hit on an
+			// "InactiveStone" in front of it sets hitObjectNameTag.
+			Vector3 checkerPosition = ComeAroundChecker.transform.position;
+			checkerPosition.x = GLOBAL.activeStone.transform.position.x;
+			ComeAroundChecker.transform.position = checkerPosition;
+			yield return new WaitForSeconds(0.2f);
+			// Extra delay lets earlier glossary words finish before the come around word can
+			// replace them.
+			if (GLOBAL.glossaryTakeOut == 1 || GLOBAL.glossaryTakeOut == 2 || GLOBAL.glossaryTakeOut == 3 || GLOBAL.glossaryBiter || GLOBAL.glossaryButton)
+			{
+				yield return new WaitForSeconds(0.8f);
+			}
+			ComeAroundChecker.SetActiveRecursively(true);
+			yield return new WaitForSeconds(0.3f);
+			if (GLOBAL.hitObjectNameTag == "InactiveStone")
+			{
+				GLOBAL.glossaryComeAround = true;
+				GLOSSARY.enabled = false;
+				GLOSSARY.texture = comeAroundTex;
+				GLOSSARY.enabled = true;
+				GLOSSARY.animation.Play();
+			}
+			ComeAroundChecker.SetActiveRecursively(false);
+			// The active team gets the points, the fraction dropped: 5.8 on a bonus of 2 gives 7.
+			if (GLOBAL.activeTeam == "T1")
+			{
+				GLOBAL.scoreBonusT1 = (int)(GLOBAL.scoreBonusT1 + scoreEarned);
+			}
+			if (GLOBAL.activeTeam == "T2")
+			{
+				GLOBAL.scoreBonusT2 = (int)(GLOBAL.scoreBonusT2 + scoreEarned);
+			}
+			if (GLOBAL.activeTeam == "T3")
+			{
+				GLOBAL.scoreBonusT3 = (int)(GLOBAL.scoreBonusT3 + scoreEarned);
+			}
+			if (GLOBAL.activeTeam == "T4")
+			{
+				GLOBAL.scoreBonusT4 = (int)(GLOBAL.scoreBonusT4 + scoreEarned);
+			}
+			if (GLOBAL.activeTeam == "AI")
+			{
+				GLOBAL.scoreBonusAI = (int)(GLOBAL.scoreBonusAI + scoreEarned);
+			}
+			ScorePosterDistance.text = ((int)scoreEarned).ToString();
+			// A scored stone is shown in its low model.
+			if (stoneDistance < 34f && GLOBAL.activeStone)
+			{
+				GLOBAL.activeStone.BroadcastMessage("SetLow", 0);
+			}
+		}
+		// Retagged so later stones and the come around checker treat it as played; a fault stone
+		// stays two seconds, a short stone half a second, before it is removed.
+		if (GLOBAL.activeStone)
+		{
+			GLOBAL.activeStone.tag = "InactiveStone";
+			if (doNotDestroy)
+			{
+				if (param == "fault")
+				{
+					yield return new WaitForSeconds(2f);
+				}
+				else
+				{
+					yield return new WaitForSeconds(0.5f);
+				}
+				Destroy(GLOBAL.activeStone);
+			}
+		}
+		// The power bar is emptied before the score is shown.
+		forceMeterFill.guiTexture.pixelInset = new Rect(-25f, -240f, 18f, 0f);
+		StartCoroutine_Auto(showPlayerScore());
+	}
+
+	/// <summary>
+	/// Shows the score poster and its button, adds the glossary points for the shot, updates the
+	/// team statistics and achievements, clears the glossary flags and lets the team's score glow
+	/// for a second.
+	/// </summary>
+	public virtual IEnumerator showPlayerScore ()
+	{
+		HELP.enabled = false;
+		StoneFunctionButton.enabled = false;
+		Vector3 brushPosition = brush.transform.position;
+		brushPosition.x = 0f;
+		brushPosition.z = 15f;
+		brush.transform.position = brushPosition;
+		scorePosterButton.enabled = true;
+		scorePoster.SetActiveRecursively(true);
+		// A PlayerPrefs value of 1 marks an achievement already reported, so it is sent once.
+		int glossaryScore = 0;
+		if (GLOBAL.glossaryComeAround)
+		{
+			glossaryScore += 2;
+			if (GLOBAL.gameCenterEnabled && PlayerPrefs.GetFloat("CurlBehind") != 1f)
+			{
+				reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+				reportAchievementsVar.MyReportAchievement("CurlBehind", 100f);
+			}
+		}
+		if (GLOBAL.glossaryBiter)
+		{
+			glossaryScore += 1;
+			if (GLOBAL.activeTeam == "T1")
+			{
+				GLOBAL.bitersT1++;
+			}
+			if (GLOBAL.activeTeam == "T2")
+			{
+				GLOBAL.bitersT2++;
+			}
+			if (GLOBAL.activeTeam == "T3")
+			{
+				GLOBAL.bitersT3++;
+			}
+			if (GLOBAL.activeTeam == "T4")
+			{
+				GLOBAL.bitersT4++;
+			}
+		}
+		if (GLOBAL.glossaryDraw)
+		{
+			glossaryScore += 1;
+		}
+		if (GLOBAL.glossaryDrawRaise)
+		{
+			glossaryScore += 1;
+		}
+		if (GLOBAL.glossaryHeavy)
+		{
+			glossaryScore += 1;
+		}
+		// A take-out scores one point per stone taken out: single, double or triple.
+		if (GLOBAL.glossaryTakeOut >= 1 && GLOBAL.glossaryTakeOut <= 3)
+		{
+			glossaryScore += GLOBAL.glossaryTakeOut;
+			if (GLOBAL.activeTeam == "T1")
+			{
+				GLOBAL.takeoutsT1 += GLOBAL.glossaryTakeOut;
+			}
+			if (GLOBAL.activeTeam == "T2")
+			{
+				GLOBAL.takeoutsT2 += GLOBAL.glossaryTakeOut;
+			}
+			if (GLOBAL.activeTeam == "T3")
+			{
+				GLOBAL.takeoutsT3 += GLOBAL.glossaryTakeOut;
+			}
+			if (GLOBAL.activeTeam == "T4")
+			{
+				GLOBAL.takeoutsT4 += GLOBAL.glossaryTakeOut;
+			}
+			if (GLOBAL.glossaryTakeOut == 2 && GLOBAL.gameCenterEnabled && PlayerPrefs.GetFloat("TheDouble") != 1f)
+			{
+				reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+				reportAchievementsVar.MyReportAchievement("TheDouble", 100f);
+			}
+			if (GLOBAL.glossaryTakeOut == 3 && GLOBAL.gameCenterEnabled && PlayerPrefs.GetFloat("TheTriple") != 1f)
+			{
+				reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+				reportAchievementsVar.MyReportAchievement("TheTriple", 100f);
+			}
+		}
+		if (GLOBAL.glossaryButton)
+		{
+			glossaryScore += 5;
+			// Lifetime count kept across games, reported as progress towards 100Buttons.
+			float totalButtonLandings = PlayerPrefs.GetFloat("totalButtonLandings") + 1f;
+			PlayerPrefs.SetFloat("totalButtonLandings", totalButtonLandings);
+			if (GLOBAL.activeTeam == "T1")
+			{
+				GLOBAL.buttonsT1++;
+			}
+			if (GLOBAL.activeTeam == "T2")
+			{
+				GLOBAL.buttonsT2++;
+			}
+			if (GLOBAL.activeTeam == "T3")
+			{
+				GLOBAL.buttonsT3++;
+			}
+			if (GLOBAL.activeTeam == "T4")
+			{
+				GLOBAL.buttonsT4++;
+			}
+			if (GLOBAL.gameCenterEnabled)
+			{
+				// Counts the buttons of all four teams in this game, not only the active one.
+				if (PlayerPrefs.GetFloat("OnTheButton10") != 1f && GLOBAL.buttonsT1 + GLOBAL.buttonsT2 + GLOBAL.buttonsT3 + GLOBAL.buttonsT4 >= 10)
+				{
+					reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+					reportAchievementsVar.MyReportAchievement("OnTheButton10", 100f);
+				}
+				if (PlayerPrefs.GetFloat("100Buttons") != 1f)
+				{
+					reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+					reportAchievementsVar.MyReportAchievement("100Buttons", totalButtonLandings);
+				}
+			}
+		}
+		// Flags cleared before the next stone so no word is scored twice.
+		GLOBAL.glossaryComeAround = false;
+		GLOBAL.glossaryBiter = false;
+		GLOBAL.glossaryButton = false;
+		GLOBAL.glossaryDraw = false;
+		GLOBAL.glossaryDrawRaise = false;
+		GLOBAL.glossaryHeavy = false;
+		GLOBAL.glossaryTakeOut = 0;
+		// A team's bonus may be zero after faults; the glow shows only when it is positive.
+		if (GLOBAL.activeTeam == "T1")
+		{
+			GLOBAL.scoreBonusT1 += glossaryScore;
+			GuiBonusT1.text = GLOBAL.scoreBonusT1.ToString();
+			if (GLOBAL.scoreBonusT1 > 0)
+			{
+				teamOneScoreGlow.SetActiveRecursively(true);
+			}
+		}
+		if (GLOBAL.activeTeam == "T2")
+		{
+			GLOBAL.scoreBonusT2 += glossaryScore;
+			GuiBonusT2.text = GLOBAL.scoreBonusT2.ToString();
+			if (GLOBAL.scoreBonusT2 > 0)
+			{
+				teamTwoScoreGlow.SetActiveRecursively(true);
+			}
+		}
+		if (GLOBAL.activeTeam == "T3")
+		{
+			GLOBAL.scoreBonusT3 += glossaryScore;
+			GuiBonusT3.text = GLOBAL.scoreBonusT3.ToString();
+			if (GLOBAL.scoreBonusT3 > 0)
+			{
+				teamThreeScoreGlow.SetActiveRecursively(true);
+			}
+		}
+		if (GLOBAL.activeTeam == "T4")
+		{
+			GLOBAL.scoreBonusT4 += glossaryScore;
+			GuiBonusT4.text = GLOBAL.scoreBonusT4.ToString();
+			if (GLOBAL.scoreBonusT4 > 0)
+			{
+				teamFourScoreGlow.SetActiveRecursively(true);
+			}
+		}
+		if (GLOBAL.activeTeam == "AI")
+		{
+			GLOBAL.scoreBonusAI += glossaryScore;
+			GuiBonusAI.text = GLOBAL.scoreBonusAI.ToString();
+			if (GLOBAL.scoreBonusAI > 0)
+			{
+				teamAIScoreGlow.SetActiveRecursively(true);
+			}
+		}
+		ScorePosterGlossary.text = glossaryScore.ToString();
+		yield return new WaitForSeconds(1f);
+		teamOneScoreGlow.SetActiveRecursively(false);
+		teamTwoScoreGlow.SetActiveRecursively(false);
+		teamThreeScoreGlow.SetActiveRecursively(false);
+		teamFourScoreGlow.SetActiveRecursively(false);
+		teamAIScoreGlow.SetActiveRecursively(false);
+	}
+
+	/// <summary>
+	/// Scores the finished end as curling does: the team with the stone nearest the house centre
+	/// gets a point for each of its stones nearer than every other team's best, counting only
+	/// stones in the house (within 4.769, as calcScore). The points go into this end's cells of the
+	/// scoreboard, where spot N is the team arrTeams[N - 1] (see Start), and into the totals.
+	/// </summary>
+	public virtual IEnumerator countEndScore (int end)
+	{
+		GameObject[] stones = GameObject.FindGameObjectsWithTag("InactiveStone");
+		string[] stoneTeam = new string[stones.Length];
+		float[] stoneDistance = new float[stones.Length];
+		string scoringTeam = string.Empty;
+		float nearest = 4.769f;
+		for (int i = 0; i < stones.Length; i++)
+		{
+			StoneOwner stoneOwn = (StoneOwner)stones[i].GetComponent(typeof(StoneOwner));
+			stoneTeam[i] = stoneOwn.stoneOwnerTeam;
+			stoneDistance[i] = Vector3.Distance(HouseCenter.transform.position, stones[i].transform.position);
+			if (stoneDistance[i] < nearest)
+			{
+				nearest = stoneDistance[i];
+				scoringTeam = stoneTeam[i];
+			}
+		}
+		float opponentNearest = 4.769f;
+		for (int i = 0; i < stones.Length; i++)
+		{
+			if (stoneTeam[i] != scoringTeam && stoneDistance[i] < opponentNearest)
+			{
+				opponentNearest = stoneDistance[i];
+			}
+		}
+		int[] endScore = new int[5];
+		for (int t = 0; t < teamCount; t++)
+		{
+			if ((string)arrTeams[t] == scoringTeam)
+			{
+				for (int i = 0; i < stones.Length; i++)
+				{
+					if (stoneTeam[i] == scoringTeam && stoneDistance[i] < opponentNearest)
+					{
+						endScore[t]++;
+					}
+				}
+			}
+		}
+		spot1[end - 1].text = endScore[0].ToString();
+		spot2[end - 1].text = endScore[1].ToString();
+		spot3[end - 1].text = endScore[2].ToString();
+		spot4[end - 1].text = endScore[3].ToString();
+		spot1[end - 1].enabled = true;
+		spot2[end - 1].enabled = true;
+		if (teamCount >= 3)
+		{
+			spot3[end - 1].enabled = true;
+		}
+		if (teamCount == 4)
+		{
+			spot4[end - 1].enabled = true;
+		}
+		spot1totalScore += endScore[0];
+		spot2totalScore += endScore[1];
+		spot3totalScore += endScore[2];
+		spot4totalScore += endScore[3];
+		spot1total.text = spot1totalScore.ToString();
+		spot2total.text = spot2totalScore.ToString();
+		spot3total.text = spot3totalScore.ToString();
+		spot4total.text = spot4totalScore.ToString();
+		// The score-end button leads to EndSummary.
+		scoreEndButton.enabled = true;
+		yield break;
+	}
+
+	/// <summary>
+	/// After the score of an end: before the eighth (last) scoreboard column is played, clears the
+	/// sheet and starts the next end. After it, counts the game and shows the winner poster, or
+	/// the duel poster when the best total is shared; both posters lead to replayGame.
+	/// </summary>
+	public virtual void EndSummary (int end)
+	{
+		scoreEndButton.enabled = false;
+		if (end < 8)
+		{
+			// The stones are retagged as well, because Destroy acts only at the end of the frame
+			// and the AI reads the sheet at once.
+			GameObject[] stones = GameObject.FindGameObjectsWithTag("InactiveStone");
+			for (int i = 0; i < stones.Length; i++)
+			{
+				stones[i].tag = "Untagged";
+				Destroy(stones[i]);
+			}
+			UsedStonesAce = 0;
+			UsedStonesCharlie = 0;
+			UsedStonesDuff = 0;
+			UsedStonesBaker = 0;
+			usedSpecialStoneAce = false;
+			usedSpecialStoneCharlie = false;
+			usedSpecialStoneDuff = false;
+			usedSpecialStoneBaker = false;
+			string[] markers = new string[] { "one", "two", "three", "four", "five", "six", "seven", "eight" };
+			ChangeRoundMarker(markers[end], end + 1);
+			if (GLOBAL.activeTeam == "AI")
+			{
+				NewStoneAI();
+			}
+			else
+			{
+				NewStoneSelector();
+			}
+			return;
+		}
+		PlayerPrefs.SetFloat("totalGamesPlayed", PlayerPrefs.GetFloat("totalGamesPlayed") + 1f);
+		// Spots without a team keep 0, which can only equal the best total when every team has 0,
+		// and that is a tie anyway.
+		int best = spot1totalScore;
+		if (spot2totalScore > best)
+		{
+			best = spot2totalScore;
+		}
+		if (spot3totalScore > best)
+		{
+			best = spot3totalScore;
+		}
+		if (spot4totalScore > best)
+		{
+			best = spot4totalScore;
+		}
+		int leaders = 0;
+		if (spot1totalScore == best)
+		{
+			leaders++;
+		}
+		if (spot2totalScore == best)
+		{
+			leaders++;
+		}
+		if (spot3totalScore == best)
+		{
+			leaders++;
+		}
+		if (spot4totalScore == best)
+		{
+			leaders++;
+		}
+		if (leaders > 1)
+		{
+			GLOBAL.duell = true;
+			duellPoster.SetActiveRecursively(true);
+		}
+		else
+		{
+			GLOBAL.gameFinished = true;
+			winnerPoster.SetActiveRecursively(true);
+			winnerPosterGUI.enabled = true;
+		}
+	}
+
+	/// <summary>
+	/// Starts the match again: the scene is loaded anew and Start resets the match state.
+	/// </summary>
+	public virtual IEnumerator replayGame ()
+	{
+		AsyncOperation async = Application.LoadLevelAsync("PlayStandard");
+		yield return async;
+	}
+
+	/// <summary>
+	/// Shows the damage overlay for five seconds; Update fades it in and out.
+	/// </summary>
+	public virtual IEnumerator showPlayerDamage ()
+	{
+		damageStatus = true;
+		yield return new WaitForSeconds(5f);
+		damageStatus = false;
+	}
+
+	/// <summary>
+	/// Moves the training tutorial on: "overline" from phase 2 to 3 (the curl prompt shows as the
+	/// stone is released), "curl" from phase 3 to 4, after which the prompt closes. The phase is
+	/// changed at once, so the later starts that Update makes every frame find nothing to do.
+	/// </summary>
+	public virtual IEnumerator TutorialControl (string step)
+	{
+		if (step == "overline" && GLOBAL.tutorialPhase == 2)
+		{
+			GLOBAL.tutorialPhase = 3;
+			tutorialPromtText.text = "immediately after release use a\ntwo finger slide to add rotation\nto the stone.\n\nTry several stones and\nperform a rotation.";
+			tutorialImageHolder.texture = tutorialImage[3];
+		}
+		if (step == "curl" && GLOBAL.tutorialPhase == 3)
+		{
+			GLOBAL.tutorialPhase = 4;
+			yield return new WaitForSeconds(3f);
+			tutorialPromtBox.SetActiveRecursively(false);
+		}
+	}
+
+	/// <summary>
+	/// Puts a new stone of the given type behind the release line for the active team, and arms
+	/// the per-stone state for it. "spycam" and "mini" are standard stones with the camera riding
+	/// on them or at half size; extra size/weight makes the stone half as big again and twice as
+	/// heavy, as CrackedStone does for its pieces.
+	/// </summary>
+	public virtual void NewStone (string stoneType)
+	{
+		GameObject stonePrefab = standardStone;
+		if (stoneType == "burning")
+		{
+			stonePrefab = burningStone;
+		}
+		if (stoneType == "explosive")
+		{
+			stonePrefab = explosiveStone;
+		}
+		if (stoneType == "elevating")
+		{
+			stonePrefab = elevatingStone;
+		}
+		if (stoneType == "love")
+		{
+			stonePrefab = loveStone;
+		}
+		if (stoneType == "wall")
+		{
+			stonePrefab = wallStone;
+		}
+		if (stoneType == "clone")
+		{
+			stonePrefab = cloneStone;
+		}
+		GLOBAL.spycam = (stoneType == "spycam");
+		GLOBAL.miniStatus = (stoneType == "mini");
+		GameObject newStone = Instantiate(stonePrefab, new Vector3(0f, 0f, 0f), Quaternion.identity) as GameObject;
+		if (GLOBAL.extraSizeWeight)
+		{
+			newStone.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+			newStone.rigidbody.mass = newStone.rigidbody.mass * 2f;
+		}
+		if (GLOBAL.miniStatus)
+		{
+			newStone.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+		}
+		newStone.tag = "ActiveStone";
+		StoneOwner stoneOwn = (StoneOwner)newStone.GetComponent(typeof(StoneOwner));
+		stoneOwn.stoneOwnerTeam = GLOBAL.activeTeam;
+		GLOBAL.activeStone = newStone;
+		GLOBAL.activeStoneType = stoneType;
+		// Flags a previous stone may have left set: a fault before the line, an unlanded
+		// levitating stone or an unexploded explosive one would otherwise hold up this stone.
+		GLOBAL.overLine = false;
+		GLOBAL.elevation = false;
+		GLOBAL.explosion = false;
+		GLOBAL.didHitOpponentStone = false;
+		GLOBAL.faultActivated = false;
+		GLOBAL.activeTakeOutStone = null;
+		activeStatus = true;
+		calcStatus = true;
+		motionStatus = true;
+		animStatus = true;
+		animStatusHelp = true;
+		curlStatus = false;
+		curlInputEnd = false;
+		curlRotation = 0f;
+		// The hog marker loops once started, and it starts again only when it has stopped.
+		hogMarker.animation.Stop();
+		stoneInPlay = true;
+		GLOBAL.currentStonesPlayed++;
+		PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1f);
+	}
+
+	/// <summary>
+	/// Hands the turn to the AI player on this object, which reads the sheet, takes a stone through
+	/// NewStone and throws it.
+	/// </summary>
+	public virtual void NewStoneAI ()
+	{
+		AIPlayerHangar aiPlayer = (AIPlayerHangar)GetComponent(typeof(AIPlayerHangar));
+		aiPlayer.StartCoroutine_Auto(aiPlayer.CheckFieldAI());
+	}
+
+	/// <summary>
+	/// Marks the active team's gadget stone as used, so the gadget menu stays closed to it.
+	/// </summary>
+	public virtual void SetGadgetStoneStatus ()
+	{
+		if (GLOBAL.activeTeam == "T1")
+		{
+			usedSpecialStoneAce = true;
+		}
+		if (GLOBAL.activeTeam == "T2")
+		{
+			usedSpecialStoneCharlie = true;
+		}
+		if (GLOBAL.activeTeam == "T3")
+		{
+			usedSpecialStoneDuff = true;
+		}
+		if (GLOBAL.activeTeam == "T4")
+		{
+			usedSpecialStoneBaker = true;
+		}
+	}
+
+	/// <summary>
+	/// The AI's press of the gadget button: fires the active stone's gadget in its phase, as
+	/// Update does for a player's tap.
+	/// </summary>
+	public virtual void ActivateStoneFunctionAI ()
+	{
+		if (GLOBAL.activeStone != null && GLOBAL.activeStone.tag == "ActiveStone")
+		{
+			if (GLOBAL.activeStoneType == "explosive" && !GLOBAL.overLine)
+			{
+				ExplosiveStone explosiveStone = (ExplosiveStone)GLOBAL.activeStone.GetComponent(typeof(ExplosiveStone));
+				explosiveStone.StartCoroutine_Auto(explosiveStone.ExplodeStone());
+				StoneFunctionButton.enabled = false;
+			}
+			if (GLOBAL.activeStoneType == "elevating" && GLOBAL.overLine == true && GLOBAL.elevation == true)
+			{
+				LevitateStone levitateStone = (LevitateStone)GLOBAL.activeStone.GetComponent(typeof(LevitateStone));
+				levitateStone.LandStone();
+				StoneFunctionButton.enabled = false;
+			}
+			if (GLOBAL.activeStoneType == "love" && GLOBAL.overLine == true)
+			{
+				LoveStone loveStone = (LoveStone)GLOBAL.activeStone.GetComponent(typeof(LoveStone));
+				loveStone.StartCoroutine_Auto(loveStone.SendLoveStone());
+				StoneFunctionButton.enabled = false;
+			}
+			if (GLOBAL.activeStoneType == "wall" && GLOBAL.overLine == true)
+			{
+				WallStone wallStone = (WallStone)GLOBAL.activeStone.GetComponent(typeof(WallStone));
+				wallStone.BuildWallStone();
+				StoneFunctionButton.enabled = false;
+			}
+			if (GLOBAL.activeStoneType == "clone" && GLOBAL.overLine == true)
+			{
+				ci cloneStone = (ci)GLOBAL.activeStone.GetComponent(typeof(ci));
+				cloneStone.CloneStone();
+				StoneFunctionButton.enabled = false;
+			}
 		}
 	}
 }

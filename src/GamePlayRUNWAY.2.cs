@@ -585,4 +585,61 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		if (Input.deviceOrientation == DeviceOrientation.LandscapeRight)
 			iPadOriantation = "right";
 	}
+
+	/// <summary>
+	/// Opens the rounds menu; its confirm buttons choose how many ends are played.
+	/// </summary>
+	public virtual void RoundsSelector()
+	{
+		selectRoundsPoster.SetActiveRecursively(true);
+	}
+
+	/// <summary>
+	/// Opens the stone menu for the active team: its stone on the standard stone button and its
+	/// bonus points, which the bonus menu reads back to price its items.
+	/// </summary>
+	public virtual void NewStoneSelector()
+	{
+		stoneInPlay = false;
+		selectNewStonePoster.SetActiveRecursively(true);
+		selectNewStonePoster.guiTexture.enabled = true;
+		if (GLOBAL.activeTeam == "T1")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneAceIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT1.ToString();
+		}
+		if (GLOBAL.activeTeam == "T2")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneCharlieIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT2.ToString();
+		}
+		if (GLOBAL.activeTeam == "T3")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneDuffIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT3.ToString();
+		}
+		if (GLOBAL.activeTeam == "T4")
+		{
+			selectNewStoneStandard.texture = GLOBAL.newStoneBakerIcon;
+			BonusEquipmentPoints.text = GLOBAL.scoreBonusT4.ToString();
+		}
+		BonusGadgetPoints.text = BonusEquipmentPoints.text;
+	}
+
+	/// <summary>
+	/// Moves the scoreboard's round marker: plays its clip of that name and shows the round's
+	/// number.
+	/// </summary>
+	public virtual void ChangeRoundMarker(string marker, float round)
+	{
+		roundMarker.animation.Play(marker);
+		if (round == 1) roundMarker.set1();
+		if (round == 2) roundMarker.set2();
+		if (round == 3) roundMarker.set3();
+		if (round == 4) roundMarker.set4();
+		if (round == 5) roundMarker.set5();
+		if (round == 6) roundMarker.set6();
+		if (round == 7) roundMarker.set7();
+		if (round == 8) roundMarker.set8();
+	}
 }

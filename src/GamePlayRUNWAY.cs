@@ -1,8 +1,250 @@
 using UnityEngine;
 using UnityScript.Lang;
+using System.Collections;
 
 public partial class GamePlayRUNWAY : MonoBehaviour
 {
+    //sheet, cameras and stones
+    public GameObject mainCamera;
+    public Camera overviewCamera;
+    public GameObject HouseCenter;
+    public Transform HOGLINE;
+    public GameObject ComeAroundChecker;
+    public GameObject iceReflection;
+    public GameObject ScoreBoard;
+    public ScoreBoardMarker roundMarker;
+    public GameObject JUMP;
+    public GameObject RailGuardLeft;
+    public GameObject RailGuardRight;
+    public GameObject brush;
+    public GameObject sparks;
+    public GameObject standardStone;
+    public GameObject burningStone;
+    public GameObject explosiveStone;
+    public GameObject elevatingStone;
+    public GameObject loveStone;
+    public GameObject wallStone;
+    public GameObject cloneStone;
+    // Camera easing rate towards the overview; 0 would leave the camera where it is.
+    public float smooth = 3.0f;
+    // Written by AIPlayerRunway for its throws.
+    public float curlRotation;
+
+    //posters and menus
+    public GameObject HelpPoster;
+    public GameObject registerUserMenu;
+    public GameObject selectRoundsPoster;
+    public GameObject selectNewStonePoster;
+    public GameObject BonusEquipmentPoster;
+    public GameObject gadgetStoneSelector;
+    public GameObject scorePoster;
+    public GameObject duellPoster;
+    public GameObject winnerPoster;
+    public GameObject winnerSuitcase;
+    public GameObject suitcase;
+    public GameObject goldLight;
+    public GameObject ShowAchievementsNotification;
+    public GameObject downloadFullButton;
+    public GameObject tutorialButton;
+    public GameObject tutorialPromtBox;
+    public GameObject binocularsObject;
+    public GameObject hogMarker;
+    public GameObject forceMeter;
+    public GameObject forceMeterFill;
+    public GameObject blood;
+    public GameObject teamOneScoreGlow;
+    public GameObject teamTwoScoreGlow;
+    public GameObject teamThreeScoreGlow;
+    public GameObject teamFourScoreGlow;
+    public GameObject teamAIScoreGlow;
+
+    //buttons and images
+    public GUITexture StoneFunctionButton;
+    public GUITexture BonusButton;
+    public GUITexture StartMenuButton;
+    public GUITexture helpButton;
+    public GUITexture brushButton;
+    public GUITexture binoculars;
+    public GUITexture binocularsSHADE;
+    public GUITexture crossHair;
+    public GUITexture showAchievementsButton;
+    public GUITexture scoreEndButton;
+    public GUITexture scorePosterButton;
+    public GUITexture winnerPosterGUI;
+    public GUITexture winnerPosterReply;
+    public GUITexture HELP;
+    public GUITexture GLOSSARY;
+    public GUITexture HEAVY;
+    public GUITexture hammerReminder;
+    public GUITexture warningStripeOne;
+    public GUITexture warningStripeTwo;
+    public GUITexture tutorialImageHolder;
+    public GUITexture confirm1;
+    public GUITexture confirm2;
+    public GUITexture confirm3;
+    public GUITexture confirm4;
+    public GUITexture confirm5;
+    public GUITexture confirm6;
+    public GUITexture confirm7;
+    public GUITexture confirm8;
+    public GUITexture selectNewStoneStandard;
+    public GUITexture selectNewStoneSpecial;
+    public GUITexture selectNewStoneGadget1;
+    public GUITexture selectNewStoneGadget2;
+    public GUITexture selectNewStoneGadget3;
+    public GUITexture selectNewStoneGadget4;
+    public GUITexture selectNewStoneGadget5;
+    public GUITexture selectNewStoneGadget6;
+    public GUITexture selectNewStoneGadget7;
+    public GUITexture selectNewStoneGadget8;
+    public GUITexture selectNewStoneGadget9;
+    public GUITexture selectSafeRailGuards;
+    public GUITexture selectExtraSizeWeight;
+    public GUITexture selectExtraCurl;
+    public GUITexture selectLockHatch;
+    public GUITexture teamOneIcon;
+    public GUITexture teamTwoIcon;
+    public GUITexture teamThreeIcon;
+    public GUITexture teamFourIcon;
+    public GUITexture teamAIIcon;
+    public GUITexture ScoreBoardSpot1;
+    public GUITexture ScoreBoardSpot2;
+    public GUITexture ScoreBoardSpot3;
+    public GUITexture ScoreBoardSpot4;
+    public GUITexture HammerSpot1;
+    public GUITexture HammerSpot2;
+    public GUITexture HammerSpot3;
+    public GUITexture HammerSpot4;
+
+    //texts
+    public GUIText BonusEquipmentPoints;
+    public GUIText BonusGadgetPoints;
+    public GUIText GuiBonusT1;
+    public GUIText GuiBonusT2;
+    public GUIText GuiBonusT3;
+    public GUIText GuiBonusT4;
+    public GUIText GuiBonusAI;
+    public GUIText GuiNameT1;
+    public GUIText GuiNameT2;
+    public GUIText GuiNameT3;
+    public GUIText GuiNameT4;
+    public GUIText distanceGuiText;
+    public GUIText selectStoneCount;
+    public GUIText selectRoundsTime;
+    public GUIText tiltText;
+    public GUIText tutorialPromtText;
+    public GUIText ScorePosterDistance;
+    public GUIText ScorePosterGlossary;
+    // One scoreboard cell per end, eight ends.
+    public GUIText[] spot1;
+    public GUIText[] spot2;
+    public GUIText[] spot3;
+    public GUIText[] spot4;
+    public GUIText spot1total;
+    public GUIText spot2total;
+    public GUIText spot3total;
+    public GUIText spot4total;
+    public Font distanceFont;
+    public Font distanceFontSmall;
+    public Material distanceMaterial;
+    public Material distanceMaterialSmall;
+
+    //textures, sounds and colours
+    public Texture2D bonusActiveRailGuard;
+    public Texture2D bonusActiveExtraSizeWeight;
+    public Texture2D bonusActiveExtraCurl;
+    public Texture2D bonusActiveLockHatch;
+    public Texture2D brushON;
+    public Texture2D brushOFF;
+    public Texture2D helpButtonON;
+    public Texture2D helpButtonOFF;
+    public Texture2D hogFault;
+    public Texture2D SwipeCurl;
+    public Texture2D TiltTurn;
+    public Texture2D tutorialButtonON;
+    public Texture2D tutorialButtonOFF;
+    public Texture2D teamOneSpot;
+    public Texture2D teamTwoSpot;
+    public Texture2D teamThreeSpot;
+    public Texture2D teamFourSpot;
+    public Texture2D teamAISpot;
+    public Texture2D biterTex;
+    public Texture2D buttonTex;
+    public Texture2D takeoutTex;
+    public Texture2D takeoutDoubleTex;
+    public Texture2D takeoutTrippleTex;
+    public Texture2D comeAroundTex;
+    // Indexed by the team's stored logo number.
+    public Texture2D[] PlayerOneIcon;
+    public Texture2D[] PlayerTwoIcon;
+    public Texture2D[] PlayerThreeIcon;
+    public Texture2D[] PlayerFourIcon;
+    public Texture2D[] newStoneAce;
+    public Texture2D[] newStoneCharlie;
+    public Texture2D[] newStoneDuff;
+    public Texture2D[] newStoneBaker;
+    // One image per tutorial phase.
+    public Texture2D[] tutorialImage;
+    public AudioClip bonusMusicOne;
+    public AudioClip bonusMusicTwo;
+    public AudioClip bonusMusicThree;
+    public AudioClip bonusMusicFour;
+    public AudioClip bonusMusicFive;
+    public AudioClip bonusMusicSix;
+    public Color teamOneColor;
+    public Color teamTwoColor;
+    public Color teamThreeColor;
+    public Color teamFourColor;
+    public Color teamAIColor;
+    public Color touchMarkerCool;
+    public Color touchMarkerWarm;
+
+    //device and camera state
+    private string deviceModel = "";
+    private string deviceGeneration = "";
+    private string iPadOriantation = "";
+    private Camera activeCamera;
+    private float mainCamRotationAngle;
+    private bool camPosPreset2;
+    private bool binocularStatus;
+
+    //teams, turns and score
+    private UnityScript.Lang.Array arrTeams;
+    private int teamCount;
+    private int lastActiveTeam;
+    private int roundCount;
+    private int trainingStoneCount;
+    private int spot1totalScore;
+    private int spot2totalScore;
+    private int spot3totalScore;
+    private int spot4totalScore;
+    private int UsedStonesAce;
+    private int UsedStonesCharlie;
+    private int UsedStonesDuff;
+    private int UsedStonesBaker;
+    private bool usedSpecialStoneAce;
+    private bool usedSpecialStoneCharlie;
+    private bool usedSpecialStoneDuff;
+    private bool usedSpecialStoneBaker;
+    private bool suitcaseOpen;
+    private bool damageStatus;
+
+    //stone in play, set again for every stone by NewStone
+    private bool stoneInPlay;
+    private bool activeStatus = true;
+    private bool calcStatus = true;
+    private bool motionStatus = true;
+    private bool animStatus = true;
+    private bool animStatusHelp = true;
+    private bool curlStatus;
+    private bool curlInputEnd;
+    private bool radioControl;
+    private float lastCurlRotation;
+    private float zVelocity;
+    private float angularVelo;
+    private float brushingEffect;
+    private Vector3 tilt;
+
     /// <summary>
     /// Color is a struct, so a channel cannot be assigned on a property such as guiTexture.color.
     /// This returns a modified copy for the caller to assign back.
@@ -1435,6 +1677,239 @@ public partial class GamePlayRUNWAY : MonoBehaviour
                 Color blackAlpha = blood.guiTexture.color;  
                 blackAlpha.a = blood.guiTexture.color.a - 0.005f; 
                 blood.guiTexture.color = blackAlpha;}
+        }
+    }
+
+    /// <summary>
+    /// Scores the finished end as curling does: the team of the stone nearest the house centre
+    /// gets a point for each of its stones nearer than every other team's best. Only stones in the
+    /// house (within 4.769, where calcScore stops giving points) count. Spot N is the team
+    /// arrTeams[N - 1] (see Start); its cell for this end and its total are written, and the
+    /// score-end button then leads to EndSummary.
+    /// </summary>
+    public virtual IEnumerator countEndScore(int ends)
+    {
+        GameObject[] stones = GameObject.FindGameObjectsWithTag("InactiveStone");
+        string[] owner = new string[stones.Length];
+        float[] distance = new float[stones.Length];
+        string shotTeam = "";
+        float shotDistance = 4.769f;
+        for (int i = 0; i < stones.Length; i++) {
+            owner[i] = ((StoneOwner) stones[i].GetComponent(typeof(StoneOwner))).stoneOwnerTeam;
+            distance[i] = Vector3.Distance(HouseCenter.transform.position, stones[i].transform.position);
+            if (distance[i] < shotDistance) { shotDistance = distance[i]; shotTeam = owner[i]; }
+        }
+        float otherDistance = 4.769f;
+        for (int i = 0; i < stones.Length; i++)
+            if (owner[i] != shotTeam && distance[i] < otherDistance) otherDistance = distance[i];
+        int shotPoints = 0;
+        for (int i = 0; i < stones.Length; i++)
+            if (owner[i] == shotTeam && distance[i] < otherDistance) shotPoints = shotPoints + 1;
+        int[] endScore = new int[4];
+        for (int t = 0; t < teamCount; t++)
+            if ((string) arrTeams[t] == shotTeam) endScore[t] = shotPoints;
+        spot1[ends - 1].text = endScore[0].ToString();
+        spot2[ends - 1].text = endScore[1].ToString();
+        spot3[ends - 1].text = endScore[2].ToString();
+        spot4[ends - 1].text = endScore[3].ToString();
+        spot1[ends - 1].enabled = true;
+        spot2[ends - 1].enabled = true;
+        if (teamCount == 3) spot3[ends - 1].enabled = true;
+        if (teamCount == 4) {
+            spot3[ends - 1].enabled = true;
+            spot4[ends - 1].enabled = true;}
+        spot1totalScore = spot1totalScore + endScore[0];
+        spot2totalScore = spot2totalScore + endScore[1];
+        spot3totalScore = spot3totalScore + endScore[2];
+        spot4totalScore = spot4totalScore + endScore[3];
+        spot1total.text = spot1totalScore.ToString();
+        spot2total.text = spot2totalScore.ToString();
+        spot3total.text = spot3totalScore.ToString();
+        spot4total.text = spot4totalScore.ToString();
+        scoreEndButton.enabled = true;
+        yield break;
+    }
+
+    /// <summary>
+    /// Closes an end on the score-end button. Before the last scoreboard end (8) it clears the
+    /// sheet, gives every team its stones and gadget stone again and starts the next end. After it
+    /// the game counts as played and shows the winner poster, or the duel poster when the best
+    /// total is shared; both lead to replayGame.
+    /// </summary>
+    public virtual void EndSummary(int ends)
+    {
+        scoreEndButton.enabled = false;
+        if (ends < 8) {
+            // The stones are retagged as well, because Destroy acts only at the end of the frame
+            // and the AI reads the sheet at once.
+            GameObject[] stones = GameObject.FindGameObjectsWithTag("InactiveStone");
+            for (int i = 0; i < stones.Length; i++) {
+                stones[i].tag = "Untagged";
+                Destroy(stones[i]);
+            }
+            UsedStonesAce = 0;
+            UsedStonesCharlie = 0;
+            UsedStonesDuff = 0;
+            UsedStonesBaker = 0;
+            usedSpecialStoneAce = false;
+            usedSpecialStoneCharlie = false;
+            usedSpecialStoneDuff = false;
+            usedSpecialStoneBaker = false;
+            string[] markers = {"one", "two", "three", "four", "five", "six", "seven", "eight"};
+            ChangeRoundMarker(markers[ends], ends + 1);
+            if (GLOBAL.activeTeam == "AI")
+                NewStoneAI();
+            else NewStoneSelector ();
+        }
+        else {
+            PlayerPrefs.SetFloat("totalGamesPlayed", PlayerPrefs.GetFloat("totalGamesPlayed") + 1);
+            int[] totals = {spot1totalScore, spot2totalScore, spot3totalScore, spot4totalScore};
+            int best = -1;
+            int leaders = 0;
+            for (int i = 0; i < teamCount; i++) {
+                if (totals[i] > best) { best = totals[i]; leaders = 1; }
+                else if (totals[i] == best) leaders = leaders + 1;
+            }
+            if (leaders > 1) {
+                GLOBAL.duell = true;
+                duellPoster.SetActiveRecursively(true);
+            }
+            else {
+                GLOBAL.gameFinished = true;
+                winnerPoster.SetActiveRecursively(true);
+                winnerPosterGUI.enabled = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Starts the match again: the runway scene is loaded anew and its Start resets the match.
+    /// </summary>
+    public virtual IEnumerator replayGame()
+    {
+        AsyncOperation async = Application.LoadLevelAsync("PlayRunway");
+        yield return async;
+    }
+
+    /// <summary>
+    /// Shows the damage overlay for five seconds; Update fades it in and out.
+    /// </summary>
+    public virtual IEnumerator showPlayerDamage()
+    {
+        damageStatus = true;
+        yield return new WaitForSeconds(5);
+        damageStatus = false;
+    }
+
+    /// <summary>
+    /// Moves the training tutorial on: "overline" from phase 2 to 3, showing the curl prompt as
+    /// the stone is released, and "curl" from phase 3 to 4, the end, which closes the prompt. The
+    /// phase changes at once, so the starts Update makes on later frames find nothing to do.
+    /// </summary>
+    public virtual IEnumerator TutorialControl(string step)
+    {
+        if (step == "overline" && GLOBAL.tutorialPhase == 2) {
+            GLOBAL.tutorialPhase = 3;
+            tutorialPromtText.text = "immediately after release use a\ntwo finger slide to add rotation\nto the stone.\n\nTry several stones and\nperform a rotation.";
+            tutorialImageHolder.texture = tutorialImage[3];
+        }
+        if (step == "curl" && GLOBAL.tutorialPhase == 3) {
+            GLOBAL.tutorialPhase = 4;
+            tutorialPromtBox.SetActiveRecursively(false);
+        }
+        yield break;
+    }
+
+    /// <summary>
+    /// Puts a stone of the given type behind the release line (z 5) for the active team and sets
+    /// up the per-stone state for it. "spycam" and "mini" are standard stones: the camera rides on
+    /// the first, the second is half size and drifts. Extra size/weight makes the stone half as
+    /// big again and twice as heavy, as CrackedStone makes the pieces it leaves.
+    /// </summary>
+    public virtual void NewStone(string stoneType)
+    {
+        GameObject stonePrefab = standardStone;
+        if (stoneType == "burning") stonePrefab = burningStone;
+        if (stoneType == "explosive") stonePrefab = explosiveStone;
+        if (stoneType == "elevating") stonePrefab = elevatingStone;
+        if (stoneType == "love") stonePrefab = loveStone;
+        if (stoneType == "wall") stonePrefab = wallStone;
+        if (stoneType == "clone") stonePrefab = cloneStone;
+        GLOBAL.spycam = stoneType == "spycam";
+        GLOBAL.miniStatus = stoneType == "mini";
+        GameObject stone = (GameObject) Instantiate(stonePrefab, new Vector3(0, 0, 0), Quaternion.identity);
+        if (GLOBAL.extraSizeWeight == true) {
+            stone.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+            stone.rigidbody.mass = stone.rigidbody.mass * 2;
+        }
+        if (GLOBAL.miniStatus == true) stone.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
+        stone.tag = "ActiveStone";
+        StoneOwner stoneOwn = (StoneOwner) stone.GetComponent(typeof(StoneOwner));
+        stoneOwn.stoneOwnerTeam = GLOBAL.activeTeam;
+        GLOBAL.activeStone = stone;
+        GLOBAL.activeStoneType = stoneType;
+        // A stone that went out before the line, elevated or unexploded leaves these set, and they
+        // would hold up this one.
+        GLOBAL.overLine = false;
+        GLOBAL.elevation = false;
+        GLOBAL.explosion = false;
+        GLOBAL.didHitOpponentStone = false;
+        GLOBAL.faultActivated = false;
+        activeStatus = true;
+        calcStatus = true;
+        motionStatus = true;
+        animStatus = true;
+        animStatusHelp = true;
+        curlStatus = false;
+        curlInputEnd = false;
+        curlRotation = 0;
+        stoneInPlay = true;
+        GLOBAL.currentStonesPlayed = GLOBAL.currentStonesPlayed + 1;
+        PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1);
+    }
+
+    /// <summary>
+    /// Hands the turn to the AI player on this object, which reads the sheet, takes its stone
+    /// through NewStone and throws it.
+    /// </summary>
+    public virtual void NewStoneAI()
+    {
+        AIPlayerRunway aiPlayer = (AIPlayerRunway) GetComponent(typeof(AIPlayerRunway));
+        aiPlayer.StartCoroutine(aiPlayer.CheckFieldAI());
+    }
+
+    /// <summary>
+    /// Marks the active team's gadget stone as used, so the gadget menu stays closed to it until
+    /// the next end.
+    /// </summary>
+    public virtual void SetGadgetStoneStatus()
+    {
+        if (GLOBAL.activeTeam == "T1") usedSpecialStoneAce = true;
+        if (GLOBAL.activeTeam == "T2") usedSpecialStoneCharlie = true;
+        if (GLOBAL.activeTeam == "T3") usedSpecialStoneDuff = true;
+        if (GLOBAL.activeTeam == "T4") usedSpecialStoneBaker = true;
+    }
+
+    /// <summary>
+    /// The AI's press of the gadget button: fires the active stone's gadget by the rules of a
+    /// player's tap in Update. The AI throws only these three gadget stones.
+    /// </summary>
+    public virtual void ActivateStoneFunctionAI()
+    {
+        if (GLOBAL.activeStoneType == "explosive" && !GLOBAL.overLine) {
+            ExplosiveStone exploder = (ExplosiveStone) GLOBAL.activeStone.GetComponent(typeof(ExplosiveStone));
+            exploder.StartCoroutine(exploder.ExplodeStone());
+            StoneFunctionButton.enabled = false;
+        }
+        if (GLOBAL.activeStoneType == "love" && GLOBAL.overLine == true) {
+            LoveStone loev = (LoveStone) GLOBAL.activeStone.GetComponent(typeof(LoveStone));
+            loev.StartCoroutine(loev.SendLoveStone ());
+            StoneFunctionButton.enabled = false;
+        }
+        if (GLOBAL.activeStoneType == "wall" && GLOBAL.overLine == true) {
+            WallStone wall = (WallStone) GLOBAL.activeStone.GetComponent(typeof(WallStone));
+            wall.BuildWallStone ();
+            StoneFunctionButton.enabled = false;
         }
     }
 }
