@@ -7,7 +7,7 @@ public partial class Host
 {
 	public static readonly string[] SceneOrder = { "Title", "Airbase", "PlayStandard", "PlayRunway", "Aircraft", "AircraftBowling" };
 
-	static readonly Action<Host>[] Scenes = { Title, Airbase, PlayStandard, PlayRunway };
+	static readonly Action<Host>[] Scenes = { Title, Airbase, PlayStandard, PlayRunway, Aircraft, AircraftBowling };
 
 	static void Title(Host h)
 	{
@@ -50,6 +50,17 @@ public partial class Host
 		for (int i = 0; i < stones.Length; i++)
 			// The burning stone's name must start with "Burning": the other stones test it.
 			controller.GetType().GetField(stones[i]).SetValue(controller, Stone(i == 1 ? "BurningStone" : stones[i], scripts[i], stoneMass));
+		// The shattered stone the stone scripts put in a crashed stone's place: four bits and the handle fly apart.
+		var cracked = Prefab("crackedStone", typeof(CrackedStone));
+		foreach (var bit in new[] { "bit1", "bit2", "bit3", "bit4", "handle" })
+		{
+			var part = new GameObject(bit);
+			part.AddComponent<crackBit>();
+			part.AddComponent<SphereCollider>().radius = 0.2f;
+			part.transform.SetParent(cracked.transform, false);
+			typeof(CrackedStone).GetField(bit).SetValue(cracked.GetComponent<CrackedStone>(), part.AddComponent<Rigidbody>());
+		}
+		Engine.MakeAsset(cracked);
 		Child("selectRoundsPoster", "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "selectStoneCount", "selectRoundsTime");
 		Child("selectNewStonePoster", "selectNewStoneStandard", "selectNewStoneSpecial", "BonusButton");
 		Child("gadgetStoneSelector", "selectNewStoneGadget1", "selectNewStoneGadget2", "selectNewStoneGadget3", "selectNewStoneGadget4", "selectNewStoneGadget5", "selectNewStoneGadget6", "selectNewStoneGadget7", "selectNewStoneGadget8", "selectNewStoneGadget9", "BonusGadgetPoints");
@@ -60,8 +71,17 @@ public partial class Host
 		Child("tutorialPromtBox", "tutorialPromtText", "tutorialImageHolder");
 		foreach (var n in new[] { "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "BonusButton", "blood" })
 			Obj(n).guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0f);
-		foreach (var n in new[] { "scoreEndButton", "scorePosterButton", "winnerPosterGUI", "StoneFunctionButton", "HELP", "GLOSSARY", "HEAVY", "hammerReminder", "hogMarker" })
+		foreach (var n in new[] { "scoreEndButton", "scorePosterButton", "winnerPosterGUI", "StoneFunctionButton", "HELP", "GLOSSARY", "HEAVY", "hammerReminder", "hogMarker",
+			"ScoreBoardSpot1", "ScoreBoardSpot2", "ScoreBoardSpot3", "ScoreBoardSpot4", "HammerSpot1", "HammerSpot2", "HammerSpot3", "HammerSpot4" })
 			Obj(n).guiTexture.enabled = false;
+		// The scoreboard shows the rows of the teams playing and the cells of the ends played: the controller switches them on.
+		for (int row = 1; row <= 4; row++)
+		{
+			Obj("spot" + row + "total").guiText.enabled = false;
+			for (int cell = 0; cell < 10; cell++) Obj("spot" + row + "_" + cell).guiText.enabled = false;
+		}
+		// The brush button is the lower part of the overview strip, where a finger sweeps.
+		Obj("brushButton").guiTexture.pixelInset = new Rect(0, 0, 256, 200);
 		foreach (var n in new[] { "selectRoundsPoster", "selectNewStonePoster", "gadgetStoneSelector", "BonusEquipmentPoster", "scorePoster", "winnerPoster", "winnerSuitcase", "tutorialPromtBox" })
 			SetActive(n, false);
 		Inactive("duellPoster", "HelpPoster", "tutorialButton", "ComeAroundChecker", "teamOneScoreGlow", "teamTwoScoreGlow", "teamThreeScoreGlow", "teamFourScoreGlow", "teamAIScoreGlow");
@@ -71,6 +91,9 @@ public partial class Host
 	{
 		h.Sheet(h.Script<GAMEPLAY>("GAMEPLAY"), 1.5f);
 		h.Script<AIPlayerHangar>("GAMEPLAY");
+		h.Script<targetGenerator>("targetGenerator");
+		h.Prefab("Target", typeof(target), typeof(SphereCollider)).GetComponent<SphereCollider>().radius = 1f;
+		h.Script<Jump>("JUMP");
 		Physics.slidingFriction = 0.5f;
 		h.Obj("HouseCenter").transform.position = new Vector3(0, 0, 31.5f);
 		h.Obj("HOGLINE").transform.position = new Vector3(0, 0, 20.07f);

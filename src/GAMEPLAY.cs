@@ -2366,6 +2366,12 @@ public partial class GAMEPLAY : MonoBehaviour
 				brushButton.audio.loop = false;
 				brushButton.audio.Pause();
 				brush.renderer.material.mainTexture = brushOFF;
+				// A drag that ends with the stone still held behind the line is the tutorial's
+				// step of dragging the stone around.
+				if (PlayerPrefs.GetFloat("Tutorial") == 1f && GLOBAL.tutorialPhase == 1 && GLOBAL.trainingModus == true && activeStatus == true && GLOBAL.initTouchRound == true)
+				{
+					StartCoroutine_Auto(TutorialControl("drag"));
+				}
 			}
 		}
 		// Blood overlay: while damaged it fades in by 0.01 a frame until alpha reaches about 0.25,
@@ -3007,12 +3013,27 @@ public partial class GAMEPLAY : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the training tutorial on: "overline" from phase 2 to 3 (the curl prompt shows as the
-	/// stone is released), "curl" from phase 3 to 4, after which the prompt closes. The phase is
-	/// changed at once, so the later starts that Update makes every frame find nothing to do.
+	/// Moves the training tutorial on: "standard" from phase 0 to 1 (a standard stone is chosen),
+	/// "drag" from phase 1 to 2 (the stone was dragged and is still behind the line), "overline"
+	/// from phase 2 to 3 (the curl prompt shows as the stone is released), "curl" from phase 3 to
+	/// 4, after which the prompt closes. The phase is changed at once, so the later starts that
+	/// Update makes every frame find nothing to do.
 	/// </summary>
 	public virtual IEnumerator TutorialControl (string step)
 	{
+		if (step == "standard" && GLOBAL.tutorialPhase == 0)
+		{
+			GLOBAL.tutorialPhase = 1;
+			tutorialPromtText.text = "GREAT!\nNow drag the stone slowly\naround behinde the line in\nfront of you and feel how the\nstone behaves.";
+			tutorialImageHolder.texture = tutorialImage[1];
+		}
+		if (step == "drag" && GLOBAL.tutorialPhase == 1)
+		{
+			GLOBAL.tutorialPhase = 2;
+			tutorialPromtBox.transform.localPosition = WithX(tutorialPromtBox.transform.localPosition, 0.85f);
+			tutorialPromtText.text = "Good! Get a new stone if its lost.\n\nNow drag forward in a loong slide.\nThe stone will be released when\nyou pass the blue line.";
+			tutorialImageHolder.texture = tutorialImage[2];
+		}
 		if (step == "overline" && GLOBAL.tutorialPhase == 2)
 		{
 			GLOBAL.tutorialPhase = 3;
@@ -3098,6 +3119,11 @@ public partial class GAMEPLAY : MonoBehaviour
 		stoneInPlay = true;
 		GLOBAL.currentStonesPlayed++;
 		PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1f);
+		// Choosing a standard stone is the tutorial's first step.
+		if (stoneType == "standard" && PlayerPrefs.GetFloat("Tutorial") == 1f && GLOBAL.tutorialPhase == 0 && GLOBAL.trainingModus == true)
+		{
+			StartCoroutine_Auto(TutorialControl("standard"));
+		}
 	}
 
 	/// <summary>

@@ -643,6 +643,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						if ((string)GLOBAL.duellTeams[1] == "T4") sortScores.Push(team4TotalScore);
 						
 						sortTeams.Push(GLOBAL.duellTeams[2]);
+						if ((string)GLOBAL.duellTeams[2] == "AI") sortScores.Push(teamAITotalScore);
 						if ((string)GLOBAL.duellTeams[2] == "T1") sortScores.Push(team1TotalScore);
 						if ((string)GLOBAL.duellTeams[2] == "T2") sortScores.Push(team2TotalScore);
 						if ((string)GLOBAL.duellTeams[2] == "T3") sortScores.Push(team3TotalScore);

@@ -4,6 +4,8 @@
 // no force. Colliders are spheres: two that overlap, one of them on a moving rigidbody, send
 // OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by an exchange of
 // velocity along the line between their centres. Raycast and OverlapSphere test the same spheres.
+// Gravity pulls only a body whose useGravity the scene sets (off by default here: the sheets' ice
+// has no floor), and a box collider is a floor: a body that comes down onto its top rests on it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +18,7 @@ namespace UnityEngine
 		public float mass = 1f;
 		public float drag;
 		public float angularDrag = 0.05f;
-		public bool useGravity = true;
+		public bool useGravity;
 		public bool freezeRotation;
 		public Vector3 centerOfMass;
 		public Vector3 angularVelocity;
@@ -50,7 +52,9 @@ namespace UnityEngine
 			v = v + force * (dt / mass);
 			force = Vector3.zero;
 			if (sleeping) return;
+			if (useGravity) v = v + Physics.gravity * dt;
 			transform.position = transform.position + v * dt;
+			Physics.Land(this);
 			v = v * Math.Max(0f, 1f - drag * dt);
 			float speed = v.magnitude, slowed = speed - Physics.slidingFriction * dt;
 			v = slowed > 0 ? v * (slowed / speed) : Vector3.zero;
@@ -77,6 +81,13 @@ namespace UnityEngine
 		{
 			get { var rb = rigidbody; return rb != null && !rb.isKinematic && !rb.IsSleeping(); }
 		}
+	}
+
+	/// <summary>An axis-aligned box around the object's position (its rotation is not followed); its centre and size are scene data.</summary>
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
 	}
 
 	public class Joint : Component
@@ -109,11 +120,14 @@ namespace UnityEngine
 	{
 		/// <summary>Deceleration of a sliding body on the ice, in units/s².</summary>
 		public static float slidingFriction = 0.5f;
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static BoxCollider[] floors = new BoxCollider[0];
 
 		static readonly HashSet<KeyValuePair<SphereCollider, SphereCollider>> touching = new HashSet<KeyValuePair<SphereCollider, SphereCollider>>();
 
 		internal static void Step(float dt)
 		{
+			floors = Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<BoxCollider>()).ToArray();
 			foreach (var o in Engine.objects.ToArray())
 				if (o.active && !o.destroyed)
 					foreach (var rb in o.components.OfType<Rigidbody>().ToArray()) rb.Step(dt);
@@ -126,6 +140,23 @@ namespace UnityEngine
 					touching.Remove(pair);
 					if (Engine.Live(pair.Key) && Engine.Live(pair.Value)) Tell(pair.Key, pair.Value, "OnCollisionExit");
 				}
+		}
+
+		/// <summary>A body over a box that has sunk into its top (its centre still in the box's upper half) is set on the top and stops falling.</summary>
+		internal static void Land(Rigidbody rb)
+		{
+			var sphere = rb.gameObject.GetComponent<SphereCollider>();
+			float r = sphere == null ? 0 : sphere.size;
+			var p = rb.transform.position;
+			foreach (var box in floors)
+			{
+				var c = box.transform.position + box.center;
+				var half = Vector3.Scale(box.size, box.transform.localScale) * 0.5f;
+				if (box.gameObject == rb.gameObject || Math.Abs(p.x - c.x) > half.x || Math.Abs(p.z - c.z) > half.z || p.y < c.y || p.y - r >= c.y + half.y) continue;
+				rb.transform.position = new Vector3(p.x, c.y + half.y + r, p.z);
+				if (rb.velocity.y < 0) rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
+				return;
+			}
 		}
 
 		static IEnumerable<SphereCollider> Spheres()
