@@ -61,6 +61,13 @@ public partial class Host
 			typeof(CrackedStone).GetField(bit).SetValue(cracked.GetComponent<CrackedStone>(), part.AddComponent<Rigidbody>());
 		}
 		Engine.MakeAsset(cracked);
+		// The puff of smoke a burning stone leaves on what it hits and an explosive stone where it blows up.
+		Prefab("explodeSmoke", typeof(explodeSmoke));
+		// The rink's collider under the ice, its top a stone's radius below the stones' centres: a stone that comes down
+		// (a levitating stone as it lands) rests on it.
+		var ice = Obj("TrackOneCollider").AddComponent<BoxCollider>();
+		ice.transform.position = new Vector3(0, -0.8f, 50);
+		ice.size = new Vector3(20, 0.8f, 120);
 		Child("selectRoundsPoster", "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "selectStoneCount", "selectRoundsTime");
 		Child("selectNewStonePoster", "selectNewStoneStandard", "selectNewStoneSpecial", "BonusButton");
 		Child("gadgetStoneSelector", "selectNewStoneGadget1", "selectNewStoneGadget2", "selectNewStoneGadget3", "selectNewStoneGadget4", "selectNewStoneGadget5", "selectNewStoneGadget6", "selectNewStoneGadget7", "selectNewStoneGadget8", "selectNewStoneGadget9", "BonusGadgetPoints");
@@ -85,6 +92,16 @@ public partial class Host
 		foreach (var n in new[] { "selectRoundsPoster", "selectNewStonePoster", "gadgetStoneSelector", "BonusEquipmentPoster", "scorePoster", "winnerPoster", "winnerSuitcase", "tutorialPromtBox" })
 			SetActive(n, false);
 		Inactive("duellPoster", "HelpPoster", "tutorialButton", "ComeAroundChecker", "teamOneScoreGlow", "teamTwoScoreGlow", "teamThreeScoreGlow", "teamFourScoreGlow", "teamAIScoreGlow");
+		// The in-game menu is the help poster with its buttons; the statistics and settings panels and the pause,
+		// instructions and rules posters stay hidden until their button is tapped.
+		Script<inGameMenu>("HelpPoster").menu = Obj("HelpPoster");
+		Child("HelpPoster", "pauseButton", "pauseMessage", "pauseBack", "statsButton", "settingsButton", "instructionsButton", "rulesButton", "endButton", "instructions", "rules");
+		Child("statsMain", "gameAchievements", "totalGamesPlayed", "totalStonesPlayed", "totalButtonLandings", "currentGameTime", "currentStonesPlayed");
+		for (int team = 1; team <= 4; team++) Child("statsMain", "buttonsT" + team, "bitersT" + team, "takeoutsT" + team, "faultsT" + team);
+		Child("settingsMenu", "snowfallButton", "animationButton", "easyAIButton", "mediumAIButton");
+		foreach (var n in new[] { "pauseBack", "instructions", "rules" }) Obj(n).guiTexture.enabled = false;
+		Obj("pauseMessage").guiText.enabled = false;
+		foreach (var n in new[] { "HelpPoster", "statsMain", "settingsMenu" }) SetActive(n, false);
 	}
 
 	static void PlayStandard(Host h)
@@ -98,6 +115,17 @@ public partial class Host
 		h.Obj("HouseCenter").transform.position = new Vector3(0, 0, 31.5f);
 		h.Obj("HOGLINE").transform.position = new Vector3(0, 0, 20.07f);
 		h.Obj("ComeAroundChecker").transform.position = new Vector3(0, 0, 20f);
+		// The metal board closes the sheet at the back line, where a stone's edge meets it: a sphere so large that its
+		// front is nearly flat across the sheet. A barrel and a loose crate stand on the stage beside the sheet.
+		h.Script<MetalBoard>("MetalBoard").gameObject.AddComponent<SphereCollider>().radius = 100;
+		h.Obj("MetalBoard").transform.position = new Vector3(0, 0, 138.9f);
+		foreach (var prop in new[] { h.Script<barrel>("barrel").gameObject, h.Script<general>("crate").gameObject })
+		{
+			prop.tag = "stage";
+			prop.AddComponent<Rigidbody>().mass = 3;
+			prop.AddComponent<SphereCollider>().radius = 0.5f;
+			prop.transform.position = new Vector3(prop.name == "barrel" ? -7 : 7, 0.1f, 33);
+		}
 	}
 
 	static void PlayRunway(Host h)

@@ -203,7 +203,7 @@ public class inGameMenu : MonoBehaviour {
 	
 	public virtual void Update() {
 		if(Input.touchCount > 0 ){
-			if( Input.GetTouch(0).phase==TouchPhase.Began){           
+			if( Input.GetTouch(0).phase==TouchPhase.Ended){           
 				var touch = Input.GetTouch(0);															
 				if(deviceGeneration == "iPad1Gen" || deviceGeneration=="iPhone4" || deviceGeneration=="iPodTouch4Gen"){								
 					// Touch x is shifted left by 256 so the touch lines up with the button rects
@@ -213,15 +213,16 @@ public class inGameMenu : MonoBehaviour {
 				}else{
 					touchAdjust1 = touch.position;														
 				}
-				// The help button acts on touch start and closes the whole menu, unpausing as
-				// well.
+				// The help button closes the whole menu, unpausing as well. It acts on touch end,
+				// as the gameplay help button that opens the menu does: the menu first runs the frame
+				// after the tap that opens it, and on the tap that closes it the gameplay script
+				// still finds it open.
 				if(helpButton.HitTest(touchAdjust1, mainCamera.camera))											
 					CloseAll("main");																
 			}
 		}
 		if(Input.touchCount > 0 ){
-			// Every other button acts on touch end, so one tap cannot both close and reopen the
-			// menu in a single frame.
+			// Every other button acts on touch end as well.
 			if( Input.GetTouch(0).phase==TouchPhase.Ended){												// just for testing on ipad on the device which is in landscape and has a new touch positioning
 				var touch = Input.GetTouch(0);															
 				if(deviceGeneration == "iPad1Gen" || deviceGeneration=="iPhone4" || deviceGeneration=="iPodTouch4Gen"){								

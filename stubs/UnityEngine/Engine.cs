@@ -84,16 +84,16 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		/// <summary>Calls the action on each enabled script of an active object, after its Start.</summary>
+		/// <summary>Calls the action on each enabled script of an active object, after its Start. A script that
+		/// becomes live during the pass joins the next one, as the engine adds it to its lists then.</summary>
 		static void ForEachScript(Action<MonoBehaviour> action)
 		{
-			foreach (var o in objects.ToArray())
-				foreach (var mb in o.components.OfType<MonoBehaviour>().ToArray())
-					if (Live(mb) && mb.awake && mb.enabled)
-					{
-						EnsureStarted(mb);
-						if (Live(mb)) action(mb);
-					}
+			foreach (var mb in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(mb => Live(mb) && mb.awake && mb.enabled).ToArray())
+				if (Live(mb) && mb.enabled)
+				{
+					EnsureStarted(mb);
+					if (Live(mb)) action(mb);
+				}
 		}
 
 		internal static bool Live(Component c) { return c.owner != null && !c.owner.destroyed && !c.destroyed && c.owner.active && !c.owner.asset; }

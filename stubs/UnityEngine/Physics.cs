@@ -3,9 +3,9 @@
 // a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s in a step with
 // no force. Colliders are spheres: two that overlap, one of them on a moving rigidbody, send
 // OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by an exchange of
-// velocity along the line between their centres. Raycast and OverlapSphere test the same spheres.
-// Gravity pulls only a body whose useGravity the scene sets (off by default here: the sheets' ice
-// has no floor), and a box collider is a floor: a body that comes down onto its top rests on it.
+// velocity along the line between their centres. Raycast and OverlapSphere test the same spheres,
+// and a ray also meets boxes. Gravity pulls only a body whose useGravity the scene sets (off by
+// default here), and a box collider is a floor: a body that comes down onto its top rests on it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -164,6 +164,28 @@ namespace UnityEngine
 			return Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<SphereCollider>());
 		}
 
+		static IEnumerable<BoxCollider> Boxes()
+		{
+			return Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<BoxCollider>());
+		}
+
+		/// <summary>How far along the ray it enters the box, or -1 when it misses the box or starts inside it.</summary>
+		static float Enter(BoxCollider box, Vector3 origin, Vector3 dir)
+		{
+			var c = box.transform.position + box.center;
+			var half = Vector3.Scale(box.size, box.transform.localScale) * 0.5f;
+			float[] o = { origin.x - c.x, origin.y - c.y, origin.z - c.z }, d = { dir.x, dir.y, dir.z }, h = { half.x, half.y, half.z };
+			float near = 0, far = float.PositiveInfinity;
+			for (int i = 0; i < 3; i++)
+			{
+				if (d[i] == 0) { if (Math.Abs(o[i]) > h[i]) return -1; continue; }
+				float a = (-h[i] - o[i]) / d[i], b = (h[i] - o[i]) / d[i];
+				near = Math.Max(near, Math.Min(a, b));
+				far = Math.Min(far, Math.Max(a, b));
+			}
+			return near > 0 && near <= far ? near : -1;
+		}
+
 		static bool Overlap(SphereCollider a, SphereCollider b)
 		{
 			return Vector3.Distance(a.centre, b.centre) < a.size + b.size + 0.001f;
@@ -213,7 +235,7 @@ namespace UnityEngine
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, float.PositiveInfinity); }
 
-		/// <summary>The nearest sphere along the ray; one that holds the origin is not hit.</summary>
+		/// <summary>The nearest sphere or box along the ray; one that holds the origin is not hit.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance)
 		{
 			hit = new RaycastHit();
@@ -231,6 +253,14 @@ namespace UnityEngine
 				best = t;
 				found = true;
 				hit = new RaycastHit { point = origin + dir * t, transform = s.transform };
+			}
+			foreach (var box in Boxes())
+			{
+				float t = Enter(box, origin, dir);
+				if (t < 0 || t > best) continue;
+				best = t;
+				found = true;
+				hit = new RaycastHit { point = origin + dir * t, transform = box.transform };
 			}
 			return found;
 		}
