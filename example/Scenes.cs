@@ -67,7 +67,7 @@ public partial class Host
 		// (a levitating stone as it lands) rests on it.
 		var ice = Obj("TrackOneCollider").AddComponent<BoxCollider>();
 		ice.transform.position = new Vector3(0, -0.8f, 50);
-		ice.size = new Vector3(20, 0.8f, 120);
+		ice.size = new Vector3(60, 0.8f, 120);
 		Child("selectRoundsPoster", "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "selectStoneCount", "selectRoundsTime");
 		Child("selectNewStonePoster", "selectNewStoneStandard", "selectNewStoneSpecial", "BonusButton");
 		Child("gadgetStoneSelector", "selectNewStoneGadget1", "selectNewStoneGadget2", "selectNewStoneGadget3", "selectNewStoneGadget4", "selectNewStoneGadget5", "selectNewStoneGadget6", "selectNewStoneGadget7", "selectNewStoneGadget8", "selectNewStoneGadget9", "BonusGadgetPoints");
@@ -78,7 +78,7 @@ public partial class Host
 		Child("tutorialPromtBox", "tutorialPromtText", "tutorialImageHolder");
 		foreach (var n in new[] { "confirm1", "confirm2", "confirm3", "confirm4", "confirm5", "confirm6", "confirm7", "confirm8", "BonusButton", "blood" })
 			Obj(n).guiTexture.color = new Color(0.5f, 0.5f, 0.5f, 0f);
-		foreach (var n in new[] { "scoreEndButton", "scorePosterButton", "winnerPosterGUI", "StoneFunctionButton", "HELP", "GLOSSARY", "HEAVY", "hammerReminder", "hogMarker",
+		foreach (var n in new[] { "scoreEndButton", "scorePosterButton", "winnerPosterGUI", "StoneFunctionButton", "HELP", "GLOSSARY", "HEAVY", "hammerReminder", "hogMarker", "showAchievementsButton",
 			"ScoreBoardSpot1", "ScoreBoardSpot2", "ScoreBoardSpot3", "ScoreBoardSpot4", "HammerSpot1", "HammerSpot2", "HammerSpot3", "HammerSpot4" })
 			Obj(n).guiTexture.enabled = false;
 		// The scoreboard shows the rows of the teams playing and the cells of the ends played: the controller switches them on.
@@ -138,5 +138,34 @@ public partial class Host
 		h.Obj("HouseCenter").transform.position = new Vector3(0, 0, 82.85f);
 		h.Obj("HOGLINE").transform.position = new Vector3(0, 0, 66.65f);
 		h.Obj("ComeAroundChecker").transform.position = new Vector3(0, 0, 64f);
+		// The stones fall when off the ice, as over the end of the jump ramp.
+		foreach (var stone in new[] { "standardStone", "BurningStone", "explosiveStone", "elevatingStone", "loveStone", "wallStone", "cloneStone" })
+			h.Obj(stone).rigidbody.useGravity = true;
+		// The shadow on the ice follows the stone in play.
+		h.Script<stoneShadowRunway>("stoneShadow");
+		// The jump ramp, hinged on the ice at its back edge, tilts its front up as it opens; touching it starts the jump's measure.
+		var ramp = h.Script<Jump>("JUMP").gameObject.AddComponent<BoxCollider>();
+		ramp.transform.position = new Vector3(0, -0.4f, 12);
+		ramp.center = new Vector3(0, -0.1f, 2);
+		ramp.size = new Vector3(3, 0.2f, 4);
+		ramp.gameObject.AddComponent<SphereCollider>().radius = 0.5f;
+		h.Obj("distanceJumpText").guiText.enabled = false;
+		// The metal board closes the runway at its back line (z 90.33), where a stone's edge meets it, as in the hangar.
+		h.Script<MetalBoard>("MetalBoard").gameObject.AddComponent<SphereCollider>().radius = 100;
+		h.Obj("MetalBoard").transform.position = new Vector3(0, 0, 190.73f);
+		// The binoculars' shade, cross hair and overlay show only while zoomed in.
+		foreach (var n in new[] { "binocularsSHADE", "crossHair" }) h.Obj(n).guiTexture.enabled = false;
+		h.Inactive("binocularsObject");
+		// The team register: the panel opens with its text field at the end of its clip and hides itself at the end of the closing one.
+		var register = h.Script<usersRegister>("registerUserMenu");
+		register.denne = register.gameObject;
+		register.T1Icon = h.Obj("teamOneIcon").guiTexture;
+		register.T2Icon = h.Obj("teamTwoIcon").guiTexture;
+		register.T3Icon = h.Obj("teamThreeIcon").guiTexture;
+		register.T4Icon = h.Obj("teamFourIcon").guiTexture;
+		register.animation.clipEvents["userRegOpen"] = "ShowInputField";
+		register.animation.clipEvents["userRegClose"] = "hideUserReg";
+		h.Child("registerUserMenu", "Logo1", "Logo2");
+		h.SetActive("registerUserMenu", false);
 	}
 }

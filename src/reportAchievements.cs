@@ -21,18 +21,18 @@ public class reportAchievements : MonoBehaviour
 
 	public virtual void MyReportAchievement(string param, float param2)
 	{
-		// Unsubscribes first so that repeated calls never stack the completion handler. Only a
-		// branch that reports a completion subscribes it again.
-		GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
 		reportUI = false;
 		if (((GameCenterBinding.isPlayerAuthenticated() == false)))
 		{
 			return;
 		}
 		// Only one completion report is handled at a time. While the flag is set, every call is
-		// dropped, progress reports included.
+		// dropped, progress reports included, and the report in progress keeps its handler.
 		if (((GLOBAL.gamecenterReportInProgress == false)))
 		{
+			// Unsubscribes first so that repeated calls never stack the completion handler. Only
+			// a branch that reports a completion subscribes it again.
+			GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
 			if (((param == "targetHit")))
 			{
 				// A stored value of 1 means the completion callback already ran for that

@@ -5,7 +5,8 @@
 // OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by an exchange of
 // velocity along the line between their centres. Raycast and OverlapSphere test the same spheres,
 // and a ray also meets boxes. Gravity pulls only a body whose useGravity the scene sets (off by
-// default here), and a box collider is a floor: a body that comes down onto its top rests on it.
+// default here), and a box collider is a floor: a body that comes down onto its top rests on it,
+// and one that slides into a tilted box's top runs up it as up a ramp.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -61,7 +62,7 @@ namespace UnityEngine
 			angularVelocity = angularVelocity * Math.Max(0f, 1f - angularDrag * dt);
 			if (!freezeRotation && angularVelocity.sqrMagnitude > 0)
 				transform.rotation = Quaternion.Euler(angularVelocity * (dt * 57.29578f)) * transform.rotation;
-			if (!pushed && v.magnitude < SleepVelocity && angularVelocity.magnitude < SleepVelocity) Sleep();
+			if (!pushed && v.magnitude < SleepVelocity) Sleep();
 		}
 	}
 
@@ -83,7 +84,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>An axis-aligned box around the object's position (its rotation is not followed); its centre and size are scene data.</summary>
+	/// <summary>A box around the object's position that turns with it as a floor (a ray meets it unturned); its centre and size are scene data.</summary>
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
@@ -142,20 +143,22 @@ namespace UnityEngine
 				}
 		}
 
-		/// <summary>A body over a box that has sunk into its top (its centre still in the box's upper half) is set on the top and stops falling.</summary>
+		/// <summary>A body over a box that has sunk into its top (its centre still in the box's upper half) is set on the top and stops
+		/// moving into it. The box turns with its object, so a tilted box is a ramp; a body over two boxes is set on each in turn.</summary>
 		internal static void Land(Rigidbody rb)
 		{
 			var sphere = rb.gameObject.GetComponent<SphereCollider>();
 			float r = sphere == null ? 0 : sphere.size;
-			var p = rb.transform.position;
 			foreach (var box in floors)
 			{
-				var c = box.transform.position + box.center;
+				var turn = box.transform.rotation;
+				var p = Quaternion.Inverse(turn) * (rb.transform.position - box.transform.position) - box.center;
 				var half = Vector3.Scale(box.size, box.transform.localScale) * 0.5f;
-				if (box.gameObject == rb.gameObject || Math.Abs(p.x - c.x) > half.x || Math.Abs(p.z - c.z) > half.z || p.y < c.y || p.y - r >= c.y + half.y) continue;
-				rb.transform.position = new Vector3(p.x, c.y + half.y + r, p.z);
-				if (rb.velocity.y < 0) rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z);
-				return;
+				if (box.gameObject == rb.gameObject || Math.Abs(p.x) > half.x || Math.Abs(p.z) > half.z || p.y < 0 || p.y - r >= half.y) continue;
+				rb.transform.position = box.transform.position + turn * (box.center + new Vector3(p.x, half.y + r, p.z));
+				var up = turn * Vector3.up;
+				float into = Vector3.Dot(rb.velocity, up);
+				if (into < 0) rb.velocity = rb.velocity - up * into;
 			}
 		}
 

@@ -43,7 +43,9 @@ public class ServicesTests : GameTest
 		var reporter = GLOBAL.reportAchievementsObject.GetComponent<reportAchievements>();
 		reporter.MyReportAchievement("OnTheButton10", 1);
 		Assert.True(GLOBAL.gamecenterReportInProgress);
+		reporter.MyReportAchievement("100Buttons", 10);
 		Run("wait 0.1");
+		Assert.DoesNotContain("100Buttons", output.ToString());
 		Assert.Equal(1, PlayerPrefs.GetFloat("OnTheButton10"));
 		Assert.True(GLOBAL.showAchievmentNotification);
 		Assert.False(GLOBAL.gamecenterReportInProgress);
