@@ -36,6 +36,15 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected void Run(params string[] lines) { foreach (var line in lines) host.Execute(line); }
+	/// <summary>A stone of that team left on the sheet by an earlier turn.</summary>
+	protected static GameObject Place(GameObject prefab, string team, float x, float z)
+	{
+		var stone = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0, z), Quaternion.identity);
+		stone.tag = "InactiveStone";
+		stone.GetComponent<StoneOwner>().stoneOwnerTeam = team;
+		return stone;
+	}
+
 	protected static GameObject Obj(string name) { return Engine.Objects.First(o => o.name == name); }
 	protected static T Script<T>() where T : Component { return Engine.Objects.Select(o => o.GetComponent<T>()).First(c => c != null); }
 

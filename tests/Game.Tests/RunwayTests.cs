@@ -34,13 +34,6 @@ public class RunwayTests : GameTest
 
 	static bool RampOpen { get { return Quaternion.Dot(Obj("JUMP").transform.rotation, Quaternion.identity) < 0.9999f; } }
 
-	static GameObject Place(string team, float x, float z)
-	{
-		var stone = (GameObject)Object.Instantiate(Game.standardStone, new Vector3(x, 0, z), Quaternion.identity);
-		stone.tag = "InactiveStone";
-		stone.GetComponent<StoneOwner>().stoneOwnerTeam = team;
-		return stone;
-	}
 
 	[Fact]
 	public void ADrawToTheButtonScoresWithTheRunwaysHouseAndTheAIAnswersWhereOnlyPastTheTeeLineItMayBeSwept()
@@ -147,7 +140,7 @@ public class RunwayTests : GameTest
 	{
 		OneEnd("TwoPlayer");
 		Assert.False(Shown("showAchievementsButton"));
-		var guard = Place("T2", 2.6f, 70);
+		var guard = Place(Game.standardStone, "T2", 2.6f, 70);
 		Throw(528);
 		Run("wait 1", "drag 500 300 620 300 2");
 		Assert.Equal(1f, Game.curlRotation, 2);

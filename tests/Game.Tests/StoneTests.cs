@@ -25,20 +25,12 @@ public class StoneTests : GameTest
 	/// <summary>Buys the gadget stone behind that button of the gadget menu.</summary>
 	void Gadget(int button) { Run("tap selectNewStoneSpecial", "tap selectNewStoneGadget" + button); }
 
-	/// <summary>A stone left on the sheet by an earlier turn.</summary>
-	static GameObject Place(string team, float x, float z)
-	{
-		var stone = (GameObject)Object.Instantiate(Game.standardStone, new Vector3(x, 0, z), Quaternion.identity);
-		stone.tag = "InactiveStone";
-		stone.GetComponent<StoneOwner>().stoneOwnerTeam = team;
-		return stone;
-	}
 
 	[Fact]
 	public void AThrownStoneTakesOutAnOpponentsStoneWhichHitsTheBoardAndGoes()
 	{
 		Match();
-		var guard = Place("AI", 0, 30);
+		var guard = Place(Game.standardStone, "AI", 0, 30);
 		Run("tap selectNewStoneStandard", "drag 500 100 500 480", "wait 5");
 		Assert.True(GLOBAL.didHitOpponentStone);
 		Assert.Equal("TakeOutAttempt", guard.tag);
@@ -54,8 +46,8 @@ public class StoneTests : GameTest
 	public void AStruckStoneThatStaysIsScoredWhereItStopsAndTheThrowersOwnStoneIsNoTakeOut()
 	{
 		Match();
-		var opponent = Place("AI", 0.6f, 30.3f);
-		var own = Place("T1", -0.6f, 30.3f);
+		var opponent = Place(Game.standardStone, "AI", 0.6f, 30.3f);
+		var own = Place(Game.standardStone, "T1", -0.6f, 30.3f);
 		Run("tap selectNewStoneStandard", "drag 500 100 500 380", "wait 9.3");
 		// The thrown stone rests, but the turn waits for the struck stone.
 		Assert.True(Stone.rigidbody.IsSleeping());
@@ -121,8 +113,8 @@ public class StoneTests : GameTest
 	public void AnExplosiveStoneThrownAfterLightingBlowsUpPastTheLineWithoutDamageAndLoosensTheStonesNearIt()
 	{
 		Match(arcade: true, bonus: 20);
-		var near = Place("AI", 1.5f, 21);
-		var far = Place("AI", 1.5f, 30);
+		var near = Place(Game.standardStone, "AI", 1.5f, 21);
+		var far = Place(Game.standardStone, "AI", 1.5f, 30);
 		near.rigidbody.isKinematic = far.rigidbody.isKinematic = true;
 		Gadget(1);
 		Run("tap StoneFunctionButton", "drag 500 100 500 380", "wait 5");
@@ -158,8 +150,8 @@ public class StoneTests : GameTest
 	public void ALoveStoneHandsTheStonesNearItToTheThrowersTeam()
 	{
 		Match(arcade: true);
-		var near = new[] { Place("AI", 1.1f, 31.5f), Place("AI", -1.2f, 30.4f) };
-		var far = Place("AI", 4, 31);
+		var near = new[] { Place(Game.standardStone, "AI", 1.1f, 31.5f), Place(Game.standardStone, "AI", -1.2f, 30.4f) };
+		var far = Place(Game.standardStone, "AI", 4, 31);
 		Gadget(2);
 		Run("drag 500 100 500 380", "wait 9", "tap StoneFunctionButton", "wait 1");
 		Assert.True(Obj("loveFume").particleEmitter.emit);
@@ -206,7 +198,7 @@ public class StoneTests : GameTest
 	public void ABurningStoneSetsTheStoneItTouchesBurningWhichFaultsAndGoes()
 	{
 		Match(arcade: true);
-		var struck = Place("AI", 0, 25);
+		var struck = Place(Game.standardStone, "AI", 0, 25);
 		Gadget(6);
 		Run("drag 500 100 500 380", "wait 6.1");
 		Assert.Equal("faultStone", struck.tag);
@@ -238,7 +230,7 @@ public class StoneTests : GameTest
 	public void TheComeAroundCheckSeesAGuardInFrontOfACurledStone()
 	{
 		Match();
-		Place("AI", 1.9f, 22);
+		Place(Game.standardStone, "AI", 1.9f, 22);
 		Run("tap selectNewStoneStandard", "drag 500 100 500 380", "wait 1", "drag 500 300 620 300 2", "wait 14");
 		Assert.Equal("InactiveStone", GLOBAL.hitObjectNameTag);
 		Assert.Equal("comeAroundTex", Obj("GLOSSARY").guiTexture.texture.name);
