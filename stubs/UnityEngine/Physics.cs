@@ -128,7 +128,7 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			floors = Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<BoxCollider>()).ToArray();
+			floors = Boxes().ToArray();
 			foreach (var o in Engine.objects.ToArray())
 				if (o.active && !o.destroyed)
 					foreach (var rb in o.components.OfType<Rigidbody>().ToArray()) rb.Step(dt);
