@@ -3,10 +3,12 @@
 // a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s in a step with
 // no force. Colliders are spheres: two that overlap, one of them on a moving rigidbody, send
 // OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by an exchange of
-// velocity along the line between their centres. Raycast and OverlapSphere test the same spheres,
-// and a ray also meets boxes. Gravity pulls only a body whose useGravity the scene sets (off by
-// default here), and a box collider is a floor: a body that comes down onto its top rests on it,
-// and one that slides into a tilted box's top runs up it as up a ramp.
+// velocity along the line between their centres; a kinematic body or a collider without one is
+// immovable, and a rigidbody bounces off it (a sphere on an object with a box, such as a ramp, only
+// tells of the touch). Raycast and OverlapSphere test the same spheres, and a ray also meets boxes.
+// Gravity pulls only a body whose useGravity the scene sets (off by default here), and a box
+// collider is a floor: a body that comes down onto its top rests on it, and one that slides into a
+// tilted box's top runs up it as up a ramp.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -200,21 +202,26 @@ namespace UnityEngine
 			var pair = new KeyValuePair<SphereCollider, SphereCollider>(a, b);
 			bool entered = touching.Add(pair);
 			Tell(a, b, entered ? "OnCollisionEnter" : "OnCollisionStay");
-			Bounce(a.rigidbody, b.rigidbody, a, b);
+			// A sphere on an object whose shape is its box (a ramp) only tells of the touch: a body meets the box.
+			if (a.gameObject.GetComponent<BoxCollider>() == null && b.gameObject.GetComponent<BoxCollider>() == null) Bounce(a.rigidbody, b.rigidbody, a, b);
 		}
 
-		/// <summary>Two dynamic bodies that approach each other exchange velocity along the line between their centres, and are set apart.</summary>
+		/// <summary>Two dynamic bodies that approach each other exchange velocity along the line between their centres, and are set apart.
+		/// A kinematic body or a collider without one is immovable: a dynamic body bounces off it and is set out of it.</summary>
 		static void Bounce(Rigidbody ra, Rigidbody rb, SphereCollider a, SphereCollider b)
 		{
-			if (ra == null || rb == null || ra.isKinematic || rb.isKinematic) return;
+			bool fixedA = ra == null || ra.isKinematic, fixedB = rb == null || rb.isKinematic;
+			if (fixedA && fixedB) return;
 			var normal = (b.centre - a.centre).normalized;
-			float approach = Vector3.Dot(ra.velocity - rb.velocity, normal);
+			float approach = Vector3.Dot((fixedA ? Vector3.zero : ra.velocity) - (fixedB ? Vector3.zero : rb.velocity), normal);
 			if (approach <= 0) return;
-			float total = ra.mass + rb.mass;
-			ra.velocity = ra.velocity - normal * (2 * rb.mass / total * approach);
-			rb.velocity = rb.velocity + normal * (2 * ra.mass / total * approach);
+			// Each takes the other's share of the mass; an immovable body has all of it.
+			float shareA = fixedA ? 0 : fixedB ? 1 : rb.mass / (ra.mass + rb.mass);
+			if (!fixedA) ra.velocity = ra.velocity - normal * (2 * shareA * approach);
+			if (!fixedB) rb.velocity = rb.velocity + normal * (2 * (1 - shareA) * approach);
 			float gap = a.size + b.size - Vector3.Distance(a.centre, b.centre);
-			if (gap > 0) b.transform.position = b.transform.position + normal * gap;
+			if (gap > 0 && fixedB) a.transform.position = a.transform.position - normal * gap;
+			else if (gap > 0) b.transform.position = b.transform.position + normal * gap;
 		}
 
 		static void Tell(SphereCollider a, SphereCollider b, string message)

@@ -77,10 +77,11 @@ public class RunwayTests : GameTest
 		GLOBAL.scoreBonusT1 = 5;
 		Throw(600);
 		var stone = GLOBAL.activeStone;
-		Until(() => At(stone).z > 90.33f, 15);
+		// At the back line its edge meets the board, which sounds, and it bounces back.
+		Until(() => Obj("MetalBoard").audio.isPlaying, 15);
 		Run("wait 0.1");
 		Assert.Equal("faultStone", stone.tag);
-		Assert.True(Obj("MetalBoard").audio.isPlaying);
+		Assert.True(stone.rigidbody.velocity.z < 0 && At(stone).z < 90.33f);
 		Run("wait 3");
 		Assert.False(stone);
 		Assert.Equal(new[] { 4, 1 }, new[] { GLOBAL.scoreBonusT1, GLOBAL.faultsT1 });
@@ -254,14 +255,15 @@ public class RunwayTests : GameTest
 		Assert.DoesNotContain("AirAce100", Log);
 		Until(() => !RampOpen);
 		Assert.False(RampOpen);
-		// A jump of a hundred metres, further than the runway is long: the stone is carried on while in the air.
+		// A jump of a hundred metres, further than the runway is long (the board stops a stone at its end): the stone is
+		// carried aside while in the air.
 		Until(() => Shown("scorePosterButton"));
 		Run("tap scorePosterButton");
 		Until(() => RampOpen);
 		Throw(528);
 		stone = GLOBAL.activeStone;
 		Until(() => GLOBAL.jumpStatus, 5);
-		stone.transform.position = At(stone) + new Vector3(0, 0, 100);
+		stone.transform.position = At(stone) + new Vector3(100, 0, 0);
 		Run("wait 1");
 		Assert.True(PlayerPrefs.GetFloat("LongestJump") >= 100);
 		Assert.Contains("Game Center: achievement AirAce100 reported at 100%", Log);

@@ -82,8 +82,8 @@ public class StoneTests : GameTest
 		Run("tap selectNewStoneStandard", "drag 500 100 500 760 3", "wait 1.5");
 		Assert.Null(Find("standardStone(Clone)"));
 		var cracked = Find("crackedStone(Clone)").GetComponent<CrackedStone>();
-		// The handle flies on with the stone's speed, each bit with a random push of its own.
-		Assert.InRange(cracked.handle.velocity.z, 30, 40);
+		// The handle flies on with the stone's speed, each bit with a random push of its own, and bounces back off the board.
+		Assert.InRange(cracked.handle.velocity.z, -40, -30);
 		Assert.Equal(1, PlayerPrefs.GetFloat("totalStoneBreaks"));
 		Assert.Equal(1, GLOBAL.faultsT1);
 		Run("wait 5");
