@@ -9,9 +9,9 @@ public partial class Host
 	{
 		mainCameraName = "mainCamera";
 		// The stone rests on its pad at y -0.43, a radius above the floor, and opens its chute once it leaves the floor.
-		var stone = Prefab("standardStone", typeof(StandardStoneAircraft), typeof(StoneOwner), typeof(stoneShadow), typeof(Rigidbody), typeof(SphereCollider));
+		var stone = Prefab("standardStone", typeof(StandardStoneAircraft), typeof(StoneOwner), typeof(stoneShadow), typeof(SphereCollider));
 		stone.tag = "ActiveStone";
-		stone.GetComponent<Rigidbody>().useGravity = true;
+		Body(stone, 1);
 		stone.GetComponent<SphereCollider>().radius = 0.4f;
 		controller.GetType().GetField("standardStone").SetValue(controller, stone);
 		Prefab("chute", typeof(Chute), typeof(Rigidbody), typeof(FixedJoint));
@@ -51,14 +51,15 @@ public partial class Host
 	static void AircraftBowling(Host h)
 	{
 		h.Galaxy(h.Script<GamePlayGalaxyBowling>("GamePlayGalaxyBowling"));
-		// Ten pins in a triangle whose point faces the stone, just behind the target.
+		// Ten pins in a triangle whose point faces the stone, just behind the target, side by side on the floor; a pin's sphere
+		// is large enough that its middle is near the stone's, so a stone strikes a pin rather than riding over it.
 		for (int row = 0, n = 1; row < 4; row++)
 			for (int i = 0; i <= row; i++, n++)
 			{
 				var pin = h.Script<Pin>("Pin" + n).gameObject;
-				pin.transform.position = new Vector3((i - row / 2f) * 0.6f, -0.43f, 2.5f + row * 0.6f);
-				pin.AddComponent<Rigidbody>().mass = 0.5f;
-				pin.AddComponent<SphereCollider>().radius = 0.15f;
+				pin.transform.position = new Vector3((i - row / 2f) * 0.6f, -0.53f, 2.5f + row * 0.6f);
+				Body(pin, 0.5f);
+				pin.AddComponent<SphereCollider>().radius = 0.3f;
 			}
 	}
 }

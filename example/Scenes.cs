@@ -29,11 +29,20 @@ public partial class Host
 		h.Inactive("selectPlayerMenu", "OnePlayer", "TwoPlayer", "ThreePlayer", "FourPlayer", "alertBubble", "playersBadge", "oMessageButtonObject");
 	}
 
+	/// <summary>A rigidbody of that mass on the object; gravity pulls it, as it pulls the engine's unless a script turns it off.</summary>
+	static Rigidbody Body(GameObject o, float mass)
+	{
+		var body = o.AddComponent<Rigidbody>();
+		body.mass = mass;
+		body.useGravity = true;
+		return body;
+	}
+
 	/// <summary>A stone prefab: its script, the team that owns it, a rigidbody and a sphere collider.</summary>
 	GameObject Stone(string name, Type script, float mass)
 	{
-		var stone = Prefab(name, script, typeof(StoneOwner), typeof(Rigidbody), typeof(SphereCollider));
-		stone.GetComponent<Rigidbody>().mass = mass;
+		var stone = Prefab(name, script, typeof(StoneOwner), typeof(SphereCollider));
+		Body(stone, mass);
 		stone.GetComponent<SphereCollider>().radius = 0.4f;
 		return stone;
 	}
@@ -58,13 +67,13 @@ public partial class Host
 			part.AddComponent<crackBit>();
 			part.AddComponent<SphereCollider>().radius = 0.2f;
 			part.transform.SetParent(cracked.transform, false);
-			typeof(CrackedStone).GetField(bit).SetValue(cracked.GetComponent<CrackedStone>(), part.AddComponent<Rigidbody>());
+			typeof(CrackedStone).GetField(bit).SetValue(cracked.GetComponent<CrackedStone>(), Body(part, 1));
 		}
 		Engine.MakeAsset(cracked);
 		// The puff of smoke a burning stone leaves on what it hits and an explosive stone where it blows up.
 		Prefab("explodeSmoke", typeof(explodeSmoke));
-		// The rink's collider under the ice, its top a stone's radius below the stones' centres: a stone that comes down
-		// (a levitating stone as it lands) rests on it.
+		// The rink's collider under the ice, its top a stone's radius below the stones' centres: the stones, their bits and
+		// the props rest on it, and a levitating stone comes down onto it as it lands.
 		var ice = Obj("TrackOneCollider").AddComponent<BoxCollider>();
 		ice.transform.position = new Vector3(0, -0.8f, 50);
 		ice.size = new Vector3(60, 0.8f, 120);
@@ -122,7 +131,7 @@ public partial class Host
 		foreach (var prop in new[] { h.Script<barrel>("barrel").gameObject, h.Script<general>("crate").gameObject })
 		{
 			prop.tag = "stage";
-			prop.AddComponent<Rigidbody>().mass = 3;
+			Body(prop, 3);
 			prop.AddComponent<SphereCollider>().radius = 0.5f;
 			prop.transform.position = new Vector3(prop.name == "barrel" ? -7 : 7, 0.1f, 33);
 		}
@@ -138,9 +147,6 @@ public partial class Host
 		h.Obj("HouseCenter").transform.position = new Vector3(0, 0, 82.85f);
 		h.Obj("HOGLINE").transform.position = new Vector3(0, 0, 66.65f);
 		h.Obj("ComeAroundChecker").transform.position = new Vector3(0, 0, 64f);
-		// The stones fall when off the ice, as over the end of the jump ramp.
-		foreach (var stone in new[] { "standardStone", "BurningStone", "explosiveStone", "elevatingStone", "loveStone", "wallStone", "cloneStone" })
-			h.Obj(stone).rigidbody.useGravity = true;
 		// The shadow on the ice follows the stone in play.
 		h.Script<stoneShadowRunway>("stoneShadow");
 		// The jump ramp, hinged on the ice at its back edge, tilts its front up as it opens; touching it starts the jump's measure.

@@ -60,6 +60,16 @@ public class StoneTests : GameTest
 	}
 
 	[Fact]
+	public void ALargerStoneThatStrikesAnotherComesBackDownOntoTheIce()
+	{
+		Match(arcade: true, bonus: 30);
+		Place(Game.standardStone, "AI", 0, 30);
+		Run("tap BonusButton", "tap selectExtraSizeWeight", "tap selectNewStoneStandard", "drag 500 100 500 380", "wait 12");
+		// Half as wide again, it rests with its centre 0.6 above the ice's top at -0.4.
+		Assert.Equal(0.2f, Stone.transform.position.y, 3);
+	}
+
+	[Fact]
 	public void AStoneDrivenPastTheBackLineHitsTheBoardIsAFaultAndGoes()
 	{
 		Match();
