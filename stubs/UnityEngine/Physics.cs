@@ -1,14 +1,14 @@
 // Stand-in for the engine's physics (UnityEngine), plain: a rigidbody keeps mass, drag, velocity
-// and isKinematic; forces change its velocity at the next step; a step moves it, applies drag and
-// a constant sliding friction on the ice, and puts it to sleep below 0.14 units/s in a step with
-// no force. Colliders are spheres: two that overlap, one of them on a moving rigidbody, send
-// OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by an exchange of
-// velocity along the line between their centres; a kinematic body or a collider without one is
-// immovable, and a rigidbody bounces off it (a sphere on an object with a box, such as a ramp, only
-// tells of the touch). Raycast and OverlapSphere test the same spheres, and a ray also meets boxes.
-// Gravity pulls only a body whose useGravity the scene sets (off by default here), and a box
-// collider is a floor: a body that comes down onto its top rests on it, and one that slides into a
-// tilted box's top runs up it as up a ramp.
+// and isKinematic; forces change its velocity at the next step; a step moves it, applies drag and a
+// constant sliding friction on the ice, and puts it to sleep below 0.14 units/s, turning below 0.14
+// radians/s, in a step with no force. Colliders are spheres: two that overlap, one of them on a
+// moving rigidbody, send OnCollisionEnter, Stay and Exit to both, and two rigidbodies push apart by
+// an exchange of velocity along the line between their centres; a kinematic body or a collider
+// without one is immovable, and a rigidbody bounces off it (a sphere on an object with a box, such
+// as a ramp, only tells of the touch). Raycast and OverlapSphere test the same spheres, and a ray
+// also meets boxes. Gravity pulls only a body whose useGravity the scene sets (off by default
+// here), and a box collider is a floor: a body that comes down onto its top rests on it, and one
+// that slides into a tilted box's top runs up it as up a ramp.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +64,7 @@ namespace UnityEngine
 			angularVelocity = angularVelocity * Math.Max(0f, 1f - angularDrag * dt);
 			if (!freezeRotation && angularVelocity.sqrMagnitude > 0)
 				transform.rotation = Quaternion.Euler(angularVelocity * (dt * 57.29578f)) * transform.rotation;
-			if (!pushed && v.magnitude < SleepVelocity) Sleep();
+			if (!pushed && v.magnitude < SleepVelocity && angularVelocity.magnitude < SleepVelocity) Sleep();
 		}
 	}
 

@@ -183,8 +183,12 @@ public class HangarTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetFloat("totalGamesPlayed"));
 		Run("tap winnerPosterGUI");
 		Assert.True(Obj("winnerSuitcase").active && !Obj("winnerPoster").active);
-		Run("drag 400 300 600 300", "wait 0.5");
-		Assert.NotEqual(0, Obj("suitcase").transform.eulerAngles.y);
+		Run("drag 400 300 600 300");
+		float turned = Obj("suitcase").transform.eulerAngles.y;
+		Run("wait 0.5");
+		// It turns on after the finger stops.
+		Assert.NotEqual(0, turned);
+		Assert.NotEqual(turned, Obj("suitcase").transform.eulerAngles.y);
 		Assert.True(Field<bool>("suitcaseOpen"));
 		Assert.True(Obj("goldLight").animation.isPlaying);
 		Run("tap winnerPosterReply", "wait 3");
