@@ -42,7 +42,7 @@ public partial class Host
 			case "tap": Tap(w[1], w.Length > 2 ? w[2] : mainCameraName); break;
 			case "touch": Drag(F(w[1]), F(w[2]), F(w[1]), F(w[2]), 1, 0); break;
 			case "drag": Drag(F(w[1]), F(w[2]), F(w[3]), F(w[4]), w.Length > 5 ? int.Parse(w[5]) : 1, 10); break;
-			case "type": Input.typedText = line.Substring(line.IndexOf("type") + 5); Engine.RunFrame(); break;
+			case "type": Input.typedText = line.Substring(line.IndexOf("type") + 5).Replace("\\b", "\b"); Engine.RunFrame(); break;
 			case "tilt": Input.acceleration = new Vector3(F(w[1]), F(w[2]), F(w[3])); break;
 			case "wait": Wait(F(w[1])); break;
 			case "load": Engine.LoadNow(w[1]); break;

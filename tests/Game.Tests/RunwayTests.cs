@@ -219,6 +219,15 @@ public class RunwayTests : GameTest
 	}
 
 	[Fact]
+	public void ASavedNameIsRubbedOutWithBackspacesAndTypedOver()
+	{
+		PlayerPrefs.SetString("T2_NAME", "Owls");
+		OneEnd("TwoPlayer");
+		Run("tap teamTwoIcon", "wait 1", @"type \b\b\b\bHawks", "touch 815 441");
+		Assert.Equal("Hawks", PlayerPrefs.GetString("T2_NAME"));
+	}
+
+	[Fact]
 	public void TheBinocularsZoomInWithTheCrossHairWhileTheStoneIsFarAndOutAgain()
 	{
 		OneEnd();
