@@ -26,7 +26,8 @@ public partial class Host
 		h.Script<oMessageChannel>("oMessageChannel");
 		h.Script<GameCenterControl>("GameCenterControl");
 		h.Child("selectPlayerMenu", "OnePlayer", "TwoPlayer", "ThreePlayer", "FourPlayer");
-		h.Inactive("selectPlayerMenu", "OnePlayer", "TwoPlayer", "ThreePlayer", "FourPlayer", "alertBubble", "playersBadge", "oMessageButtonObject");
+		h.Child("alertBubble", "alertBubbleText");
+		h.Inactive("selectPlayerMenu", "OnePlayer", "TwoPlayer", "ThreePlayer", "FourPlayer", "alertBubble", "alertBubbleText", "playersBadge", "oMessageButtonObject");
 	}
 
 	/// <summary>A rigidbody of that mass on the object; gravity pulls it, as it pulls the engine's unless a script turns it off.</summary>

@@ -152,6 +152,9 @@ public class MainMenuTests : GameTest
 		Assert.Equal("SELECT\nPLAYERS", Obj("alertBubbleText").guiText.text);
 		Assert.True(Obj("selectPlayerMenu").active && Obj("alertBubble").active);
 		Assert.Equal("Airbase", host.Scene);
+		// Closing the player menu hides the bubble with its prompt.
+		Run("tap playersButton");
+		Assert.False(Obj("alertBubbleText").active);
 	}
 
 	[Fact]
