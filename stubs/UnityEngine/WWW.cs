@@ -1,7 +1,8 @@
 // Stand-in for the engine's download class (UnityEngine.WWW): a real HTTP GET through .NET's
 // HttpClient, which honours the HTTP_PROXY setting. A coroutine that yields it waits for the answer
 // (game time does not pass meanwhile, as frames here take no real time) and resumes on the next
-// frame; text, texture (a Texture2D made from the bytes) and error are then read.
+// frame; text, texture (a Texture2D made from the bytes, or the error texture when the download
+// failed) and error are then read.
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -49,6 +50,7 @@ namespace UnityEngine
 		public string error { get { return isDone ? failure : null; } }
 		public string text { get { return isDone && body != null ? System.Text.Encoding.UTF8.GetString(body) : ""; } }
 		public byte[] bytes { get { return isDone ? body : null; } }
-		public Texture2D texture { get { return new Texture2D(url.Substring(url.LastIndexOf('/') + 1)) { data = bytes }; } }
+		/// <summary>The image, named after its file; a failed download gives the engine's error texture, named "error".</summary>
+		public Texture2D texture { get { return error != null ? new Texture2D("error") : new Texture2D(url.Substring(url.LastIndexOf('/') + 1)) { data = bytes }; } }
 	}
 }

@@ -55,11 +55,12 @@ public class ServicesTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetFloat("HitABonusTarget"));
 	}
 
-	void MenuWithStatus(string status, int earlierStarts)
+	void MenuWithStatus(string status, int earlierStarts, string missingImage = null)
 	{
 		File.WriteAllText(Path.Combine(messageFolder, "oMessageStatus.php"), status);
 		foreach (var image in new[] { "oAd_mainV2.png", "oAd_nextV2.png", "oAd_reviewV2.png" })
 			File.WriteAllBytes(Path.Combine(messageFolder, image), new byte[] { 137, 80, 78, 71 });
+		if (missingImage != null) File.Delete(Path.Combine(messageFolder, missingImage));
 		PlayerPrefs.SetFloat("GameStarts", earlierStarts);
 		host.Start("Airbase");
 		Run("wait 1");
@@ -85,6 +86,9 @@ public class ServicesTests : GameTest
 		Run("wait 8.5");
 		Assert.Equal("oAd_reviewV2.png", Obj("oMessageImage").guiTexture.texture.name);
 		Assert.False(Obj("messageButton").guiTexture.enabled);
+		// This path has no error check: an image that is not there shows as the error texture.
+		MenuWithStatus("0", 2, "oAd_nextV2.png");
+		Assert.Equal("error", Obj("oMessageImage").guiTexture.texture.name);
 	}
 
 	[Fact]
