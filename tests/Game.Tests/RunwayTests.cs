@@ -77,11 +77,12 @@ public class RunwayTests : GameTest
 		GLOBAL.scoreBonusT1 = 5;
 		Throw(600);
 		var stone = GLOBAL.activeStone;
-		// At the back line its edge meets the board, which sounds, and it bounces back.
-		Until(() => Obj("MetalBoard").audio.isPlaying, 15);
+		// At the back line its edge meets the board, and it bounces back.
+		Until(() => stone.rigidbody.velocity.z < 0, 15);
 		Run("wait 0.1");
 		Assert.Equal("faultStone", stone.tag);
-		Assert.True(stone.rigidbody.velocity.z < 0 && At(stone).z < 90.33f);
+		Assert.True(Obj("MetalBoard").audio.isPlaying);
+		Assert.InRange(At(stone).z, 89, 90.33f);
 		Run("wait 3");
 		Assert.False(stone);
 		Assert.Equal(new[] { 4, 1 }, new[] { GLOBAL.scoreBonusT1, GLOBAL.faultsT1 });
