@@ -1656,6 +1656,10 @@ public partial class GamePlayRUNWAY : MonoBehaviour
                     brushButton.audio.loop = false;
                     brushButton.audio.Pause ();
                     brush.renderer.material.mainTexture = brushOFF;
+                    // A drag that ends with the stone still behind the line is the tutorial's
+                    // step of dragging the stone around.
+                    if (PlayerPrefs.GetFloat("Tutorial") == 1 && GLOBAL.tutorialPhase == 1 && GLOBAL.trainingModus == true && activeStatus == true && GLOBAL.initTouchRound == true)
+                        StartCoroutine(TutorialControl("drag"));
                 }
             }
         }
@@ -1802,12 +1806,25 @@ public partial class GamePlayRUNWAY : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the training tutorial on: "overline" from phase 2 to 3, showing the curl prompt as
-    /// the stone is released, and "curl" from phase 3 to 4, the end, which closes the prompt. The
-    /// phase changes at once, so the starts Update makes on later frames find nothing to do.
+    /// Moves the training tutorial on: "standard" from phase 0 to 1 (a standard stone is taken),
+    /// "drag" from phase 1 to 2 (the stone was dragged and is still behind the line), "overline"
+    /// from phase 2 to 3, showing the curl prompt as the stone is released, and "curl" from phase
+    /// 3 to 4, the end, which closes the prompt. The phase changes at once, so the starts Update
+    /// makes on later frames find nothing to do.
     /// </summary>
     public virtual IEnumerator TutorialControl(string step)
     {
+        if (step == "standard" && GLOBAL.tutorialPhase == 0) {
+            GLOBAL.tutorialPhase = 1;
+            tutorialPromtText.text = "GREAT!\nNow drag the stone slowly\naround behinde the line in\nfront of you and feel how the\nstone behaves.";
+            tutorialImageHolder.texture = tutorialImage[1];
+        }
+        if (step == "drag" && GLOBAL.tutorialPhase == 1) {
+            GLOBAL.tutorialPhase = 2;
+            tutorialPromtBox.transform.localPosition = WithX(tutorialPromtBox.transform.localPosition, 0.85f);
+            tutorialPromtText.text = "Good! Get a new stone if its lost.\n\nNow drag forward in a loong slide.\nThe stone will be released when\nyou pass the blue line.";
+            tutorialImageHolder.texture = tutorialImage[2];
+        }
         if (step == "overline" && GLOBAL.tutorialPhase == 2) {
             GLOBAL.tutorialPhase = 3;
             tutorialPromtText.text = "immediately after release use a\ntwo finger slide to add rotation\nto the stone.\n\nTry several stones and\nperform a rotation.";
@@ -1866,6 +1883,9 @@ public partial class GamePlayRUNWAY : MonoBehaviour
         stoneInPlay = true;
         GLOBAL.currentStonesPlayed = GLOBAL.currentStonesPlayed + 1;
         PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1);
+        // Taking a standard stone is the tutorial's first step.
+        if (stoneType == "standard" && PlayerPrefs.GetFloat("Tutorial") == 1 && GLOBAL.tutorialPhase == 0 && GLOBAL.trainingModus == true)
+            StartCoroutine(TutorialControl("standard"));
     }
 
     /// <summary>
