@@ -33,6 +33,8 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("GAME_EDITION", null);
 		Engine.Output = output;
 		for (int i = 0; i < globals.Length; i++) globals[i].SetValue(null, startValues[i]);
+		// The game has one achievements object a run; the handlers an earlier test's objects left on the plugin's events go.
+		foreach (var e in typeof(GameCenterManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(GameCenterManager.GameCenterEventHandler))) e.SetValue(null, null);
 	}
 
 	protected void Run(params string[] lines) { foreach (var line in lines) host.Execute(line); }
