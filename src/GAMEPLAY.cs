@@ -3118,7 +3118,13 @@ public partial class GAMEPLAY : MonoBehaviour
 		hogMarker.animation.Stop();
 		stoneInPlay = true;
 		GLOBAL.currentStonesPlayed++;
-		PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1f);
+		float totalStonesPlayed = PlayerPrefs.GetFloat("totalStonesPlayed") + 1f;
+		PlayerPrefs.SetFloat("totalStonesPlayed", totalStonesPlayed);
+		if (GLOBAL.gameCenterEnabled)
+		{
+			reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+			reportAchievementsVar.MyReportAchievement("TotalStonesPlayed", totalStonesPlayed);
+		}
 		// Choosing a standard stone is the tutorial's first step.
 		if (stoneType == "standard" && PlayerPrefs.GetFloat("Tutorial") == 1f && GLOBAL.tutorialPhase == 0 && GLOBAL.trainingModus == true)
 		{

@@ -1882,7 +1882,12 @@ public partial class GamePlayRUNWAY : MonoBehaviour
         curlRotation = 0;
         stoneInPlay = true;
         GLOBAL.currentStonesPlayed = GLOBAL.currentStonesPlayed + 1;
-        PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1);
+        var totalStonesPlayed = PlayerPrefs.GetFloat("totalStonesPlayed") + 1;
+        PlayerPrefs.SetFloat("totalStonesPlayed", totalStonesPlayed);
+        if (GLOBAL.gameCenterEnabled == true) {
+            var reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+            reportAchievementsVar.MyReportAchievement("TotalStonesPlayed", totalStonesPlayed);
+        }
         // Taking a standard stone is the tutorial's first step.
         if (stoneType == "standard" && PlayerPrefs.GetFloat("Tutorial") == 1 && GLOBAL.tutorialPhase == 0 && GLOBAL.trainingModus == true)
             StartCoroutine(TutorialControl("standard"));

@@ -179,6 +179,9 @@ public class RunwayTests : GameTest
 		Run("wait 16");
 		Assert.Equal(5, PlayerPrefs.GetFloat("totalButtonLandings"));
 		Assert.Contains("Game Center: achievement 100Buttons reported at 5%", Log);
+		// The stone taken counts towards the stones-played achievements.
+		Assert.Contains("Game Center: achievement 1000StonesPlayed reported at 0.1%", Log);
+		Assert.Contains("Game Center: achievement 2000StonesPlayed reported at 0.05%", Log);
 		Run("tap scorePosterButton", "wait 25", "tap scorePosterButton");
 		// The tenth button of the game completes an achievement.
 		GLOBAL.buttonsT1 = 9;
