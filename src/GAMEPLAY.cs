@@ -2394,9 +2394,9 @@ public partial class GAMEPLAY : MonoBehaviour
 	/// <summary>
 	/// Scores the active stone once it has stopped or gone out. "fault", or a stone short of the hog
 	/// line (z 20.07) that hit no opponent, loses a bonus point and is removed; otherwise it earns
-	/// distance points and glossary words, then showPlayerScore runs. A stone is scored once: the
-	/// fault check in Update starts this every frame and the stone scripts may report the same
-	/// fault twice, so every later start for the same stone ends at once.
+	/// distance points and glossary words, then showPlayerScore runs. A stone is scored once: one
+	/// that breaks on the back board reports its fault from StandardStone and again from the
+	/// CrackedStone that replaces it, so every later start for the same stone ends at once.
 	/// </summary>
 	public virtual IEnumerator calcScore (string param)
 	{

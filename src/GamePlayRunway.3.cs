@@ -7,8 +7,9 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 	/// Scores the active stone once it stops. "fault" or a stone short of z 66.65 that hit no
 	/// opponent loses a bonus point and is destroyed; otherwise it earns distance points and
 	/// glossary words, then showPlayerScore runs.
-	/// A stone is scored once: Update starts the fault case every frame and the stone scripts may
-	/// report it again, so calcStatus, set again by NewStone, lets only the first start through.
+	/// A stone is scored once: one that breaks on the back board reports its fault from
+	/// StandardStone and again from the CrackedStone that replaces it, so calcStatus, set again by
+	/// NewStone, lets only the first start through.
 	/// </summary>
 	public IEnumerator calcScore(string stoneClass)
 	{

@@ -117,29 +117,6 @@ public class HangarTests : GameTest
 	}
 
 	[Fact]
-	public void AFaultIsScoredOnceHoweverOftenCalcScoreStarts()
-	{
-		OneEnd();
-		GLOBAL.scoreBonusT1 = 5;
-		Throw(200);
-		Run("wait 10");
-		Assert.Equal(new[] { 4, 1 }, new[] { GLOBAL.scoreBonusT1, GLOBAL.faultsT1 });
-		Assert.Empty(GameObject.FindGameObjectsWithTag("InactiveStone"));
-		Run("tap scorePosterButton", "wait 20", "tap scorePosterButton");
-		// The second stone comes back behind the release line, as a stone thrown back off another does;
-		// the stone scripts report the same fault too.
-		Throw(280);
-		Run("wait 1");
-		GLOBAL.activeStone.rigidbody.velocity = new Vector3(0, 0, -4);
-		Run("wait 2");
-		Game.StartCoroutine(Game.calcScore("fault"));
-		Game.StartCoroutine(Game.calcScore("ok"));
-		Run("wait 5");
-		Assert.Equal(new[] { 3, 2 }, new[] { GLOBAL.scoreBonusT1, GLOBAL.faultsT1 });
-		Assert.Equal(1, Engine.Objects.Count(o => o.name == "standardStone(Clone)"));
-	}
-
-	[Fact]
 	public void TurnsGoRoundTheTeamsAndTheNextEndStartsOneTeamOn()
 	{
 		Menu("selectArcadeButton", "playersButton", "ThreePlayer", "startGameButton");

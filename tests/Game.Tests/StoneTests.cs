@@ -78,14 +78,15 @@ public class StoneTests : GameTest
 	[Fact]
 	public void AStoneThrownHardIntoTheBoardBreaksIntoBitsThatGoAway()
 	{
-		Match();
+		Match(bonus: 5);
 		Run("tap selectNewStoneStandard", "drag 500 100 500 760 3", "wait 1.5");
 		Assert.Null(Find("standardStone(Clone)"));
 		var cracked = Find("crackedStone(Clone)").GetComponent<CrackedStone>();
 		// The handle flies on with the stone's speed, each bit with a random push of its own.
 		Assert.InRange(cracked.handle.velocity.z, 30, 40);
 		Assert.Equal(1, PlayerPrefs.GetFloat("totalStoneBreaks"));
-		Assert.Equal(1, GLOBAL.faultsT1);
+		// The stone and the cracked stone both report the fault; it is scored once.
+		Assert.Equal(new[] { 4, 1 }, new[] { GLOBAL.scoreBonusT1, GLOBAL.faultsT1 });
 		Run("wait 5");
 		Assert.False(cracked);
 	}
