@@ -3167,7 +3167,7 @@ public partial class GAMEPLAY : MonoBehaviour
 
 	/// <summary>
 	/// The AI's press of the gadget button: fires the active stone's gadget in its phase, as
-	/// Update does for a player's tap.
+	/// Update does for a player's tap. The AI throws only these three gadget stones.
 	/// </summary>
 	public virtual void ActivateStoneFunctionAI ()
 	{
@@ -3177,12 +3177,6 @@ public partial class GAMEPLAY : MonoBehaviour
 			{
 				ExplosiveStone explosiveStone = (ExplosiveStone)GLOBAL.activeStone.GetComponent(typeof(ExplosiveStone));
 				explosiveStone.StartCoroutine_Auto(explosiveStone.ExplodeStone());
-				StoneFunctionButton.enabled = false;
-			}
-			if (GLOBAL.activeStoneType == "elevating" && GLOBAL.overLine == true && GLOBAL.elevation == true)
-			{
-				LevitateStone levitateStone = (LevitateStone)GLOBAL.activeStone.GetComponent(typeof(LevitateStone));
-				levitateStone.LandStone();
 				StoneFunctionButton.enabled = false;
 			}
 			if (GLOBAL.activeStoneType == "love" && GLOBAL.overLine == true)
@@ -3195,12 +3189,6 @@ public partial class GAMEPLAY : MonoBehaviour
 			{
 				WallStone wallStone = (WallStone)GLOBAL.activeStone.GetComponent(typeof(WallStone));
 				wallStone.BuildWallStone();
-				StoneFunctionButton.enabled = false;
-			}
-			if (GLOBAL.activeStoneType == "clone" && GLOBAL.overLine == true)
-			{
-				ci cloneStone = (ci)GLOBAL.activeStone.GetComponent(typeof(ci));
-				cloneStone.CloneStone();
 				StoneFunctionButton.enabled = false;
 			}
 		}
