@@ -2948,37 +2948,20 @@ public partial class GAMEPLAY : MonoBehaviour
 			return;
 		}
 		PlayerPrefs.SetFloat("totalGamesPlayed", PlayerPrefs.GetFloat("totalGamesPlayed") + 1f);
-		// Spots without a team keep 0, which can only equal the best total when every team has 0,
-		// and that is a tie anyway.
-		int best = spot1totalScore;
-		if (spot2totalScore > best)
-		{
-			best = spot2totalScore;
-		}
-		if (spot3totalScore > best)
-		{
-			best = spot3totalScore;
-		}
-		if (spot4totalScore > best)
-		{
-			best = spot4totalScore;
-		}
+		int[] totals = new int[] { spot1totalScore, spot2totalScore, spot3totalScore, spot4totalScore };
+		int best = -1;
 		int leaders = 0;
-		if (spot1totalScore == best)
+		for (int i = 0; i < teamCount; i++)
 		{
-			leaders++;
-		}
-		if (spot2totalScore == best)
-		{
-			leaders++;
-		}
-		if (spot3totalScore == best)
-		{
-			leaders++;
-		}
-		if (spot4totalScore == best)
-		{
-			leaders++;
+			if (totals[i] > best)
+			{
+				best = totals[i];
+				leaders = 1;
+			}
+			else if (totals[i] == best)
+			{
+				leaders++;
+			}
 		}
 		if (leaders > 1)
 		{
