@@ -20,16 +20,7 @@ public class MessageServer
 	public MessageServer(string folder, int port)
 	{
 		this.folder = folder;
-		Port = port;
-		Restart();
-	}
-
-	/// <summary>Stops answering: the port refuses connections until Restart.</summary>
-	public void Stop() { listener.Stop(); }
-
-	public void Restart()
-	{
-		listener = new TcpListener(IPAddress.Loopback, Port);
+		listener = new TcpListener(IPAddress.Loopback, port);
 		listener.Start();
 		Port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		new Thread(Serve) { IsBackground = true }.Start();
@@ -37,7 +28,6 @@ public class MessageServer
 
 	void Serve()
 	{
-		var listener = this.listener;
 		while (true)
 		{
 			TcpClient client;

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -90,11 +91,16 @@ public class ServicesTests : GameTest
 	[Fact]
 	public void AnUnreachableServerLeavesTheButton()
 	{
-		messages.Stop();
-		try { MenuWithStatus("1", 3); }
-		finally { messages.Restart(); }
-		Assert.True(Obj("messageButton").guiTexture.enabled);
-		Assert.Null(Obj("oMessageImage").guiTexture.texture);
+		// The host runs in a process of its own, since a process keeps the proxy of its first download.
+		PlayerPrefs.SetFloat("GameStarts", 3);
+		var start = new ProcessStartInfo("dotnet", typeof(Host).Assembly.Location + " Airbase") { RedirectStandardInput = true, RedirectStandardOutput = true };
+		start.Environment["HTTP_PROXY"] = "http://127.0.0.1:1";
+		var menu = Process.Start(start);
+		menu.StandardInput.Write("wait 1\nshow\n");
+		menu.StandardInput.Close();
+		string shown = menu.StandardOutput.ReadToEnd();
+		Assert.Contains("\nmessageButton - 0.5", shown);
+		Assert.Contains("\noMessageImage - 0.5", shown);
 	}
 
 	[Fact]
