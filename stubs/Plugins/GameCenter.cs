@@ -12,7 +12,7 @@ public static class GameCenterBinding
 	public static void authenticateLocalPlayer() { signedIn = true; Debug.Log("Game Center: local player signed in"); }
 	public static bool isPlayerAuthenticated() { return signedIn; }
 
-	public static void reportScore(long score, string leaderboardId)
+	public static void reportScore(int score, string leaderboardId)
 	{
 		Debug.Log("Game Center: score " + score + " reported to " + leaderboardId);
 		GameCenterManager.Finish(true);

@@ -370,6 +370,5 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", inv)); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(inv)); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static bool HasKey(string key) { return Get(key) != null; }
 	}
 }

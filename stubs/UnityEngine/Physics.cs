@@ -30,7 +30,6 @@ namespace UnityEngine
 		public bool isKinematic { get { return kinematic; } set { kinematic = value; } }
 		public bool IsSleeping() { return sleeping; }
 		public void Sleep() { sleeping = true; v = Vector3.zero; angularVelocity = Vector3.zero; force = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
 
 		public void AddForce(Vector3 f) { force = force + f; sleeping = false; }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
