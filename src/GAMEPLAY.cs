@@ -2394,9 +2394,9 @@ public partial class GAMEPLAY : MonoBehaviour
 	/// <summary>
 	/// Scores the active stone once it has stopped or gone out. "fault", or a stone short of the hog
 	/// line (z 20.07) that hit no opponent, loses a bonus point and is removed; otherwise it earns
-	/// distance points and glossary words, then showPlayerScore runs. A stone is scored once: the
-	/// fault check in Update starts this every frame and the stone scripts may report the same
-	/// fault twice, so every later start for the same stone ends at once.
+	/// distance points and glossary words, then showPlayerScore runs. A stone is scored once: one
+	/// that breaks on the back board reports its fault from StandardStone and again from the
+	/// CrackedStone that replaces it, so every later start for the same stone ends at once.
 	/// </summary>
 	public virtual IEnumerator calcScore (string param)
 	{
@@ -2948,37 +2948,20 @@ public partial class GAMEPLAY : MonoBehaviour
 			return;
 		}
 		PlayerPrefs.SetFloat("totalGamesPlayed", PlayerPrefs.GetFloat("totalGamesPlayed") + 1f);
-		// Spots without a team keep 0, which can only equal the best total when every team has 0,
-		// and that is a tie anyway.
-		int best = spot1totalScore;
-		if (spot2totalScore > best)
-		{
-			best = spot2totalScore;
-		}
-		if (spot3totalScore > best)
-		{
-			best = spot3totalScore;
-		}
-		if (spot4totalScore > best)
-		{
-			best = spot4totalScore;
-		}
+		int[] totals = new int[] { spot1totalScore, spot2totalScore, spot3totalScore, spot4totalScore };
+		int best = -1;
 		int leaders = 0;
-		if (spot1totalScore == best)
+		for (int i = 0; i < teamCount; i++)
 		{
-			leaders++;
-		}
-		if (spot2totalScore == best)
-		{
-			leaders++;
-		}
-		if (spot3totalScore == best)
-		{
-			leaders++;
-		}
-		if (spot4totalScore == best)
-		{
-			leaders++;
+			if (totals[i] > best)
+			{
+				best = totals[i];
+				leaders = 1;
+			}
+			else if (totals[i] == best)
+			{
+				leaders++;
+			}
 		}
 		if (leaders > 1)
 		{
@@ -3118,7 +3101,13 @@ public partial class GAMEPLAY : MonoBehaviour
 		hogMarker.animation.Stop();
 		stoneInPlay = true;
 		GLOBAL.currentStonesPlayed++;
-		PlayerPrefs.SetFloat("totalStonesPlayed", PlayerPrefs.GetFloat("totalStonesPlayed") + 1f);
+		float totalStonesPlayed = PlayerPrefs.GetFloat("totalStonesPlayed") + 1f;
+		PlayerPrefs.SetFloat("totalStonesPlayed", totalStonesPlayed);
+		if (GLOBAL.gameCenterEnabled)
+		{
+			reportAchievements reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+			reportAchievementsVar.MyReportAchievement("TotalStonesPlayed", totalStonesPlayed);
+		}
 		// Choosing a standard stone is the tutorial's first step.
 		if (stoneType == "standard" && PlayerPrefs.GetFloat("Tutorial") == 1f && GLOBAL.tutorialPhase == 0 && GLOBAL.trainingModus == true)
 		{
@@ -3161,7 +3150,7 @@ public partial class GAMEPLAY : MonoBehaviour
 
 	/// <summary>
 	/// The AI's press of the gadget button: fires the active stone's gadget in its phase, as
-	/// Update does for a player's tap.
+	/// Update does for a player's tap. The AI throws only these three gadget stones.
 	/// </summary>
 	public virtual void ActivateStoneFunctionAI ()
 	{
@@ -3171,12 +3160,6 @@ public partial class GAMEPLAY : MonoBehaviour
 			{
 				ExplosiveStone explosiveStone = (ExplosiveStone)GLOBAL.activeStone.GetComponent(typeof(ExplosiveStone));
 				explosiveStone.StartCoroutine_Auto(explosiveStone.ExplodeStone());
-				StoneFunctionButton.enabled = false;
-			}
-			if (GLOBAL.activeStoneType == "elevating" && GLOBAL.overLine == true && GLOBAL.elevation == true)
-			{
-				LevitateStone levitateStone = (LevitateStone)GLOBAL.activeStone.GetComponent(typeof(LevitateStone));
-				levitateStone.LandStone();
 				StoneFunctionButton.enabled = false;
 			}
 			if (GLOBAL.activeStoneType == "love" && GLOBAL.overLine == true)
@@ -3189,12 +3172,6 @@ public partial class GAMEPLAY : MonoBehaviour
 			{
 				WallStone wallStone = (WallStone)GLOBAL.activeStone.GetComponent(typeof(WallStone));
 				wallStone.BuildWallStone();
-				StoneFunctionButton.enabled = false;
-			}
-			if (GLOBAL.activeStoneType == "clone" && GLOBAL.overLine == true)
-			{
-				ci cloneStone = (ci)GLOBAL.activeStone.GetComponent(typeof(ci));
-				cloneStone.CloneStone();
 				StoneFunctionButton.enabled = false;
 			}
 		}

@@ -181,12 +181,31 @@ public class RunwayTests : GameTest
 		Run("wait 16");
 		Assert.Equal(5, PlayerPrefs.GetFloat("totalButtonLandings"));
 		Assert.Contains("Game Center: achievement 100Buttons reported at 5%", Log);
+		// The stone taken counts towards the stones-played achievements.
+		Assert.Contains("Game Center: achievement 1000StonesPlayed reported at 0.1%", Log);
+		Assert.Contains("Game Center: achievement 2000StonesPlayed reported at 0.05%", Log);
 		Run("tap scorePosterButton", "wait 25", "tap scorePosterButton");
 		// The tenth button of the game completes an achievement.
 		GLOBAL.buttonsT1 = 9;
 		Throw(528);
 		Run("wait 16");
 		Assert.Contains("Game Center: achievement OnTheButton10 reported at 100%", Log);
+	}
+
+	[Fact]
+	public void InTrainingTheTutorialStepsFromTheStoneMenuThroughTheDragAndTheReleaseToTheCurl()
+	{
+		PlayerPrefs.SetFloat("GameStarts", 1);
+		host.Start("Title");
+		Run("wait 1.5", "touch 500 400", "wait 2.2", "tap trainingButton", "wait 2", "load PlayRunway", "wait 2", "tap tutorialButton");
+		Run("tap selectNewStoneStandard");
+		Assert.StartsWith("GREAT!", Text("tutorialPromtText"));
+		Run("drag 500 100 520 130", "wait 1");
+		Assert.StartsWith("Good!", Text("tutorialPromtText"));
+		Run("drag 500 100 500 628", "wait 1");
+		Assert.StartsWith("immediately", Text("tutorialPromtText"));
+		Run("drag 500 300 620 300 2");
+		Assert.Equal(4, GLOBAL.tutorialPhase);
 	}
 
 	[Fact]
