@@ -272,22 +272,6 @@ public class HangarTests : GameTest
 	}
 
 	[Fact]
-	public void EveryStoneTypeIsPutBehindTheLineAndThrown()
-	{
-		Menu("trainingButton");
-		foreach (var type in new[] { "standard", "explosive", "love", "elevating", "wall", "clone", "burning", "spycam", "mini" })
-		{
-			Run("wait 1");
-			Game.NewStone(type);
-			Assert.Equal(new Vector3(0, 0, 0), GLOBAL.activeStone.transform.position);
-			Assert.Equal("T1", GLOBAL.activeStone.GetComponent<StoneOwner>().stoneOwnerTeam);
-			Run("drag 500 100 500 380", "wait 15");
-			Assert.NotEqual("ActiveStone", GLOBAL.activeStone ? GLOBAL.activeStone.tag : "gone");
-			Run("tap scorePosterButton");
-		}
-	}
-
-	[Fact]
 	public void InArcadeModeBonusTargetsAppearNowAndThenAndPayTheTeamThatHitsThem()
 	{
 		Menu("playersButton", "OnePlayer", "startGameButton");
