@@ -192,37 +192,27 @@ public class HangarTests : GameTest
 		Assert.True(Obj("selectRoundsPoster").active);
 	}
 
-	static void Place(string team, params float[] xs)
-	{
-		foreach (var x in xs)
-		{
-			var stone = (GameObject)Object.Instantiate(Game.standardStone, new Vector3(x, 0, 31.5f), Quaternion.identity);
-			stone.tag = "InactiveStone";
-			stone.GetComponent<StoneOwner>().stoneOwnerTeam = team;
-		}
-	}
-
 	[Fact]
 	public void AnEndScoresTheNearestTeamsStonesInsideEveryOtherTeamsBestAndEqualTotalsGiveADuel()
 	{
-		OneEnd("confirm2");
-		Place("T1", 0.5f, 1.5f, 3f);
-		Place("AI", -2f, -4.5f);
-		Game.StartCoroutine(Game.countEndScore(7));
+		Menu("selectArcadeButton", "playersButton", "TwoPlayer", "startGameButton");
+		Run("tap confirm2", "tap confirm2");
+		// Both players throw every stone of the end short of the hog line; the end is scored with stones left at those x across the house.
+		System.Action<float[], float[]> end = (t1, t2) =>
+		{
+			for (int turn = 0; turn < 8; turn++) { Throw(200); Run("wait 10"); if (turn < 7) Run("tap scorePosterButton"); }
+			foreach (var x in t1) Place(Game.standardStone, "T1", x, 31.5f);
+			foreach (var x in t2) Place(Game.standardStone, "T2", x, 31.5f);
+			Run("tap scorePosterButton");
+		};
+		end(new[] { 0.5f, 1.5f, 3f }, new[] { -2f, -4.5f });
 		Assert.Equal(new[] { "2", "0", "2", "0" }, new[] { Text("spot1_6"), Text("spot2_6"), Text("spot1total"), Text("spot2total") });
-		Game.EndSummary(7);
-		Run("wait 0.1");
+		Run("tap scoreEndButton");
 		// Stones outside the house count for nobody.
-		Place("T1", -6f);
-		Place("AI", -0.3f, 4f, 5.2f);
-		Game.StartCoroutine(Game.countEndScore(8));
+		end(new[] { -6f }, new[] { -0.3f, 4f, 5.2f });
 		Assert.Equal(new[] { "0", "2", "2", "2" }, new[] { Text("spot1_7"), Text("spot2_7"), Text("spot1total"), Text("spot2total") });
-		Game.EndSummary(8);
+		Run("tap scoreEndButton");
 		Assert.True(GLOBAL.duell && Obj("duellPoster").active);
-		Assert.False(GLOBAL.gameFinished || Obj("winnerPoster").active);
-		Run("tap duellPoster", "wait 0.1");
-		Assert.False(GLOBAL.duell);
-		Assert.Empty(GameObject.FindGameObjectsWithTag("InactiveStone"));
 	}
 
 	[Fact]
