@@ -36,6 +36,16 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected void Run(params string[] lines) { foreach (var line in lines) host.Execute(line); }
+	/// <summary>From the title screen to the main menu, as the game starts; then the menu taps given (a null one is
+	/// skipped) and two seconds for the scene they load.</summary>
+	protected void Menu(params string[] taps)
+	{
+		PlayerPrefs.SetFloat("GameStarts", 1);
+		host.Start("Title");
+		Run("wait 1.5", "touch 500 400", "wait 2.2");
+		foreach (var t in taps) if (t != null) Run("tap " + t);
+		Run("wait 2");
+	}
 	/// <summary>A stone of that team left on the sheet by an earlier turn.</summary>
 	protected static GameObject Place(GameObject prefab, string team, float x, float z)
 	{

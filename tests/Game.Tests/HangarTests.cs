@@ -12,16 +12,6 @@ public class HangarTests : GameTest
 	static float Alpha(string name) { return Obj(name).guiTexture.color.a; }
 	static bool Shown(string name) { return Obj(name).active && Obj(name).guiTexture.enabled; }
 
-	/// <summary>From the title screen to the main menu, as the game starts; then the menu taps given.</summary>
-	void Menu(params string[] taps)
-	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2");
-		foreach (var t in taps) Run("tap " + t);
-		Run("wait 2");
-	}
-
 	/// <summary>A one-player match without arcade extras, of one end, up to the stone menu.</summary>
 	void OneEnd(string rounds = "confirm1")
 	{

@@ -13,9 +13,7 @@ public class InGameMenuTests : GameTest
 	/// <summary>From the title screen to a one-player hangar match without arcade extras, one end, at the stone menu.</summary>
 	void Match()
 	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2", "tap selectArcadeButton");
+		Menu("selectArcadeButton");
 		StartFromMenu();
 	}
 
@@ -105,9 +103,8 @@ public class InGameMenuTests : GameTest
 	[Fact]
 	public void SnowfallIsSwitchedInTheRunwayMatchAndStaysOffInTheNext()
 	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2", "tap playersButton", "tap OnePlayer", "load PlayRunway", "wait 3");
+		Menu("playersButton", "OnePlayer");
+		Run("load PlayRunway", "wait 3");
 		Assert.True(Obj("SNOW").active);
 		Run("tap helpButton", "tap settingsButton", "tap snowfallButton");
 		Assert.False(Obj("SNOW").active);

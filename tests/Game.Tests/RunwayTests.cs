@@ -16,11 +16,8 @@ public class RunwayTests : GameTest
 	/// runway by name and a match of one end, at the stone menu.</summary>
 	void OneEnd(string players = "OnePlayer", bool arcade = false)
 	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2");
-		if (!arcade) Run("tap selectArcadeButton");
-		Run("tap playersButton", "tap " + players, "wait 2", "load PlayRunway", "wait 2", "tap confirm1", "tap confirm1");
+		Menu(arcade ? null : "selectArcadeButton", "playersButton", players);
+		Run("load PlayRunway", "wait 2", "tap confirm1", "tap confirm1");
 	}
 
 	/// <summary>The player takes a standard stone and swipes it up the runway: 528 pixels draw it to the button.</summary>

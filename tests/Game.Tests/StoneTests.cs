@@ -13,11 +13,7 @@ public class StoneTests : GameTest
 	/// <summary>A one-player match of one end from the title screen, up to the stone menu; arcade mode sells gadget stones for bonus points.</summary>
 	void Match(bool arcade = false, int bonus = 0)
 	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2");
-		if (!arcade) Run("tap selectArcadeButton");
-		Run("tap playersButton", "tap OnePlayer", "tap startGameButton", "wait 2");
+		Menu(arcade ? null : "selectArcadeButton", "playersButton", "OnePlayer", "startGameButton");
 		GLOBAL.scoreBonusT1 = bonus;
 		Run("tap confirm1", "tap confirm1");
 	}
