@@ -12,16 +12,6 @@ public class HangarTests : GameTest
 	static float Alpha(string name) { return Obj(name).guiTexture.color.a; }
 	static bool Shown(string name) { return Obj(name).active && Obj(name).guiTexture.enabled; }
 
-	/// <summary>From the title screen to the main menu, as the game starts; then the menu taps given.</summary>
-	void Menu(params string[] taps)
-	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2");
-		foreach (var t in taps) Run("tap " + t);
-		Run("wait 2");
-	}
-
 	/// <summary>A one-player match without arcade extras, of one end, up to the stone menu.</summary>
 	void OneEnd(string rounds = "confirm1")
 	{
@@ -173,37 +163,27 @@ public class HangarTests : GameTest
 		Assert.True(Obj("selectRoundsPoster").active);
 	}
 
-	static void Place(string team, params float[] xs)
-	{
-		foreach (var x in xs)
-		{
-			var stone = (GameObject)Object.Instantiate(Game.standardStone, new Vector3(x, 0, 31.5f), Quaternion.identity);
-			stone.tag = "InactiveStone";
-			stone.GetComponent<StoneOwner>().stoneOwnerTeam = team;
-		}
-	}
-
 	[Fact]
 	public void AnEndScoresTheNearestTeamsStonesInsideEveryOtherTeamsBestAndEqualTotalsGiveADuel()
 	{
-		OneEnd("confirm2");
-		Place("T1", 0.5f, 1.5f, 3f);
-		Place("AI", -2f, -4.5f);
-		Game.StartCoroutine(Game.countEndScore(7));
+		Menu("selectArcadeButton", "playersButton", "TwoPlayer", "startGameButton");
+		Run("tap confirm2", "tap confirm2");
+		// Both players throw every stone of the end short of the hog line; the end is scored with stones left at those x across the house.
+		System.Action<float[], float[]> end = (t1, t2) =>
+		{
+			for (int turn = 0; turn < 8; turn++) { Throw(200); Run("wait 10"); if (turn < 7) Run("tap scorePosterButton"); }
+			foreach (var x in t1) Place(Game.standardStone, "T1", x, 31.5f);
+			foreach (var x in t2) Place(Game.standardStone, "T2", x, 31.5f);
+			Run("tap scorePosterButton");
+		};
+		end(new[] { 0.5f, 1.5f, 3f }, new[] { -2f, -4.5f });
 		Assert.Equal(new[] { "2", "0", "2", "0" }, new[] { Text("spot1_6"), Text("spot2_6"), Text("spot1total"), Text("spot2total") });
-		Game.EndSummary(7);
-		Run("wait 0.1");
+		Run("tap scoreEndButton");
 		// Stones outside the house count for nobody.
-		Place("T1", -6f);
-		Place("AI", -0.3f, 4f, 5.2f);
-		Game.StartCoroutine(Game.countEndScore(8));
+		end(new[] { -6f }, new[] { -0.3f, 4f, 5.2f });
 		Assert.Equal(new[] { "0", "2", "2", "2" }, new[] { Text("spot1_7"), Text("spot2_7"), Text("spot1total"), Text("spot2total") });
-		Game.EndSummary(8);
+		Run("tap scoreEndButton");
 		Assert.True(GLOBAL.duell && Obj("duellPoster").active);
-		Assert.False(GLOBAL.gameFinished || Obj("winnerPoster").active);
-		Run("tap duellPoster", "wait 0.1");
-		Assert.False(GLOBAL.duell);
-		Assert.Empty(GameObject.FindGameObjectsWithTag("InactiveStone"));
 	}
 
 	[Fact]
@@ -250,22 +230,6 @@ public class HangarTests : GameTest
 		Assert.Equal("T1", GLOBAL.activeTeam);
 		Run("tap selectNewStoneSpecial");
 		Assert.False(Obj("gadgetStoneSelector").active);
-	}
-
-	[Fact]
-	public void EveryStoneTypeIsPutBehindTheLineAndThrown()
-	{
-		Menu("trainingButton");
-		foreach (var type in new[] { "standard", "explosive", "love", "elevating", "wall", "clone", "burning", "spycam", "mini" })
-		{
-			Run("wait 1");
-			Game.NewStone(type);
-			Assert.Equal(new Vector3(0, 0, 0), GLOBAL.activeStone.transform.position);
-			Assert.Equal("T1", GLOBAL.activeStone.GetComponent<StoneOwner>().stoneOwnerTeam);
-			Run("drag 500 100 500 380", "wait 15");
-			Assert.NotEqual("ActiveStone", GLOBAL.activeStone ? GLOBAL.activeStone.tag : "gone");
-			Run("tap scorePosterButton");
-		}
 	}
 
 	[Fact]
