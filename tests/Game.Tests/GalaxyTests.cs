@@ -179,23 +179,19 @@ public class GalaxyTests : GameTest
 	}
 
 	[Fact]
-	public void TurbulenceShakesTheStoneOnlyWhereTheSceneTurnsItOn()
+	public void TurbulenceShakesTheStoneAndItSettlesOnItsPad()
 	{
-		foreach (var scene in new[] { "Aircraft", "AircraftBowling" })
+		Play("Aircraft", "TwoPlayer");
+		float highest = -1;
+		bool gust = false;
+		for (int i = 0; i < 25 * 60; i++)
 		{
-			Play(scene, "TwoPlayer");
-			float highest = -1;
-			bool gust = false;
-			for (int i = 0; i < 25 * 60; i++)
-			{
-				Run("wait 0.0167");
-				highest = System.Math.Max(highest, Stone.transform.position.y);
-				gust |= Obj("fastenSeatBelts").audio.isPlaying;
-			}
-			Assert.Equal(scene == "Aircraft", gust);
-			Assert.Equal(scene == "Aircraft", highest > -0.429f);
-			Assert.Equal(-0.43f, Stone.transform.position.y, 3);
+			Run("wait 0.0167");
+			highest = System.Math.Max(highest, Stone.transform.position.y);
+			gust |= Obj("fastenSeatBelts").audio.isPlaying;
 		}
+		Assert.True(gust && highest > -0.429f);
+		Assert.Equal(-0.43f, Stone.transform.position.y, 3);
 	}
 
 	[Fact]

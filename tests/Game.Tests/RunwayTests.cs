@@ -192,9 +192,8 @@ public class RunwayTests : GameTest
 	[Fact]
 	public void InTrainingTheTutorialStepsFromTheStoneMenuThroughTheDragAndTheReleaseToTheCurl()
 	{
-		PlayerPrefs.SetFloat("GameStarts", 1);
-		host.Start("Title");
-		Run("wait 1.5", "touch 500 400", "wait 2.2", "tap trainingButton", "wait 2", "load PlayRunway", "wait 2", "tap tutorialButton");
+		Menu("trainingButton");
+		Run("load PlayRunway", "wait 2", "tap tutorialButton");
 		Run("tap selectNewStoneStandard");
 		Assert.StartsWith("GREAT!", Text("tutorialPromtText"));
 		Run("drag 500 100 520 130", "wait 1");
