@@ -8,7 +8,8 @@
 // as a ramp, only tells of the touch). Raycast and OverlapSphere test the same spheres, and a ray
 // also meets boxes. Gravity pulls only a body whose useGravity the scene sets (off by default
 // here), and a box collider is a floor: a body that comes down onto its top rests on it, and one
-// that slides into a tilted box's top runs up it as up a ramp.
+// that slides into a tilted box's top runs up it as up a ramp. The sliding friction slows a body's
+// spin as it slows its speed, so a stone that stops on the ice also stops turning.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,13 +59,14 @@ namespace UnityEngine
 			transform.position = transform.position + v * dt;
 			Physics.Land(this);
 			v = v * Math.Max(0f, 1f - drag * dt);
-			float speed = v.magnitude, slowed = speed - Physics.slidingFriction * dt;
-			v = slowed > 0 ? v * (slowed / speed) : Vector3.zero;
-			angularVelocity = angularVelocity * Math.Max(0f, 1f - angularDrag * dt);
+			v = Slowed(v, Physics.slidingFriction * dt);
+			angularVelocity = Slowed(angularVelocity * Math.Max(0f, 1f - angularDrag * dt), Physics.slidingFriction * dt);
 			if (!freezeRotation && angularVelocity.sqrMagnitude > 0)
 				transform.rotation = Quaternion.Euler(angularVelocity * (dt * 57.29578f)) * transform.rotation;
 			if (!pushed && v.magnitude < SleepVelocity && angularVelocity.magnitude < SleepVelocity) Sleep();
 		}
+
+		static Vector3 Slowed(Vector3 x, float by) { float m = x.magnitude; return m > by ? x * ((m - by) / m) : Vector3.zero; }
 	}
 
 	public class Collider : Component

@@ -144,8 +144,9 @@ public class RunwayTests : GameTest
 		Run("wait 1", "drag 500 300 620 300 2");
 		Assert.Equal(1f, Game.curlRotation, 2);
 		var stone = GLOBAL.activeStone;
-		Until(() => Shown("scorePosterButton"));
-		Assert.True(At(stone).x > 2);
+		// It is scored as soon as it stops, well before the turn's 2000-frame safety stop.
+		Until(() => Shown("scorePosterButton"), 19);
+		Assert.True(Shown("scorePosterButton") && At(stone).x > 2);
 		Assert.Equal("InactiveStone", guard.tag);
 		Assert.Equal("comeAroundTex", Tex("GLOSSARY"));
 		Assert.Contains("Game Center: achievement CurlBehind reported at 100%", Log);
