@@ -131,11 +131,11 @@ namespace UnityEngine
 
 		internal static void Step(float dt)
 		{
-			floors = Boxes().ToArray();
+			floors = Colliders<BoxCollider>().ToArray();
 			foreach (var o in Engine.objects.ToArray())
 				if (o.active && !o.destroyed)
 					foreach (var rb in o.components.OfType<Rigidbody>().ToArray()) rb.Step(dt);
-			var spheres = Spheres().ToArray();
+			var spheres = Colliders<SphereCollider>().ToArray();
 			for (int i = 0; i < spheres.Length; i++)
 				for (int j = i + 1; j < spheres.Length; j++) Contact(spheres[i], spheres[j]);
 			foreach (var pair in touching.ToArray())
@@ -165,14 +165,9 @@ namespace UnityEngine
 			}
 		}
 
-		static IEnumerable<SphereCollider> Spheres()
+		static IEnumerable<T> Colliders<T>() where T : Collider
 		{
-			return Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<SphereCollider>());
-		}
-
-		static IEnumerable<BoxCollider> Boxes()
-		{
-			return Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<BoxCollider>());
+			return Engine.objects.Where(o => o.active && !o.destroyed).SelectMany(o => o.components.OfType<T>());
 		}
 
 		/// <summary>How far along the ray it enters the box, or -1 when it misses the box or starts inside it.</summary>
@@ -253,7 +248,7 @@ namespace UnityEngine
 			var dir = direction.normalized;
 			float best = distance;
 			bool found = false;
-			foreach (var s in Spheres())
+			foreach (var s in Colliders<SphereCollider>())
 			{
 				var toCentre = s.centre - origin;
 				if (toCentre.magnitude <= s.size) continue;
@@ -265,7 +260,7 @@ namespace UnityEngine
 				found = true;
 				hit = new RaycastHit { point = origin + dir * t, transform = s.transform };
 			}
-			foreach (var box in Boxes())
+			foreach (var box in Colliders<BoxCollider>())
 			{
 				float t = Enter(box, origin, dir);
 				if (t < 0 || t > best) continue;
@@ -278,7 +273,7 @@ namespace UnityEngine
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
 		{
-			return Spheres().Where(s => Vector3.Distance(s.centre, position) <= s.size + radius).ToArray();
+			return Colliders<SphereCollider>().Where(s => Vector3.Distance(s.centre, position) <= s.size + radius).ToArray();
 		}
 	}
 }
