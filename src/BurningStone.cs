@@ -249,8 +249,8 @@ public class BurningStone : MonoBehaviour
 	{
 		bool runway = true;
 		// A resting take-out attempt past the back line counts as a take-out and is removed. The
-		// threshold is 90.33 on the runway and 38.5 otherwise. It is then retagged InactiveStone,
-		// and RemoveFaultStone sets faultStone again when it starts.
+		// threshold is 90.33 on the runway and 38.5 otherwise. One that stays is retagged
+		// InactiveStone.
 		if ((tag == "TakeOutAttempt" && rigidbody.IsSleeping()))
 		{
 			if (GLOBAL.RUNWAY == runway)
@@ -273,7 +273,10 @@ public class BurningStone : MonoBehaviour
 					StartCoroutine(RemoveFaultStone(0f));
 				}
 			}
-			tag = "InactiveStone";
+			if (tag == "TakeOutAttempt")
+			{
+				tag = "InactiveStone";
+			}
 		}
 		if ((tag == "InactiveStone" && audio.isPlaying))
 		{

@@ -320,9 +320,11 @@ public class ExplosiveStone : MonoBehaviour
 				takeOutStatus = true;
 				StartCoroutine_Auto(RemoveFaultStone(0));
 			}
-			// This tag is set on every pass through this branch, including right after a take-out
-			// above.
-			tag = "InactiveStone";
+			// A stone that stays inside the back line is an ordinary resting stone again.
+			if (tag == "TakeOutAttempt")
+			{
+				tag = "InactiveStone";
+			}
 		}
 		if (tag == "InactiveStone" && audio.isPlaying)
 		{

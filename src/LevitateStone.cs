@@ -295,8 +295,8 @@ public class LevitateStone  : MonoBehaviour
 		{
 		bool t = true;
 		// A take-out attempt is judged only after the struck stone comes to rest. Past the end
-		// line (z above 90.33 on the runway, 38.5 otherwise) it counts as taken out; in every case
-		// it is then tagged InactiveStone again.
+		// line (z above 90.33 on the runway, 38.5 otherwise) it counts as taken out; otherwise it
+		// is tagged InactiveStone again.
 		if (tag == "TakeOutAttempt" && rigidbody.IsSleeping())
 			{
 			if (GLOBAL.RUNWAY == t)
@@ -320,7 +320,7 @@ public class LevitateStone  : MonoBehaviour
 					StartCoroutine(RemoveFaultStone(0));
 					}
 				}
-			tag = "InactiveStone";
+			if (tag == "TakeOutAttempt") tag = "InactiveStone";
 			}
 
 		if (tag == "InactiveStone" && audio.isPlaying) audio.Stop();

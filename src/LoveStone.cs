@@ -311,7 +311,9 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 					StartCoroutine(RemoveFaultStone(0));
 				}
 			}
-			tag = "InactiveStone";
+			if (tag == "TakeOutAttempt") {
+				tag = "InactiveStone";
+			}
 		}
 		if (tag == "InactiveStone" && audio.isPlaying) {
 			audio.Stop();

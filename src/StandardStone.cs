@@ -307,8 +307,8 @@ public class StandardStone : MonoBehaviour
 	public virtual  void Update()
 	{
 		bool isChallenge = true;
-		// The take-out is resolved only once physics puts the stone to sleep; after that the tag
-		// is always reset to InactiveStone.
+		// The take-out is resolved only once physics puts the stone to sleep; a stone that stays
+		// is then reset to InactiveStone.
 		if (((tag == "TakeOutAttempt")& (rigidbody.IsSleeping()))) 
 		{
 			if (GLOBAL.RUNWAY == isChallenge)
@@ -331,9 +331,8 @@ public class StandardStone : MonoBehaviour
 				takeOutStatus = true;
 				StartCoroutine(RemoveFaultStone (0));
 			}
-			// This reset also overwrites faultStone, but the removal coroutine that has already
-			// started still destroys the stone.
-			tag = "InactiveStone";
+			if (tag == "TakeOutAttempt")
+				tag = "InactiveStone";
 		}
 		
 		// Avoid stone sounds playing

@@ -275,9 +275,8 @@ public class WallStone : MonoBehaviour {
                    StartCoroutine(RemoveFaultStone(0));
                }
            }
-           // Runs even after a fault retag above, so this branch ends with the tag set back to
-           // "InactiveStone" within the frame.
-           this.tag = "InactiveStone";
+           // A stone still inside the limit goes back to "InactiveStone" within the frame.
+           if (this.tag == "TakeOutAttempt") this.tag = "InactiveStone";
        }
 
        //STOP SCRATCHING AUDIO

@@ -347,10 +347,8 @@ public class ci : MonoBehaviour {
 					}
 				
 				
-				// Runs after the border check, so the stone is retagged InactiveStone until the
-				// coroutine's first line sets faultStone again. In that gap it can be hit and
-				// tagged again.
-				this.tag="InactiveStone";
+				// A stone that stays inside the border is retagged InactiveStone.
+				if (this.tag=="TakeOutAttempt") this.tag="InactiveStone";
 			}
 		
 		//............stopping sound of rolling stones..........
