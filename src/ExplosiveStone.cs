@@ -48,6 +48,8 @@ public class ExplosiveStone : MonoBehaviour
 
 	private bool takeOutStatus;
 
+	private int fuseFrame;
+
 	public virtual void Start()
 	{
 		// With extra size/weight on, every device gets three times its base force: 1 to 3, 0.5 to
@@ -179,8 +181,10 @@ public class ExplosiveStone : MonoBehaviour
 			GLOBAL.StoneFunctionButton.texture = fuseButton;
 			GLOBAL.StoneFunctionButton.enabled = true;
 		}
-		if (explodeStatus == or)
+		// OnGUI runs for several GUI events a frame; the fuse burns on the first of them only.
+		if (explodeStatus == or && fuseFrame != Time.frameCount)
 		{
+			fuseFrame = Time.frameCount;
 			if (fuse.transform.localScale.y > 0)
 			{
 				// The fuse shrinks by 0.22 units per second of frame time. A fuse of height 1

@@ -18,6 +18,7 @@ public class LevitateStone  : MonoBehaviour
 	private bool status = true;
 	private bool status2 = true;
 	private bool takeOutStatus;
+	private int guiFrame;
 	public void Start ()
 		{
 		bool t = true;
@@ -137,6 +138,10 @@ public class LevitateStone  : MonoBehaviour
 	public void OnGUI ()
 		{		
 		bool t = true;
+		// OnGUI runs for several GUI events a frame; the stone is turned and pushed on the first
+		// of them only.
+		if (guiFrame == Time.frameCount) return;
+		guiFrame = Time.frameCount;
 		if (GLOBAL.overLine == t && this.tag == "ActiveStone" && GLOBAL.elevation == t)
 			{
 			GLOBAL.StoneFunctionButton.texture = landButton;
