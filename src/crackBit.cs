@@ -26,8 +26,8 @@ public class crackBit : MonoBehaviour {
            collision.gameObject.name != "groundCollider") {
            GLOBAL.sparks.transform.position = this.transform.position;
 
-           // Shards spark at a lower speed (2) than the whole stone.
-           if (this.rigidbody.velocity.z > 2 || this.rigidbody.velocity.x > 2 || this.rigidbody.velocity.y > 2) GLOBAL.sparks.particleEmitter.emit = true;
+           // Shards spark at a lower speed (2) than the whole stone, in whichever direction they slide.
+           if (this.rigidbody.velocity.magnitude > 2) GLOBAL.sparks.particleEmitter.emit = true;
            else GLOBAL.sparks.particleEmitter.emit = false;
        }
    }
