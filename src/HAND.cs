@@ -4,6 +4,9 @@ using System.Collections;
 [System.Serializable]
 public class HAND : MonoBehaviour
 {
+	// Counts the fades started; a fade stops once a later one has started.
+	int fades;
+
 	public void Awake()
 	{
 	
@@ -70,18 +73,20 @@ public class HAND : MonoBehaviour
 
 	/// <summary>
 	/// Steps alpha down by 0.05 about every 0.01 seconds, then hides the texture; from 0.3 this
-	/// takes six steps.
+	/// takes six steps. A touch that begins meanwhile stops it, and its fade-in goes on.
 	/// </summary>
 	public IEnumerator fadeOut()
 	{
-		while ( guiTexture.color.a > 0) {
+		var fade = ++fades;
+		while ( guiTexture.color.a > 0 && fade == fades) {
 			var a = guiTexture.color.a - .05f;
 			var c = guiTexture.color;
 			c.a = a;
 			guiTexture.color =c;
 			yield return new WaitForSeconds(.01f);
 		}
-		guiTexture.enabled = false;
+		if (fade == fades)
+			guiTexture.enabled = false;
 	}
 	
 	/// <summary>
@@ -89,8 +94,9 @@ public class HAND : MonoBehaviour
 	/// </summary>
 	public IEnumerator fadeIn()
 	{	
+		var fade = ++fades;
 		guiTexture.enabled = true;
-		while ( guiTexture.color.a < .3f) {
+		while ( guiTexture.color.a < .3f && fade == fades) {
 			var a2 = guiTexture.color.a + .05f;
 			var c2 = guiTexture.color;
 			c2.a = a2;

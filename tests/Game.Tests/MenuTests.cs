@@ -57,6 +57,9 @@ public class TitleTests : GameTest
 		Run("wait 0.2");
 		Assert.False(hand.enabled);
 		Assert.True(hand.color.a <= 0);
+		// A tap that ends before the hand has faded in.
+		Run("touch 300 200", "wait 0.3");
+		Assert.False(hand.enabled);
 	}
 }
 
