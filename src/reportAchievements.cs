@@ -195,7 +195,7 @@ public class reportAchievements : MonoBehaviour
 				}
 				else
 				{
-					if (((param2 >= 1000)))
+					if (((param2 >= 1000) && ((PlayerPrefs.GetFloat("1000StonesPlayed") != 1))))
 					{
 						GLOBAL.gamecenterReportInProgress = true;
 						GameCenterBinding.reportAchievement("1000StonesPlayed", 100);
@@ -206,18 +206,20 @@ public class reportAchievements : MonoBehaviour
 					}
 				}
 				// Both stone achievements are checked on the same count. A final report from the
-				// first block can be followed by a progress report here that removes its handler
-				// again.
+				// first block can be followed by a progress report here, which keeps its handler.
 				if (((param2 <= 1999)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					if (((activeAchievement != "1000StonesPlayed")))
+					{
+						GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					}
 					// Progress is reported as a percentage. For example, 1500 gives 75.
 					GameCenterBinding.reportAchievement("2000StonesPlayed", ((float)(param2 / 20)));
 					Debug.Log("Reporting 2000StonesPlayed Incr...");
 				}
 				else
 				{
-					if (((param2 >= 2000)))
+					if (((param2 >= 2000) && ((PlayerPrefs.GetFloat("2000StonesPlayed") != 1))))
 					{
 						GLOBAL.gamecenterReportInProgress = true;
 						GameCenterBinding.reportAchievement("2000StonesPlayed", 100);

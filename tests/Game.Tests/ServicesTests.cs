@@ -54,6 +54,13 @@ public class ServicesTests : GameTest
 		Run("wait 0.1");
 		Assert.Contains("achievement Hit50BonusTargets reported at 20%", output.ToString());
 		Assert.Equal(1, PlayerPrefs.GetFloat("HitABonusTarget"));
+		// The 1000 stones are completed with the 2000 still in progress, and reported once.
+		reporter.MyReportAchievement("TotalStonesPlayed", 1500);
+		Run("wait 0.1");
+		Assert.Equal(1, PlayerPrefs.GetFloat("1000StonesPlayed"));
+		Assert.False(GLOBAL.gamecenterReportInProgress);
+		reporter.MyReportAchievement("TotalStonesPlayed", 1501);
+		Assert.Single(output.ToString().Split('\n'), l => l.Contains("1000StonesPlayed reported at 100%"));
 	}
 
 	void MenuWithStatus(string status, int earlierStarts, string missingImage = null)
