@@ -352,14 +352,13 @@ public class STARTMENU : MonoBehaviour
 			mainCamera.transform.rotation = UnityEngine.Quaternion.Slerp(mainCamera.transform.rotation, newRotation, (UnityEngine.Time.deltaTime * smooth));
 			mainCamera.transform.position = UnityEngine.Vector3.Lerp(mainCamera.transform.position, cameraStartPos, (UnityEngine.Time.deltaTime * smooth));
 			{
-				// Every touch that ends this frame runs the whole tap handling once. The position
-				// always comes from touch 0, so two ended touches in one frame test the same point
-				// twice.
+				// Every touch that ends this frame runs the whole tap handling once, at its own
+				// position.
 				int fingerCount = 0; for (; (fingerCount < UnityEngine.Input.touchCount); fingerCount++)
 				{
 					if ((UnityEngine.Input.GetTouch(fingerCount).phase == UnityEngine.TouchPhase.Ended))
 					{
-						var touch = UnityEngine.Input.GetTouch(0);
+						var touch = UnityEngine.Input.GetTouch(fingerCount);
 						var tapPosition = touch.position;
 						// Menu buttons stay inert until Start sets initReady. The messages, mail,
 						// review, apps and info buttons below are outside this gate and respond
