@@ -40,7 +40,8 @@ private bool UIStatus;
 			GameCenterBinding.reportScore( checked((int)totalGameTime), "CurlingtonHD_TotalTime" );
 			float longestJump = PlayerPrefs.GetFloat("LongestJump");
 			GameCenterBinding.reportScore( checked((int)longestJump), "CurlingtonHD_LongestJumps" );
-			// This handler is added on every qualifying enable and never removed here.
+			// This handler is added on every qualifying enable and removes itself when the report
+			// finishes.
 			GameCenterManager.reportScoreFinished += reportScoreFinished;
 		}
 	}
@@ -50,6 +51,7 @@ private bool UIStatus;
 	
 	public void reportScoreFinished (){
 		Debug.Log("Updated LeaderBoards");
+		GameCenterManager.reportScoreFinished -= reportScoreFinished;
 		// Clears the in-progress flag set when the report began.
 		GLOBAL.gamecenterReportInProgress = false;
 		GameCenterBinding.getAchievements();
