@@ -248,8 +248,10 @@ public class inGameMenu : MonoBehaviour {
 					}else{
 						// On resume, the banner is recreated only if a menu panel had destroyed it
 						// earlier.
-						if(AdMobBanner==false && GLOBAL.AdMobEnabled==true) 
+						if(AdMobBanner==false && GLOBAL.AdMobEnabled==true){
+							AdMobBanner=true;
 							AdMobBinding.createBanner(AdMobBannerType.Banner,266,660);
+						}
 								
 						pauseButton.texture=pauseButtonOFF;
 						pauseStatus=false;
@@ -480,8 +482,10 @@ public class inGameMenu : MonoBehaviour {
 		
 		
 		if(param == "main") {
-			if(AdMobBanner==false && GLOBAL.AdMobEnabled==true) 
+			if(AdMobBanner==false && GLOBAL.AdMobEnabled==true){
+				AdMobBanner=true;
 				AdMobBinding.createBanner(AdMobBannerType.Banner,266,660);
+			}
 				
 			menuPaused=false;
 			pauseButton.texture=pauseButtonOFF;
