@@ -38,9 +38,8 @@ public class initPlay : MonoBehaviour {
 		
 		if(touchReady==true){
 			if(Input.touchCount > 0 ){
-				// Each new touch starts another load coroutine, since touched is never checked
-				// here.
-				if( Input.GetTouch(0).phase==TouchPhase.Began){				
+				// Only the first touch starts the load.
+				if( Input.GetTouch(0).phase==TouchPhase.Began && touched==false){				
 					touched=true;
 					audio.clip=startAudio;
 					audio.loop=false;
