@@ -85,16 +85,22 @@ public class oMessageChannel : MonoBehaviour
 						WWW wwwB = new WWW(url);
 						yield return wwwB;
 						yield return new WaitForSeconds(8.5f);
-						oMessageImage.animation.Play();
-						oMessageImage.texture = wwwB.texture;
-						messageButton.enabled = false;
+						if (wwwB.error == null)
+						{
+							oMessageImage.animation.Play();
+							oMessageImage.texture = wwwB.texture;
+							messageButton.enabled = false;
+						}
 					}
 					else
 					{
 						url = "http://www.studio.example/oMessageChannel/CurlingtonHD/oAd_nextV2.png";
 						WWW wwwC = new WWW(url);
 						yield return wwwC;
-						oMessageImage.texture = wwwC.texture;
+						if (wwwC.error == null)
+						{
+							oMessageImage.texture = wwwC.texture;
+						}
 					}
 				}
 			}

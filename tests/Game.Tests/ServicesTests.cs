@@ -94,9 +94,9 @@ public class ServicesTests : GameTest
 		Run("wait 8.5");
 		Assert.Equal("oAd_reviewV2.png", Obj("oMessageImage").guiTexture.texture.name);
 		Assert.False(Obj("messageButton").guiTexture.enabled);
-		// This path has no error check: an image that is not there shows as the error texture.
+		// An image that is not there leaves the image as it was, with no error texture.
 		MenuWithStatus("0", 2, "oAd_nextV2.png");
-		Assert.Equal("error", Obj("oMessageImage").guiTexture.texture.name);
+		Assert.Null(Obj("oMessageImage").guiTexture.texture);
 	}
 
 	[Fact]
