@@ -254,8 +254,8 @@ public class AIPlayerHangar : MonoBehaviour
     if (GLOBAL.arcadeModus == true)
     {
       // Spending order matters. With a bonus of 35, the first check leaves 5, safeRailGuards takes
-      // it to 0, and lockFloorHatch does not fire. With a bonus of 9, only safeRailGuards fires,
-      // because 4 fails the second range check.
+      // it to 0, and lockFloorHatch does not fire. A bonus of 5 to 9 buys the rail guards, one of
+      // 10 to 29 the hatch lock.
       if (GLOBAL.scoreBonusAI >= 30)
       {
         GLOBAL.scoreBonusAI = checked(GLOBAL.scoreBonusAI - 30);
@@ -266,9 +266,9 @@ public class AIPlayerHangar : MonoBehaviour
         GLOBAL.scoreBonusAI = checked(GLOBAL.scoreBonusAI - 5);
         GLOBAL.safeRailGuards = true;
       }
-      if (GLOBAL.scoreBonusAI >= 5 && GLOBAL.scoreBonusAI < 10)
+      if (GLOBAL.scoreBonusAI >= 10 && GLOBAL.scoreBonusAI < 30)
       {
-        GLOBAL.scoreBonusAI = checked(GLOBAL.scoreBonusAI - 5);
+        GLOBAL.scoreBonusAI = checked(GLOBAL.scoreBonusAI - 10);
         GLOBAL.lockFloorHatch = true;
       }
     }

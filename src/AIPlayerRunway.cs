@@ -223,7 +223,7 @@ public class AIPlayerRunway : MonoBehaviour
             if (GLOBAL.scoreBonusAI >= 30)
             {
                 // This check runs first, so at 30 or more points the weight power-up takes
-                // priority. The remaining points then go to the 5–9 checks below.
+                // priority. The remaining points then go to the checks below.
                 GLOBAL.scoreBonusAI -= 30;
                 GLOBAL.extraSizeWeight = yes;
             }
@@ -232,11 +232,9 @@ public class AIPlayerRunway : MonoBehaviour
                 GLOBAL.scoreBonusAI -= 5;
                 GLOBAL.safeRailGuards = yes;
             }
-            // Repeats the 5–9 range test after the previous step has already subtracted 5.
-            // Example: 9 points buys rail guards and leaves 4, so the hatch lock fails.
-            if (GLOBAL.scoreBonusAI >= 5 && GLOBAL.scoreBonusAI < 10)
+            if (GLOBAL.scoreBonusAI >= 10 && GLOBAL.scoreBonusAI < 30)
             {
-                GLOBAL.scoreBonusAI -= 5;
+                GLOBAL.scoreBonusAI -= 10;
                 GLOBAL.lockFloorHatch = yes;
             }
         }

@@ -215,6 +215,19 @@ public class HangarTests : GameTest
 	}
 
 	[Fact]
+	public void TheAIBuysItsEquipmentWithItsBonusPointsAsItTakesItsStone()
+	{
+		Menu("playersButton", "OnePlayer", "startGameButton");
+		Run("tap confirm1", "tap confirm1");
+		Throw(280);
+		Run("wait 15");
+		GLOBAL.scoreBonusAI = 12;
+		Run("tap scorePosterButton");
+		Assert.True(GLOBAL.lockFloorHatch && !GLOBAL.safeRailGuards);
+		Assert.Equal(2, GLOBAL.scoreBonusAI);
+	}
+
+	[Fact]
 	public void AGadgetStoneIsBoughtWithBonusPointsOnceAnEnd()
 	{
 		Menu("playersButton", "OnePlayer", "startGameButton");
