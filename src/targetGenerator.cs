@@ -23,9 +23,8 @@ public class targetGenerator : MonoBehaviour
 		if(GLOBAL.arcadeModus==true) {
 			if(Time.frameCount>lastFrameCount+RandomDelay) {
 				if(!GLOBAL.targetActive){		 				
-			 		// Yields 0 to 9, so 10 never occurs, and 0 matches neither branch and spawns
-			 		// at the origin (x 0, y 0).
-			 		RandomSide=Random.Range(0, 10);
+			 		// Yields 1 to 10: odd rolls go to one side, even rolls to the other.
+			 		RandomSide=Random.Range(1, 11);
 			 		if(RandomSide==1 || RandomSide==3|| RandomSide==5 || RandomSide==7|| RandomSide==9){
 			 			// Range(6, 7) always gives 6, so odd rolls place the target at x 6, depth
 			 			// 7 to 39.

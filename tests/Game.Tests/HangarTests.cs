@@ -19,6 +19,8 @@ public class HangarTests : GameTest
 		Run("tap " + rounds, "tap " + rounds);
 	}
 
+	class LowRolls : System.Random { public override int Next(int min, int max) { return min; } }
+
 	/// <summary>The player takes a standard stone and swipes it up the sheet.</summary>
 	void Throw(int pixels) { Run("tap selectNewStoneStandard", "drag 500 100 500 " + (100 + pixels)); }
 
@@ -251,9 +253,11 @@ public class HangarTests : GameTest
 		Menu("playersButton", "OnePlayer", "startGameButton");
 		Assert.True(Obj("JUMP").active);
 		Run("tap confirm1", "tap confirm1");
+		// From here every integer roll is the lowest it can be, the target's side roll too.
+		typeof(UnityEngine.Random).GetField("rng", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new LowRolls());
 		for (int i = 0; i < 20 && !GLOBAL.targetActive; i++) Run("wait 1");
 		var target = Obj("Target(Clone)");
-		Assert.Contains(target.transform.position.x, new[] { -6f, 0f, 6f });
+		Assert.Contains(target.transform.position.x, new[] { -6f, 6f });
 		Assert.InRange(target.transform.position.z, 7, 39);
 		// The player aims at it.
 		target.transform.position = new Vector3(0, 0.65f, 10);
