@@ -316,6 +316,7 @@ IEnumerator NewStoneAI () {
 	distanceText.renderer.enabled = true;
 	roundsText.text = roundsLeft.ToString();
 	distanceText.text = "x";
+	distanceToTarget = 999;
 	roundFinished = false;
 	overLine = false;
 	activeStatus = true;
@@ -368,6 +369,7 @@ void NewStone () {
 	distanceText.renderer.enabled = true;
 	roundsText.text = roundsLeft.ToString();
 	distanceText.text = "x";
+	distanceToTarget = 999;
 	roundFinished = false;
 	overLine = false;
 	activeStatus = true;

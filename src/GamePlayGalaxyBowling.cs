@@ -284,6 +284,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		distanceText.renderer.enabled = true;
 		roundsText.text = roundsLeft.ToString();
 		distanceText.text = "x";
+		distanceToTarget = 999;
 		roundFinished = false;
 		overLine = false;
 		activeStatus = true;
@@ -340,6 +341,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		distanceText.renderer.enabled = true;
 		roundsText.text = roundsLeft.ToString();
 		distanceText.text = "x";
+		distanceToTarget = 999;
 		roundFinished = false;
 		overLine = false;
 		activeStatus = true;

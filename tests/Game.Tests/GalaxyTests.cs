@@ -89,6 +89,12 @@ public class GalaxyTests : GameTest
 		Throw(130);
 		Assert.InRange(g.team2TotalScore, 1, 6);
 		Assert.Equal("3", Text("roundsText"));
+		// A swipe down pushes the next stone back off its pad: it falls short of the line and scores nothing.
+		int total = g.team1TotalScore;
+		Run("drag 512 400 512 100");
+		AwaitNextStone();
+		Assert.Equal(total, g.team1TotalScore);
+		Assert.Equal("T2", GLOBAL.activeTeamAircraft);
 	}
 
 	[Fact]
