@@ -695,9 +695,8 @@ UnityScript.Lang.Array SortedTeamsArray = new UnityScript.Lang.Array();
 TempArray.Clear();
 ScoreArray1.Clear();
 
-		// Builds two parallel lists, team names and their scores, in turn order. In the two-team
-		// case the second slot also checks for AI. In the three- and four-team cases only T1 to T4
-		// are looked up.
+		// Builds two parallel lists, team names and their scores, in turn order. The AI is always
+		// pushed last, so only the last slot also checks for AI.
 		if(teamCount==2){ 
 		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
 		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
@@ -705,13 +704,13 @@ ScoreArray1.Clear();
 		if(teamCount==3){ 
 		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
 		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
 		}
 		if(teamCount==4){ 
 		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
 		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
 		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[3]);if((string)GLOBAL.duellTeams[3] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[3] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[3] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[3] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TempArray.Push(GLOBAL.duellTeams[3]);if((string)GLOBAL.duellTeams[3] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[3] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[3] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[3] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[3] == "T4")ScoreArray1.Push(team4TotalScore);	
 		}
 
 // Scores are copied as floats so they can drive the key array of System.Array.Sort. Team names are
@@ -755,12 +754,13 @@ UnityScript.Lang.Array TeamNamesResult = new UnityScript.Lang.Array(TeamNamesU);
 		SortedTeamsArray.Push(TeamNamesResult[TeamNamesResult.length-1]);
 
 				// Resets the team flags so that only the tied teams are flagged when the scene
-				// reloads. The AI flag is set but never cleared here.
+				// reloads.
 				GLOBAL.duellTeams.Clear();
 				GLOBAL.teamOne = false;
 				GLOBAL.teamTwo = false;
 				GLOBAL.teamThree = false;
 				GLOBAL.teamFour = false;
+				GLOBAL.teamAI = false;
 
 				foreach (string equalScore2 in SortedTeamsArray) {
 					if(equalScore2 == "T1"){GLOBAL.teamOne = true;}

@@ -13,11 +13,14 @@ public class GalaxyTests : GameTest
 	static string Text(string name) { return Obj(name).GetComponent<TextMesh>().text; }
 	static string[] Teams() { return GLOBAL.duellTeams.Cast<string>().ToArray(); }
 
-	/// <summary>Chooses the players in the menu, loads the scene and waits out Start's second.</summary>
-	void Play(string scene, string players)
+	/// <summary>Chooses the players in the menu (with the computer team too, as a play-off it tied leaves the flags), loads
+	/// the scene and waits out Start's second.</summary>
+	void Play(string scene, string players, bool withAI = false)
 	{
 		host.Start("Airbase");
-		Run("wait 1", "tap playersButton", "tap " + players, "load " + scene, "wait 1.1");
+		Run("wait 1", "tap playersButton", "tap " + players);
+		GLOBAL.teamAI |= withAI;
+		Run("load " + scene, "wait 1.1");
 		game = (MonoBehaviour)Engine.Objects.Select(o => o.GetComponent(scene == "Aircraft" ? typeof(GamePlayGalaxy) : typeof(GamePlayGalaxyBowling))).First(c => c != null);
 	}
 
@@ -147,6 +150,17 @@ public class GalaxyTests : GameTest
 		Assert.Equal(new[] { "T1", "T2" }, Teams());
 		Assert.Equal("10", Text("roundsText"));
 		Assert.False(Obj("StartMenuButton").guiTexture.enabled);
+	}
+
+	[Fact]
+	public void ATieOfTwoTeamsAboveTheAIRanksTheAIAndLeavesItOutOfTheDuel()
+	{
+		Play("Aircraft", "TwoPlayer", true);
+		Assert.Equal(new[] { "T1", "T2", "AI" }, Teams());
+		for (int round = 0; round < 4; round++) { Throw(150); Throw(150); AwaitNextStone(); }
+		Assert.True(GLOBAL.duell && GLOBAL.teamOne && GLOBAL.teamTwo && !GLOBAL.teamAI);
+		Run("wait 1.1");
+		Assert.Equal(new[] { "T1", "T2" }, Teams());
 	}
 
 	[Fact]
