@@ -673,6 +673,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						if ((string)GLOBAL.duellTeams[2] == "T4") sortScores.Push(team4TotalScore);
 						
 						sortTeams.Push(GLOBAL.duellTeams[3]);
+						if ((string)GLOBAL.duellTeams[3] == "AI") sortScores.Push(teamAITotalScore);
 						if ((string)GLOBAL.duellTeams[3] == "T1") sortScores.Push(team1TotalScore);
 						if ((string)GLOBAL.duellTeams[3] == "T2") sortScores.Push(team2TotalScore);
 						if ((string)GLOBAL.duellTeams[3] == "T3") sortScores.Push(team3TotalScore);
@@ -725,6 +726,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						GLOBAL.teamTwo = false;
 						GLOBAL.teamThree = false;
 						GLOBAL.teamFour = false;
+						GLOBAL.teamAI = false;
 						
 						// Only the tied teams' flags are set again, and the reloaded scene builds
 						// its turn order from these flags in Start.

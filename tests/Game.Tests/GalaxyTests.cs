@@ -228,4 +228,15 @@ public class GalaxyTests : GameTest
 		Assert.Equal(g.team1TotalScore.ToString(), Obj("WinnerTeamTotalScore").guiText.text);
 		Assert.Same(g.newStoneAce, Obj("WinnerTeamTex").guiTexture.texture);
 	}
+
+	[Fact]
+	public void ABowlingTieOfTwoTeamsAboveTheAIAndAThirdTeamDuelsTheTiedTeamsOnly()
+	{
+		Play("AircraftBowling", "ThreePlayer", true);
+		Assert.Equal(new[] { "T1", "T2", "T3", "AI" }, Teams());
+		for (int round = 0; round < 4; round++) { Throw(150); Throw(150); Throw(300); AwaitNextStone(); }
+		Assert.True(GLOBAL.duell && GLOBAL.teamOne && GLOBAL.teamTwo && !GLOBAL.teamThree && !GLOBAL.teamAI);
+		Run("wait 1.1");
+		Assert.Equal(new[] { "T1", "T2" }, Teams());
+	}
 }
