@@ -115,8 +115,11 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 	// Use this for initialization //
 	/////////////////////////////////
 	public IEnumerator Start () {
-		GLOBAL.teamOne = true;
-		GLOBAL.teamTwo = true;
+		// Teams 1 and 2 play only when the scene starts with no team chosen.
+		if (!GLOBAL.teamOne && !GLOBAL.teamTwo && !GLOBAL.teamThree && !GLOBAL.teamFour && !GLOBAL.teamAI) {
+			GLOBAL.teamOne = true;
+			GLOBAL.teamTwo = true;
+		}
 		
 		deviceGeneration = iPhoneSettings.generation.ToString();
 		if (deviceGeneration == "iPodTouch1Gen" || 

@@ -215,16 +215,16 @@ public class GalaxyTests : GameTest
 	}
 
 	[Fact]
-	public void OnePlayerBowlingRanksTheAIWithTheTwoTeamsItForces()
+	public void OnePlayerBowlingRanksTheOneTeamChosenWithTheAI()
 	{
 		Play("AircraftBowling", "OnePlayer");
 		var g = (GamePlayGalaxyBowling)game;
-		Assert.Equal(new[] { "T1", "T2", "AI" }, Teams());
+		Assert.Equal(new[] { "T1", "AI" }, Teams());
 		var pin = Obj("Pin1").transform.position;
-		for (int round = 0; round < 4; round++) { Throw(150); Throw(130); AwaitNextStone(); }
+		for (int round = 0; round < 4; round++) { Throw(150); AwaitNextStone(); }
 		Assert.NotEqual(pin, Obj("Pin1").transform.position);
 		Assert.True(Obj("winnerPoster").active);
-		Assert.True(g.team1TotalScore > g.teamAITotalScore && g.team1TotalScore > g.team2TotalScore);
+		Assert.True(g.team1TotalScore > g.teamAITotalScore);
 		Assert.Equal(g.team1TotalScore.ToString(), Obj("WinnerTeamTotalScore").guiText.text);
 		Assert.Same(g.newStoneAce, Obj("WinnerTeamTex").guiTexture.texture);
 	}
