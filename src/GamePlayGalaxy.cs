@@ -400,9 +400,7 @@ void Update () {
 		for (int a=0;a<Input.touchCount;a++) {
 
 			if(Input.GetTouch(a).phase == TouchPhase.Moved) {
-				// The push always comes from the first touch's delta, whichever touch is being
-				// looped over.
-				Vector2 delta = Input.GetTouch(0).deltaPosition;
+				Vector2 delta = Input.GetTouch(a).deltaPosition;
 
 				if(activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == apn){
 					// Vertical swipes multiply by throwForce for forward push. Horizontal swipes
@@ -432,7 +430,7 @@ void Update () {
 
 			
 			if(Input.GetTouch(a).phase == TouchPhase.Ended) {
-				Touch touchDeviceMouse1 = Input.GetTouch(0);
+				Touch touchDeviceMouse1 = Input.GetTouch(a);
 			
 			
 				Vector2 touchPosMouse = touchDeviceMouse1.position;
@@ -823,7 +821,7 @@ WinnerTeamTotalScore.text = winnerTotalScore1.ToString();
 				if(winnerTeam1 == "AI"){
 					WinnerTeamTex.texture = newWinnerAI;
 					WinnerTeamColorTex.texture = newWinnerAIColor;
-					SetIconAlpha(teamAIIcon, 0.25f);
+					SetIconAlpha(teamAIIcon, 1f);
 				}
 
 		

@@ -370,7 +370,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		
 		for (var i = 0; i < Input.touchCount; ++i) {
 			if (Input.GetTouch(i).phase == TouchPhase.Moved) {
-				var delta = Input.GetTouch(0).deltaPosition;
+				var delta = Input.GetTouch(i).deltaPosition;
 				if (activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == true) {
 					// A vertical swipe is multiplied by throwForce to drive the stone forward. A
 					// sideways swipe is divided by it, so steering stays weak compared with the
@@ -381,7 +381,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 				if (winnerSuitcase.active == true && StartMenuButton.enabled == true) suitcase.rigidbody.AddTorque(0, delta.x * -1, 0);
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Began) {
-				var touchBegan = Input.GetTouch (0);
+				var touchBegan = Input.GetTouch (i);
 				// The first touch after the suitcase appears opens it and shows the menu button.
 				if (winnerSuitcase.active == true && suitcaseOpened == false) {
 					suitcase.animation.Play();
@@ -390,7 +390,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 				}
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Ended) {
-				var touchEnded = Input.GetTouch (0);
+				var touchEnded = Input.GetTouch (i);
 				Vector2 touchPosition = touchEnded.position;
 				
 				// Tapping the poster swaps it for the suitcase scene.
@@ -791,7 +791,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						if (winnerTeam == "AI") {
 							WinnerTeamTex.texture = newWinnerAI;
 							WinnerTeamColorTex.texture = newWinnerAIColor;
-							SetIconAlpha(teamAIIcon, 0.25f);
+							SetIconAlpha(teamAIIcon, 1f);
 						}
 						winnerPoster.SetActiveRecursively(true);
 						winnerPosterGUI.enabled = true;
