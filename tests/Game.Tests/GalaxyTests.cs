@@ -13,8 +13,8 @@ public class GalaxyTests : GameTest
 	static string Text(string name) { return Obj(name).GetComponent<TextMesh>().text; }
 	static string[] Teams() { return GLOBAL.duellTeams.Cast<string>().ToArray(); }
 
-	/// <summary>Chooses the players in the menu (with the computer team too, as a play-off it tied leaves the flags), loads
-	/// the scene and waits out Start's second.</summary>
+	/// <summary>Chooses the players in the menu, loads the scene and waits out Start's second. withAI also flags the computer
+	/// team, which the menu pairs only with one player, for the rankings that take it with more teams.</summary>
 	void Play(string scene, string players, bool withAI = false)
 	{
 		host.Start("Airbase");
