@@ -115,8 +115,11 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 	// Use this for initialization //
 	/////////////////////////////////
 	public IEnumerator Start () {
-		GLOBAL.teamOne = true;
-		GLOBAL.teamTwo = true;
+		// Teams 1 and 2 play only when the scene starts with no team chosen.
+		if (!GLOBAL.teamOne && !GLOBAL.teamTwo && !GLOBAL.teamThree && !GLOBAL.teamFour && !GLOBAL.teamAI) {
+			GLOBAL.teamOne = true;
+			GLOBAL.teamTwo = true;
+		}
 		
 		deviceGeneration = iPhoneSettings.generation.ToString();
 		if (deviceGeneration == "iPodTouch1Gen" || 
@@ -284,6 +287,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		distanceText.renderer.enabled = true;
 		roundsText.text = roundsLeft.ToString();
 		distanceText.text = "x";
+		distanceToTarget = 999;
 		roundFinished = false;
 		overLine = false;
 		activeStatus = true;
@@ -340,6 +344,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		distanceText.renderer.enabled = true;
 		roundsText.text = roundsLeft.ToString();
 		distanceText.text = "x";
+		distanceToTarget = 999;
 		roundFinished = false;
 		overLine = false;
 		activeStatus = true;
@@ -365,7 +370,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		
 		for (var i = 0; i < Input.touchCount; ++i) {
 			if (Input.GetTouch(i).phase == TouchPhase.Moved) {
-				var delta = Input.GetTouch(0).deltaPosition;
+				var delta = Input.GetTouch(i).deltaPosition;
 				if (activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == true) {
 					// A vertical swipe is multiplied by throwForce to drive the stone forward. A
 					// sideways swipe is divided by it, so steering stays weak compared with the
@@ -376,7 +381,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 				if (winnerSuitcase.active == true && StartMenuButton.enabled == true) suitcase.rigidbody.AddTorque(0, delta.x * -1, 0);
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Began) {
-				var touchBegan = Input.GetTouch (0);
+				var touchBegan = Input.GetTouch (i);
 				// The first touch after the suitcase appears opens it and shows the menu button.
 				if (winnerSuitcase.active == true && suitcaseOpened == false) {
 					suitcase.animation.Play();
@@ -385,7 +390,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 				}
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Ended) {
-				var touchEnded = Input.GetTouch (0);
+				var touchEnded = Input.GetTouch (i);
 				Vector2 touchPosition = touchEnded.position;
 				
 				// Tapping the poster swaps it for the suitcase scene.
@@ -671,6 +676,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						if ((string)GLOBAL.duellTeams[2] == "T4") sortScores.Push(team4TotalScore);
 						
 						sortTeams.Push(GLOBAL.duellTeams[3]);
+						if ((string)GLOBAL.duellTeams[3] == "AI") sortScores.Push(teamAITotalScore);
 						if ((string)GLOBAL.duellTeams[3] == "T1") sortScores.Push(team1TotalScore);
 						if ((string)GLOBAL.duellTeams[3] == "T2") sortScores.Push(team2TotalScore);
 						if ((string)GLOBAL.duellTeams[3] == "T3") sortScores.Push(team3TotalScore);
@@ -723,6 +729,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						GLOBAL.teamTwo = false;
 						GLOBAL.teamThree = false;
 						GLOBAL.teamFour = false;
+						GLOBAL.teamAI = false;
 						
 						// Only the tied teams' flags are set again, and the reloaded scene builds
 						// its turn order from these flags in Start.
@@ -784,7 +791,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						if (winnerTeam == "AI") {
 							WinnerTeamTex.texture = newWinnerAI;
 							WinnerTeamColorTex.texture = newWinnerAIColor;
-							SetIconAlpha(teamAIIcon, 0.25f);
+							SetIconAlpha(teamAIIcon, 1f);
 						}
 						winnerPoster.SetActiveRecursively(true);
 						winnerPosterGUI.enabled = true;

@@ -13,11 +13,14 @@ public class GalaxyTests : GameTest
 	static string Text(string name) { return Obj(name).GetComponent<TextMesh>().text; }
 	static string[] Teams() { return GLOBAL.duellTeams.Cast<string>().ToArray(); }
 
-	/// <summary>Chooses the players in the menu, loads the scene and waits out Start's second.</summary>
-	void Play(string scene, string players)
+	/// <summary>Chooses the players in the menu, loads the scene and waits out Start's second. withAI also flags the computer
+	/// team, which the menu pairs only with one player, for the rankings that take it with more teams.</summary>
+	void Play(string scene, string players, bool withAI = false)
 	{
 		host.Start("Airbase");
-		Run("wait 1", "tap playersButton", "tap " + players, "load " + scene, "wait 1.1");
+		Run("wait 1", "tap playersButton", "tap " + players);
+		GLOBAL.teamAI |= withAI;
+		Run("load " + scene, "wait 1.1");
 		game = (MonoBehaviour)Engine.Objects.Select(o => o.GetComponent(scene == "Aircraft" ? typeof(GamePlayGalaxy) : typeof(GamePlayGalaxyBowling))).First(c => c != null);
 	}
 
@@ -89,6 +92,12 @@ public class GalaxyTests : GameTest
 		Throw(130);
 		Assert.InRange(g.team2TotalScore, 1, 6);
 		Assert.Equal("3", Text("roundsText"));
+		// A swipe down pushes the next stone back off its pad: it falls short of the line and scores nothing.
+		int total = g.team1TotalScore;
+		Run("drag 512 400 512 100");
+		AwaitNextStone();
+		Assert.Equal(total, g.team1TotalScore);
+		Assert.Equal("T2", GLOBAL.activeTeamAircraft);
 	}
 
 	[Fact]
@@ -144,6 +153,17 @@ public class GalaxyTests : GameTest
 	}
 
 	[Fact]
+	public void ATieOfTwoTeamsAboveTheAIRanksTheAIAndLeavesItOutOfTheDuel()
+	{
+		Play("Aircraft", "TwoPlayer", true);
+		Assert.Equal(new[] { "T1", "T2", "AI" }, Teams());
+		for (int round = 0; round < 4; round++) { Throw(150); Throw(150); AwaitNextStone(); }
+		Assert.True(GLOBAL.duell && GLOBAL.teamOne && GLOBAL.teamTwo && !GLOBAL.teamAI);
+		Run("wait 1.1");
+		Assert.Equal(new[] { "T1", "T2" }, Teams());
+	}
+
+	[Fact]
 	public void MenuButtonLoadsTheMenuOnlyOnASecondTapWithinTwoSeconds()
 	{
 		Play("Aircraft", "TwoPlayer");
@@ -195,17 +215,28 @@ public class GalaxyTests : GameTest
 	}
 
 	[Fact]
-	public void OnePlayerBowlingRanksTheAIWithTheTwoTeamsItForces()
+	public void OnePlayerBowlingRanksTheOneTeamChosenWithTheAI()
 	{
 		Play("AircraftBowling", "OnePlayer");
 		var g = (GamePlayGalaxyBowling)game;
-		Assert.Equal(new[] { "T1", "T2", "AI" }, Teams());
+		Assert.Equal(new[] { "T1", "AI" }, Teams());
 		var pin = Obj("Pin1").transform.position;
-		for (int round = 0; round < 4; round++) { Throw(150); Throw(130); AwaitNextStone(); }
+		for (int round = 0; round < 4; round++) { Throw(150); AwaitNextStone(); }
 		Assert.NotEqual(pin, Obj("Pin1").transform.position);
 		Assert.True(Obj("winnerPoster").active);
-		Assert.True(g.team1TotalScore > g.teamAITotalScore && g.team1TotalScore > g.team2TotalScore);
+		Assert.True(g.team1TotalScore > g.teamAITotalScore);
 		Assert.Equal(g.team1TotalScore.ToString(), Obj("WinnerTeamTotalScore").guiText.text);
 		Assert.Same(g.newStoneAce, Obj("WinnerTeamTex").guiTexture.texture);
+	}
+
+	[Fact]
+	public void ABowlingTieOfTwoTeamsAboveTheAIAndAThirdTeamDuelsTheTiedTeamsOnly()
+	{
+		Play("AircraftBowling", "ThreePlayer", true);
+		Assert.Equal(new[] { "T1", "T2", "T3", "AI" }, Teams());
+		for (int round = 0; round < 4; round++) { Throw(150); Throw(150); Throw(300); AwaitNextStone(); }
+		Assert.True(GLOBAL.duell && GLOBAL.teamOne && GLOBAL.teamTwo && !GLOBAL.teamThree && !GLOBAL.teamAI);
+		Run("wait 1.1");
+		Assert.Equal(new[] { "T1", "T2" }, Teams());
 	}
 }
