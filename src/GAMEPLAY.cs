@@ -247,7 +247,6 @@ public partial class GAMEPLAY : MonoBehaviour
 	public virtual void Update ()
 	{
 		float num57;
-		float num4;
 		if (!GLOBAL.gamePaused)
 		{
 			// The notification is turned off and on again so its child animations restart from the
@@ -359,10 +358,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						// literal 0.5 or 0.
 						if (confirm8.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num3);
-							Color color3 = (confirm8.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
 							selectRoundsPoster.SetActiveRecursively(false);
 							NewStoneSelector();
 						}
@@ -375,48 +371,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 8).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 8) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0.5f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color5 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color7 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color9 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color11 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color13 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color15 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color17 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color19 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0.5f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm7.HitTest(position, mainCamera.camera))
 					{
 						if (confirm7.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm7.color;
-							num4 = (color.a = num3);
-							Color color20 = (confirm7.color = color);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
 							// GLOBAL.ends goes up by rounds-1 and that many score rows are reset.
 							// This means ends is treated as counting down to the final end. The
 							// same pattern repeats for each round choice below.
@@ -450,48 +419,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 7).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 7) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color22 = (confirm8.color = color);
-							num4 = 0.5f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color24 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color26 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color28 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color30 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color32 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color34 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color36 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0.5f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm6.HitTest(position, mainCamera.camera))
 					{
 						if (confirm6.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm6.color;
-							num4 = (color.a = num3);
-							Color color37 = (confirm6.color = color);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
 							GLOBAL.ends += 2;
 							ChangeRoundMarker("three", 3f);
 							selectRoundsPoster.SetActiveRecursively(false);
@@ -520,48 +462,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 6).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 6) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color39 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color41 = (confirm7.color = color);
-							num4 = 0.5f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color43 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color45 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color47 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color49 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color51 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color53 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0.5f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm5.HitTest(position, mainCamera.camera))
 					{
 						if (confirm5.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm5.color;
-							num4 = (color.a = num3);
-							Color color54 = (confirm5.color = color);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
 							GLOBAL.ends += 3;
 							ChangeRoundMarker("four", 4f);
 							selectRoundsPoster.SetActiveRecursively(false);
@@ -590,48 +505,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 5).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 5) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color56 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color58 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color60 = (confirm6.color = color);
-							num4 = 0.5f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color62 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color64 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color66 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color68 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color70 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0.5f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm4.HitTest(position, mainCamera.camera))
 					{
 						if (confirm4.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm4.color;
-							num4 = (color.a = num3);
-							Color color71 = (confirm4.color = color);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
 							GLOBAL.ends += 4;
 							ChangeRoundMarker("five", 5f);
 							selectRoundsPoster.SetActiveRecursively(false);
@@ -660,48 +548,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 4).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 4) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color73 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color75 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color77 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color79 = (confirm5.color = color);
-							num4 = 0.5f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color81 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color83 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color85 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color87 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0.5f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm3.HitTest(position, mainCamera.camera))
 					{
 						if (confirm3.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm3.color;
-							num4 = (color.a = num3);
-							Color color88 = (confirm3.color = color);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
 							GLOBAL.ends += 5;
 							ChangeRoundMarker("six", 6f);
 							selectRoundsPoster.SetActiveRecursively(false);
@@ -730,48 +591,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 3).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 3) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color90 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color92 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color94 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color96 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color98 = (confirm4.color = color);
-							num4 = 0.5f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color100 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color102 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color104 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0.5f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm2.HitTest(position, mainCamera.camera))
 					{
 						if (confirm2.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm2.color;
-							num4 = (color.a = num3);
-							Color color105 = (confirm2.color = color);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
 							GLOBAL.ends += 6;
 							ChangeRoundMarker("seven", 7f);
 							selectRoundsPoster.SetActiveRecursively(false);
@@ -800,48 +634,21 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 2).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 2) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color107 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color109 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color111 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color113 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color115 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color117 = (confirm3.color = color);
-							num4 = 0.5f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color119 = (confirm2.color = color);
-							num4 = 0f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color121 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0.5f);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 						}
 					}
 					if (confirm1.HitTest(position, mainCamera.camera))
 					{
 						if (confirm1.color.a == 0.5f)
 						{
-							float num3 = 0f;
-							Color color = confirm1.color;
-							num4 = (color.a = num3);
-							Color color122 = (confirm1.color = color);
+							confirm1.color = WithAlpha(confirm1.color, 0f);
 							GLOBAL.ends += 7;
 							ChangeRoundMarker("eight", 8f);
 							selectRoundsPoster.SetActiveRecursively(false);
@@ -870,38 +677,14 @@ public partial class GAMEPLAY : MonoBehaviour
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 1).ToString();
 							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 1) * 0.5;
 							selectRoundsTime.text = num.ToString("#");
-							num4 = 0f;
-							Color color = confirm8.color;
-							num4 = (color.a = num4);
-							Color color124 = (confirm8.color = color);
-							num4 = 0f;
-							color = confirm7.color;
-							num4 = (color.a = num4);
-							Color color126 = (confirm7.color = color);
-							num4 = 0f;
-							color = confirm6.color;
-							num4 = (color.a = num4);
-							Color color128 = (confirm6.color = color);
-							num4 = 0f;
-							color = confirm5.color;
-							num4 = (color.a = num4);
-							Color color130 = (confirm5.color = color);
-							num4 = 0f;
-							color = confirm4.color;
-							num4 = (color.a = num4);
-							Color color132 = (confirm4.color = color);
-							num4 = 0f;
-							color = confirm3.color;
-							num4 = (color.a = num4);
-							Color color134 = (confirm3.color = color);
-							num4 = 0f;
-							color = confirm2.color;
-							num4 = (color.a = num4);
-							Color color136 = (confirm2.color = color);
-							num4 = 0.5f;
-							color = confirm1.color;
-							num4 = (color.a = num4);
-							Color color138 = (confirm1.color = color);
+							confirm8.color = WithAlpha(confirm8.color, 0f);
+							confirm7.color = WithAlpha(confirm7.color, 0f);
+							confirm6.color = WithAlpha(confirm6.color, 0f);
+							confirm5.color = WithAlpha(confirm5.color, 0f);
+							confirm4.color = WithAlpha(confirm4.color, 0f);
+							confirm3.color = WithAlpha(confirm3.color, 0f);
+							confirm2.color = WithAlpha(confirm2.color, 0f);
+							confirm1.color = WithAlpha(confirm1.color, 0.5f);
 						}
 					}
 				}
@@ -1028,10 +811,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						if (selectSafeRailGuards.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
 						{
 							BonusButton.texture = bonusActiveRailGuard;
-							float num5 = 0.5f;
-							Color color = BonusButton.color;
-							num4 = (color.a = num5);
-							Color color139 = (BonusButton.color = color);
+							BonusButton.color = WithAlpha(BonusButton.color, 0.5f);
 							if (GLOBAL.activeTeam == "T1")
 							{
 								GLOBAL.scoreBonusT1 -= 5;
@@ -1076,10 +856,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						if (selectExtraSizeWeight.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
 						{
 							BonusButton.texture = bonusActiveExtraSizeWeight;
-							float num5 = 0.5f;
-							Color color = BonusButton.color;
-							num4 = (color.a = num5);
-							Color color140 = (BonusButton.color = color);
+							BonusButton.color = WithAlpha(BonusButton.color, 0.5f);
 							if (GLOBAL.activeTeam == "T1")
 							{
 								GLOBAL.scoreBonusT1 -= 30;
@@ -1121,10 +898,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						if (selectExtraCurl.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
 						{
 							BonusButton.texture = bonusActiveExtraCurl;
-							float num5 = 0.5f;
-							Color color = BonusButton.color;
-							num4 = (color.a = num5);
-							Color color141 = (BonusButton.color = color);
+							BonusButton.color = WithAlpha(BonusButton.color, 0.5f);
 							if (GLOBAL.activeTeam == "T1")
 							{
 								GLOBAL.scoreBonusT1 -= 15;
@@ -1166,10 +940,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						if (selectLockHatch.guiTexture.color.a == 0.5f && BonusEquipmentPoster.active == true)
 						{
 							BonusButton.texture = bonusActiveLockHatch;
-							float num5 = 0.5f;
-							Color color = BonusButton.color;
-							num4 = (color.a = num5);
-							Color color142 = (BonusButton.color = color);
+							BonusButton.color = WithAlpha(BonusButton.color, 0.5f);
 							if (GLOBAL.activeTeam == "T1")
 							{
 								GLOBAL.scoreBonusT1 -= 10;
@@ -1224,59 +995,35 @@ public partial class GAMEPLAY : MonoBehaviour
 						// points before the poster opens.
 						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 5)
 						{
-							float num5 = 0.1f;
-							Color color = selectSafeRailGuards.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color143 = (selectSafeRailGuards.guiTexture.color = color);
+							selectSafeRailGuards.guiTexture.color = WithAlpha(selectSafeRailGuards.guiTexture.color, 0.1f);
 						}
 						else
 						{
-							float num5 = 0.5f;
-							Color color = selectSafeRailGuards.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color144 = (selectSafeRailGuards.guiTexture.color = color);
+							selectSafeRailGuards.guiTexture.color = WithAlpha(selectSafeRailGuards.guiTexture.color, 0.5f);
 						}
 						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 30)
 						{
-							float num5 = 0.1f;
-							Color color = selectExtraSizeWeight.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color145 = (selectExtraSizeWeight.guiTexture.color = color);
+							selectExtraSizeWeight.guiTexture.color = WithAlpha(selectExtraSizeWeight.guiTexture.color, 0.1f);
 						}
 						else
 						{
-							float num5 = 0.5f;
-							Color color = selectExtraSizeWeight.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color146 = (selectExtraSizeWeight.guiTexture.color = color);
+							selectExtraSizeWeight.guiTexture.color = WithAlpha(selectExtraSizeWeight.guiTexture.color, 0.5f);
 						}
 						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 15)
 						{
-							float num5 = 0.1f;
-							Color color = selectExtraCurl.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color147 = (selectExtraCurl.guiTexture.color = color);
+							selectExtraCurl.guiTexture.color = WithAlpha(selectExtraCurl.guiTexture.color, 0.1f);
 						}
 						else
 						{
-							float num5 = 0.5f;
-							Color color = selectExtraCurl.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color148 = (selectExtraCurl.guiTexture.color = color);
+							selectExtraCurl.guiTexture.color = WithAlpha(selectExtraCurl.guiTexture.color, 0.5f);
 						}
 						if (UnityBuiltins.parseFloat(BonusEquipmentPoints.text) < 10)
 						{
-							float num5 = 0.1f;
-							Color color = selectLockHatch.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color149 = (selectLockHatch.guiTexture.color = color);
+							selectLockHatch.guiTexture.color = WithAlpha(selectLockHatch.guiTexture.color, 0.1f);
 						}
 						else
 						{
-							float num5 = 0.5f;
-							Color color = selectLockHatch.guiTexture.color;
-							num4 = (color.a = num5);
-							Color color150 = (selectLockHatch.guiTexture.color = color);
+							selectLockHatch.guiTexture.color = WithAlpha(selectLockHatch.guiTexture.color, 0.5f);
 						}
 						selectSafeRailGuards.guiTexture.enabled = true;
 						selectLockHatch.guiTexture.enabled = true;
@@ -1423,18 +1170,9 @@ public partial class GAMEPLAY : MonoBehaviour
 					// Priced gadgets start dimmed (0.25) and are lit to 0.5 only if the team can
 					// pay. If the team has already used its special stone, the method returns
 					// early and the selector does not open.
-					float num5 = 0.25f;
-					Color color = selectNewStoneGadget1.color;
-					num4 = (color.a = num5);
-					Color color151 = (selectNewStoneGadget1.color = color);
-					num5 = 0.25f;
-					color = selectNewStoneGadget5.color;
-					num4 = (color.a = num5);
-					Color color152 = (selectNewStoneGadget5.color = color);
-					num5 = 0.25f;
-					color = selectNewStoneGadget4.color;
-					num4 = (color.a = num5);
-					Color color153 = (selectNewStoneGadget4.color = color);
+					selectNewStoneGadget1.color = WithAlpha(selectNewStoneGadget1.color, 0.25f);
+					selectNewStoneGadget5.color = WithAlpha(selectNewStoneGadget5.color, 0.25f);
+					selectNewStoneGadget4.color = WithAlpha(selectNewStoneGadget4.color, 0.25f);
 					if (GLOBAL.activeTeam == "T1" && usedSpecialStoneAce)
 					{
 						return;
@@ -1455,96 +1193,60 @@ public partial class GAMEPLAY : MonoBehaviour
 					{
 						if (GLOBAL.scoreBonusT1 >= 20)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget1.color;
-							num4 = (color.a = num5);
-							Color color155 = (selectNewStoneGadget1.color = color);
+							selectNewStoneGadget1.color = WithAlpha(selectNewStoneGadget1.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT1 >= 30)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget5.color;
-							num4 = (color.a = num5);
-							Color color157 = (selectNewStoneGadget5.color = color);
+							selectNewStoneGadget5.color = WithAlpha(selectNewStoneGadget5.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT1 >= 50)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget4.color;
-							num4 = (color.a = num5);
-							Color color159 = (selectNewStoneGadget4.color = color);
+							selectNewStoneGadget4.color = WithAlpha(selectNewStoneGadget4.color, 0.5f);
 						}
 					}
 					if (GLOBAL.activeTeam == "T2")
 					{
 						if (GLOBAL.scoreBonusT2 >= 20)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget1.color;
-							num4 = (color.a = num5);
-							Color color161 = (selectNewStoneGadget1.color = color);
+							selectNewStoneGadget1.color = WithAlpha(selectNewStoneGadget1.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT2 >= 30)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget5.color;
-							num4 = (color.a = num5);
-							Color color163 = (selectNewStoneGadget5.color = color);
+							selectNewStoneGadget5.color = WithAlpha(selectNewStoneGadget5.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT2 >= 50)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget4.color;
-							num4 = (color.a = num5);
-							Color color165 = (selectNewStoneGadget4.color = color);
+							selectNewStoneGadget4.color = WithAlpha(selectNewStoneGadget4.color, 0.5f);
 						}
 					}
 					if (GLOBAL.activeTeam == "T3")
 					{
 						if (GLOBAL.scoreBonusT3 >= 20)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget1.color;
-							num4 = (color.a = num5);
-							Color color167 = (selectNewStoneGadget1.color = color);
+							selectNewStoneGadget1.color = WithAlpha(selectNewStoneGadget1.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT3 >= 30)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget5.color;
-							num4 = (color.a = num5);
-							Color color169 = (selectNewStoneGadget5.color = color);
+							selectNewStoneGadget5.color = WithAlpha(selectNewStoneGadget5.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT3 >= 50)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget4.color;
-							num4 = (color.a = num5);
-							Color color171 = (selectNewStoneGadget4.color = color);
+							selectNewStoneGadget4.color = WithAlpha(selectNewStoneGadget4.color, 0.5f);
 						}
 					}
 					if (GLOBAL.activeTeam == "T4")
 					{
 						if (GLOBAL.scoreBonusT4 >= 20)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget1.color;
-							num4 = (color.a = num5);
-							Color color173 = (selectNewStoneGadget1.color = color);
+							selectNewStoneGadget1.color = WithAlpha(selectNewStoneGadget1.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT4 >= 30)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget5.color;
-							num4 = (color.a = num5);
-							Color color175 = (selectNewStoneGadget5.color = color);
+							selectNewStoneGadget5.color = WithAlpha(selectNewStoneGadget5.color, 0.5f);
 						}
 						if (GLOBAL.scoreBonusT4 >= 50)
 						{
-							num5 = 0.5f;
-							color = selectNewStoneGadget4.color;
-							num4 = (color.a = num5);
-							Color color177 = (selectNewStoneGadget4.color = color);
+							selectNewStoneGadget4.color = WithAlpha(selectNewStoneGadget4.color, 0.5f);
 						}
 					}
 					selectNewStonePoster.guiTexture.enabled = false;
@@ -1652,14 +1354,8 @@ public partial class GAMEPLAY : MonoBehaviour
 						RailGuardRight.animation.Play("RailGuardDown");
 						GLOBAL.safeRailGuards = false;
 					}
-					float num5 = 0f;
-					Color color = BonusButton.color;
-					num4 = (color.a = num5);
-					Color color178 = (BonusButton.color = color);
-					float num8 = 0.5f;
-					color = selectSafeRailGuards.guiTexture.color;
-					num4 = (color.a = num8);
-					Color color180 = (selectSafeRailGuards.guiTexture.color = color);
+					BonusButton.color = WithAlpha(BonusButton.color, 0f);
+					selectSafeRailGuards.guiTexture.color = WithAlpha(selectSafeRailGuards.guiTexture.color, 0.5f);
 					GLOBAL.lockFloorHatch = false;
 					GLOBAL.extraCurlEffect = false;
 					GLOBAL.extraSizeWeight = false;
@@ -1667,38 +1363,23 @@ public partial class GAMEPLAY : MonoBehaviour
 					GLOSSARY.enabled = false;
 					if (GLOBAL.activeTeam == "T1")
 					{
-						float num9 = 0.2f;
-						color = teamOneIcon.color;
-						num4 = (color.a = num9);
-						Color color181 = (teamOneIcon.color = color);
+						teamOneIcon.color = WithAlpha(teamOneIcon.color, 0.2f);
 					}
 					if (GLOBAL.activeTeam == "T2")
 					{
-						float num10 = 0.2f;
-						color = teamTwoIcon.color;
-						num4 = (color.a = num10);
-						Color color182 = (teamTwoIcon.color = color);
+						teamTwoIcon.color = WithAlpha(teamTwoIcon.color, 0.2f);
 					}
 					if (GLOBAL.activeTeam == "T3")
 					{
-						float num11 = 0.2f;
-						color = teamThreeIcon.color;
-						num4 = (color.a = num11);
-						Color color183 = (teamThreeIcon.color = color);
+						teamThreeIcon.color = WithAlpha(teamThreeIcon.color, 0.2f);
 					}
 					if (GLOBAL.activeTeam == "T4")
 					{
-						float num12 = 0.2f;
-						color = teamFourIcon.color;
-						num4 = (color.a = num12);
-						Color color184 = (teamFourIcon.color = color);
+						teamFourIcon.color = WithAlpha(teamFourIcon.color, 0.2f);
 					}
 					if (GLOBAL.activeTeam == "AI")
 					{
-						float num13 = 0.2f;
-						color = teamAIIcon.color;
-						num4 = (color.a = num13);
-						Color color185 = (teamAIIcon.color = color);
+						teamAIIcon.color = WithAlpha(teamAIIcon.color, 0.2f);
 					}
 					roundCount++;
 					if (lastActiveTeam < teamCount - 1)
@@ -1838,38 +1519,23 @@ public partial class GAMEPLAY : MonoBehaviour
 					// it is.
 					if (GLOBAL.activeTeam == "T1")
 					{
-						float num14 = 1f;
-						color = teamOneIcon.color;
-						num4 = (color.a = num14);
-						Color color186 = (teamOneIcon.color = color);
+						teamOneIcon.color = WithAlpha(teamOneIcon.color, 1f);
 					}
 					if (GLOBAL.activeTeam == "T2")
 					{
-						float num15 = 1f;
-						color = teamTwoIcon.color;
-						num4 = (color.a = num15);
-						Color color187 = (teamTwoIcon.color = color);
+						teamTwoIcon.color = WithAlpha(teamTwoIcon.color, 1f);
 					}
 					if (GLOBAL.activeTeam == "T3")
 					{
-						float num16 = 1f;
-						color = teamThreeIcon.color;
-						num4 = (color.a = num16);
-						Color color188 = (teamThreeIcon.color = color);
+						teamThreeIcon.color = WithAlpha(teamThreeIcon.color, 1f);
 					}
 					if (GLOBAL.activeTeam == "T4")
 					{
-						float num17 = 1f;
-						color = teamFourIcon.color;
-						num4 = (color.a = num17);
-						Color color189 = (teamFourIcon.color = color);
+						teamFourIcon.color = WithAlpha(teamFourIcon.color, 1f);
 					}
 					if (GLOBAL.activeTeam == "AI")
 					{
-						float num18 = 1f;
-						color = teamAIIcon.color;
-						num4 = (color.a = num18);
-						Color color190 = (teamAIIcon.color = color);
+						teamAIIcon.color = WithAlpha(teamAIIcon.color, 1f);
 					}
 				}
 			}
