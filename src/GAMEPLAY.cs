@@ -1265,25 +1265,13 @@ public partial class GAMEPLAY : MonoBehaviour
 					// float compare depends on x only ever being set to these literals.
 					if (forceMeter.transform.localPosition.x == 0.073f)
 					{
-						float num6 = 0.974f;
-						Vector3 localPosition = forceMeter.transform.localPosition;
-						num57 = (localPosition.x = num6);
-						Vector3 localPosition3 = (forceMeter.transform.localPosition = localPosition);
-						float num7 = 0.992f;
-						localPosition = HEAVY.transform.localPosition;
-						num57 = (localPosition.x = num7);
-						Vector3 localPosition5 = (HEAVY.transform.localPosition = localPosition);
+						forceMeter.transform.localPosition = WithX(forceMeter.transform.localPosition, 0.974f);
+						HEAVY.transform.localPosition = WithX(HEAVY.transform.localPosition, 0.992f);
 					}
 					else
 					{
-						float num6 = 0.073f;
-						Vector3 localPosition = forceMeter.transform.localPosition;
-						num57 = (localPosition.x = num6);
-						Vector3 localPosition6 = (forceMeter.transform.localPosition = localPosition);
-						float num7 = 0.091f;
-						localPosition = HEAVY.transform.localPosition;
-						num57 = (localPosition.x = num7);
-						Vector3 localPosition8 = (HEAVY.transform.localPosition = localPosition);
+						forceMeter.transform.localPosition = WithX(forceMeter.transform.localPosition, 0.073f);
+						HEAVY.transform.localPosition = WithX(HEAVY.transform.localPosition, 0.091f);
 					}
 				}
 				if (tutorialButton.guiTexture.HitTest(position, mainCamera.camera) && tutorialButton.active == true && GLOBAL.trainingModus == true)
@@ -1313,10 +1301,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						{
 							tutorialImageHolder.enabled = true;
 							tutorialPromtBox.SetActiveRecursively(true);
-							float num6 = 0.85f;
-							Vector3 localPosition = tutorialPromtBox.transform.localPosition;
-							num57 = (localPosition.x = num6);
-							Vector3 localPosition10 = (tutorialPromtBox.transform.localPosition = localPosition);
+							tutorialPromtBox.transform.localPosition = WithX(tutorialPromtBox.transform.localPosition, 0.85f);
 							tutorialPromtText.text = "Good! Get a new stone if its lost.\n\nNow drag forward in a loong slide.\nThe stone will be released when\nyou pass the blue line.";
 							tutorialImageHolder.texture = tutorialImage[2];
 						}
@@ -1595,15 +1580,13 @@ public partial class GAMEPLAY : MonoBehaviour
 				// The marker follows the hog line's screen position. The x offset of 320 puts the
 				// pixel inset relative to the GUI texture's anchor; this code assumes that anchor
 				// sits at the screen's horizontal centre.
-				Vector3 vector3 = mainCamera.camera.WorldToScreenPoint(HOGLINE.position);
-				float num = vector3.x - 320f;
-				Rect rect = hogMarker.guiTexture.pixelInset;
-				num57 = (rect.x = num);
-				Rect rect3 = (hogMarker.guiTexture.pixelInset = rect);
-				num = vector3.y;
-				rect = hogMarker.guiTexture.pixelInset;
-				num57 = (rect.y = num);
-				Rect rect5 = (hogMarker.guiTexture.pixelInset = rect);
+				Vector3 hogLineOnScreen = mainCamera.camera.WorldToScreenPoint(HOGLINE.position);
+				Rect markerInset = hogMarker.guiTexture.pixelInset;
+				markerInset.x = hogLineOnScreen.x - 320f;
+				hogMarker.guiTexture.pixelInset = markerInset;
+				markerInset = hogMarker.guiTexture.pixelInset;
+				markerInset.y = hogLineOnScreen.y;
+				hogMarker.guiTexture.pixelInset = markerInset;
 			}
 			if (deviceGeneration == "iPad1Gen" || deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
 			{
@@ -1894,25 +1877,13 @@ public partial class GAMEPLAY : MonoBehaviour
 						// With two fingers down and a take-out stone moving, the brush sweeps in
 						// front of that stone instead of the thrown one. The brush sits 0.9 to the
 						// right of the stone, shifted by the drag delta divided by 50.
-						float num22 = GLOBAL.activeTakeOutStone.transform.position.x + lhs.x / 50f + 0.9f;
-						Vector3 position = brush.transform.position;
-						num57 = (position.x = num22);
-						Vector3 position3 = (brush.transform.position = position);
-						num22 = GLOBAL.activeTakeOutStone.transform.position.z + 0f;
-						position = brush.transform.position;
-						num57 = (position.z = num22);
-						Vector3 position5 = (brush.transform.position = position);
+						brush.transform.position = WithX(brush.transform.position, GLOBAL.activeTakeOutStone.transform.position.x + lhs.x / 50f + 0.9f);
+						brush.transform.position = WithZ(brush.transform.position, GLOBAL.activeTakeOutStone.transform.position.z + 0f);
 					}
 					else if (GLOBAL.activeStone != null)
 					{
-						float num22 = GLOBAL.activeStone.transform.position.x + lhs.x / 50f + 0.9f;
-						Vector3 position = brush.transform.position;
-						num57 = (position.x = num22);
-						Vector3 position6 = (brush.transform.position = position);
-						num22 = GLOBAL.activeStone.transform.position.z + 0f;
-						position = brush.transform.position;
-						num57 = (position.z = num22);
-						Vector3 position8 = (brush.transform.position = position);
+						brush.transform.position = WithX(brush.transform.position, GLOBAL.activeStone.transform.position.x + lhs.x / 50f + 0.9f);
+						brush.transform.position = WithZ(brush.transform.position, GLOBAL.activeStone.transform.position.z + 0f);
 					}
 					// Sweeping left adds to the effect, a bit at a time (÷250). Sweeping right
 					// replaces the effect with a larger value (÷130). Both raise forward force and
