@@ -246,7 +246,6 @@ public partial class GAMEPLAY : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		float num57;
 		if (!GLOBAL.gamePaused)
 		{
 			// The notification is turned off and on again so its child animations restart from the
@@ -267,12 +266,6 @@ public partial class GAMEPLAY : MonoBehaviour
 			}
 			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
 			{
-				Touch touch = Input.GetTouch(0);
-				// The first touch is turned into a shifted position here, but only the
-				// suitcase-opening check below uses this touch; the shifted vector is never used.
-				float num = touch.position.x - 256f;
-				num57 = touch.position.y;
-				Vector2 vector2 = new Vector2(num, num57);
 				if (GLOBAL.gameFinished == true && !winnerPosterGUI.enabled && !suitcaseOpen)
 				{
 					suitcase.animation.Play();
@@ -295,13 +288,8 @@ public partial class GAMEPLAY : MonoBehaviour
 				// position or position2 depends on this choice.
 				if (deviceGeneration == "iPad1Gen" || deviceGeneration == "iPhone4" || deviceGeneration == "iPodTouch4Gen")
 				{
-					float num = touch.position.x - 256f;
-					float num2 = touch2.position.x - 256f;
-					num57 = touch.position.y;
-					position = new Vector2(num, num57);
-					num = num2;
-					num57 = touch2.position.y;
-					position2 = new Vector2(num, num57);
+					position = new Vector2(touch.position.x - 256f, touch.position.y);
+					position2 = new Vector2(touch2.position.x - 256f, touch2.position.y);
 					activeCamera = mainCamera.camera;
 				}
 				else
