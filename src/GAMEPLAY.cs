@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 public partial class GAMEPLAY : MonoBehaviour
 {
@@ -1357,12 +1356,12 @@ public partial class GAMEPLAY : MonoBehaviour
 					roundCount++;
 					if (lastActiveTeam < teamCount - 1)
 					{
-						GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[lastActiveTeam + 1], typeof(string)) as string;
+						GLOBAL.activeTeam = (string)arrTeams[lastActiveTeam + 1];
 						lastActiveTeam++;
 					}
 					else
 					{
-						GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[0], typeof(string)) as string;
+						GLOBAL.activeTeam = (string)arrTeams[0];
 						lastActiveTeam = 0;
 					}
 					scorePosterButton.enabled = false;
@@ -1380,7 +1379,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						// the new end starts one team further along.
 						if (lastActiveTeam < teamCount - 1)
 						{
-							GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[lastActiveTeam + 1], typeof(string)) as string;
+							GLOBAL.activeTeam = (string)arrTeams[lastActiveTeam + 1];
 							if (teamCount == 4)
 							{
 								if (lastActiveTeam == 0)
@@ -1450,7 +1449,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						}
 						else
 						{
-							GLOBAL.activeTeam = RuntimeServices.Coerce(arrTeams[0], typeof(string)) as string;
+							GLOBAL.activeTeam = (string)arrTeams[0];
 							if (teamCount == 2)
 							{
 								HammerSpot1.enabled = false;
