@@ -260,8 +260,7 @@ public partial class GAMEPLAY : MonoBehaviour
 			// turning opposite to the horizontal drag.
 			if (GLOBAL.gameFinished == true && Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
 			{
-				Vector2 vector = Input.GetTouch(0).deltaPosition;
-				suitcase.rigidbody.AddTorque(0f, (0f - vector.x), 0f);
+				suitcase.rigidbody.AddTorque(0f, (0f - Input.GetTouch(0).deltaPosition.x), 0f);
 			}
 			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
 			{
@@ -356,8 +355,7 @@ public partial class GAMEPLAY : MonoBehaviour
 							// stones, shown as 16. The "#" format rounds to a whole number and
 							// prints nothing for 0.
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 8).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 8) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 8) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0.5f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -404,8 +402,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 7).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 7) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 7) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0.5f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -447,8 +444,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 6).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 6) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 6) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0.5f);
@@ -490,8 +486,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 5).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 5) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 5) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -533,8 +528,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 4).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 4) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 4) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -576,8 +570,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 3).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 3) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 3) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -619,8 +612,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 2).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 2) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 2) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -662,8 +654,7 @@ public partial class GAMEPLAY : MonoBehaviour
 						else
 						{
 							selectStoneCount.text = (GLOBAL.stonesPerEnd * teamCount * 1).ToString();
-							double num = (double)(GLOBAL.stonesPerEnd * teamCount * 1) * 0.5;
-							selectRoundsTime.text = num.ToString("#");
+							selectRoundsTime.text = ((double)(GLOBAL.stonesPerEnd * teamCount * 1) * 0.5).ToString("#");
 							confirm8.color = WithAlpha(confirm8.color, 0f);
 							confirm7.color = WithAlpha(confirm7.color, 0f);
 							confirm6.color = WithAlpha(confirm6.color, 0f);
@@ -1524,14 +1515,14 @@ public partial class GAMEPLAY : MonoBehaviour
 		// runs while paused, because it sits outside the gamePaused check.
 		if (GLOBAL.activeStone != null && GLOBAL.activeStone.tag == "ActiveStone" || GLOBAL.activeStone != null && GLOBAL.activeStone.tag == "wallStoneDone")
 		{
-			float num19 = Vector3.Distance(HouseCenter.transform.position, GLOBAL.activeStone.transform.position);
-			if (num19 > 9.9f)
+			float stoneDistance = Vector3.Distance(HouseCenter.transform.position, GLOBAL.activeStone.transform.position);
+			if (stoneDistance > 9.9f)
 			{
-				distanceGuiText.text = num19.ToString("0");
+				distanceGuiText.text = stoneDistance.ToString("0");
 			}
 			else
 			{
-				distanceGuiText.text = num19.ToString("0.0");
+				distanceGuiText.text = stoneDistance.ToString("0.0");
 			}
 			// Before the hog line: the stone is below z 20.07 and moving forward slower than 2.
 			// animStatus lets the looping marker animation start only once until it is reset after
@@ -1580,27 +1571,26 @@ public partial class GAMEPLAY : MonoBehaviour
 				// The force meter is only drawn on these three devices. Its colour goes from cool
 				// to warm as forward speed runs from 0 to 10. The fill height is speed*55, capped
 				// at 450 pixels. At the cap (from speed above about 8.18) the HEAVY warning shows.
-				Color color2 = Color.Lerp(touchMarkerCool, touchMarkerWarm, GLOBAL.activeStone.rigidbody.velocity.z / 10f);
-				forceMeterFill.guiTexture.color = color2;
-				float num21 = 0f;
+				forceMeterFill.guiTexture.color = Color.Lerp(touchMarkerCool, touchMarkerWarm, GLOBAL.activeStone.rigidbody.velocity.z / 10f);
+				float fillHeight = 0f;
 				if (!(GLOBAL.activeStone.rigidbody.velocity.z <= 0f))
 				{
 					// If the speed times 55 equals exactly 450, neither branch runs, so the fill
 					// stays 0 for that frame.
 					if (!(GLOBAL.activeStone.rigidbody.velocity.z * 55f >= 450f))
 					{
-						num21 = GLOBAL.activeStone.rigidbody.velocity.z * 55f;
+						fillHeight = GLOBAL.activeStone.rigidbody.velocity.z * 55f;
 						HEAVY.enabled = false;
 						HEAVY.animation.Stop();
 					}
 					else if (!(GLOBAL.activeStone.rigidbody.velocity.z * 55f <= 450f))
 					{
-						num21 = 450f;
+						fillHeight = 450f;
 						HEAVY.enabled = true;
 						HEAVY.animation.Play();
 					}
 				}
-				forceMeterFill.guiTexture.pixelInset = new Rect(-25f, -240f, 18f, num21);
+				forceMeterFill.guiTexture.pixelInset = new Rect(-25f, -240f, 18f, fillHeight);
 			}
 			// Fault rule: once the stone is past the release line (overLine) but has stopped short
 			// of z 3.3, calcScore("fault") is called. This check runs every frame the condition
@@ -1837,14 +1827,14 @@ public partial class GAMEPLAY : MonoBehaviour
 				// to ±10. The sign of the force is flipped to match the stored device orientation.
 				// Example: acceleration.y 0.2 gives 6, so a force of -6 or +6 on x.
 				tilt.x = Input.acceleration.y * 30f;
-				float num25 = Mathf.Clamp(tilt.x, -10f, 10f);
+				float tiltForce = Mathf.Clamp(tilt.x, -10f, 10f);
 				if (iPadOriantation == "left")
 				{
-					GLOBAL.activeStone.rigidbody.AddForce(0f - num25, 0f, 0f);
+					GLOBAL.activeStone.rigidbody.AddForce(0f - tiltForce, 0f, 0f);
 				}
 				if (iPadOriantation == "right")
 				{
-					GLOBAL.activeStone.rigidbody.AddForce(num25, 0f, 0f);
+					GLOBAL.activeStone.rigidbody.AddForce(tiltForce, 0f, 0f);
 				}
 			}
 			// A finger resting still stops the sweeping effect.
