@@ -1845,7 +1845,7 @@ public partial class GAMEPLAY : MonoBehaviour
 			if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Moved)
 			{
 				GLOBAL.initTouchRound = true;
-				Vector2 lhs = Input.GetTouch(0).deltaPosition;
+				Vector2 deltaPos = Input.GetTouch(0).deltaPosition;
 				Touch touch = Input.GetTouch(0);
 				if (brushButton.guiTexture.HitTest(touch.position, overviewCamera))
 				{
@@ -1854,42 +1854,42 @@ public partial class GAMEPLAY : MonoBehaviour
 						// With two fingers down and a take-out stone moving, the brush sweeps in
 						// front of that stone instead of the thrown one. The brush sits 0.9 to the
 						// right of the stone, shifted by the drag delta divided by 50.
-						brush.transform.position = WithX(brush.transform.position, GLOBAL.activeTakeOutStone.transform.position.x + lhs.x / 50f + 0.9f);
+						brush.transform.position = WithX(brush.transform.position, GLOBAL.activeTakeOutStone.transform.position.x + deltaPos.x / 50f + 0.9f);
 						brush.transform.position = WithZ(brush.transform.position, GLOBAL.activeTakeOutStone.transform.position.z + 0f);
 					}
 					else if (GLOBAL.activeStone != null)
 					{
-						brush.transform.position = WithX(brush.transform.position, GLOBAL.activeStone.transform.position.x + lhs.x / 50f + 0.9f);
+						brush.transform.position = WithX(brush.transform.position, GLOBAL.activeStone.transform.position.x + deltaPos.x / 50f + 0.9f);
 						brush.transform.position = WithZ(brush.transform.position, GLOBAL.activeStone.transform.position.z + 0f);
 					}
 					// Sweeping left adds to the effect, a bit at a time (÷250). Sweeping right
 					// replaces the effect with a larger value (÷130). Both raise forward force and
 					// the brush sound pitch.
-					if (lhs.x < 0f && GLOBAL.activeTeam != "AI")
+					if (deltaPos.x < 0f && GLOBAL.activeTeam != "AI")
 					{
-						brushingEffect -= lhs.x / 250f;
+						brushingEffect -= deltaPos.x / 250f;
 					}
-					if (lhs.x > 0f && GLOBAL.activeTeam != "AI")
+					if (deltaPos.x > 0f && GLOBAL.activeTeam != "AI")
 					{
-						brushingEffect = lhs.x / 130f;
+						brushingEffect = deltaPos.x / 130f;
 					}
-					// A straight downward drag (|x| below 0.1) acts as a brake, because lhs.y is
+					// A straight downward drag (|x| below 0.1) acts as a brake, because deltaPos.y is
 					// negative there. It only works while the stone still moves forward faster
 					// than 1.
-					if (lhs.y < 0f && lhs.x > -0.1f && lhs.x < 0.1f && GLOBAL.activeTeam != "AI" && !(GLOBAL.activeStone.rigidbody.velocity.z <= 1f))
+					if (deltaPos.y < 0f && deltaPos.x > -0.1f && deltaPos.x < 0.1f && GLOBAL.activeTeam != "AI" && !(GLOBAL.activeStone.rigidbody.velocity.z <= 1f))
 					{
-						print("braking: " + lhs.y + " Nullzone: " + lhs.x);
-						brushingEffect += lhs.y / 30f;
+						print("braking: " + deltaPos.y + " Nullzone: " + deltaPos.x);
+						brushingEffect += deltaPos.y / 30f;
 					}
 					// When the AI throws, the player may only sweep past z 31.5, and here both
 					// sweep directions reduce the stone's forward force.
-					if (lhs.x < 0f && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
+					if (deltaPos.x < 0f && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
 					{
-						brushingEffect -= lhs.x / 250f;
+						brushingEffect -= deltaPos.x / 250f;
 					}
-					if (lhs.x > 0f && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
+					if (deltaPos.x > 0f && GLOBAL.activeTeam == "AI" && !(GLOBAL.activeStone.transform.position.z <= 31.5f))
 					{
-						brushingEffect -= lhs.x / 130f;
+						brushingEffect -= deltaPos.x / 130f;
 					}
 					brushButton.audio.pitch = 0.5f + brushingEffect * 1.5f;
 					if (GLOBAL.activeTakeOutStone != null)
@@ -1909,12 +1909,12 @@ public partial class GAMEPLAY : MonoBehaviour
 						// While the stone is still held (before release), a drag pushes it.
 						// Forward push is drag y × (throwForce + 0.5) × the number of touches, so
 						// two fingers throw twice as hard.
-						GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, lhs.y * (GLOBAL.throwForce + 0.5f) * (float)Input.touchCount);
-						GLOBAL.activeStone.rigidbody.AddForce(lhs.x, 0f, 0f);
+						GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, deltaPos.y * (GLOBAL.throwForce + 0.5f) * (float)Input.touchCount);
+						GLOBAL.activeStone.rigidbody.AddForce(deltaPos.x, 0f, 0f);
 					}
 					else if (radioControl == true && !(GLOBAL.activeStone.rigidbody.velocity.z <= 1f))
 					{
-						GLOBAL.activeStone.rigidbody.AddForce(lhs.x, 0f, 0f);
+						GLOBAL.activeStone.rigidbody.AddForce(deltaPos.x, 0f, 0f);
 					}
 					if (curlStatus == true && !radioControl)
 					{
@@ -1931,7 +1931,7 @@ public partial class GAMEPLAY : MonoBehaviour
 							{
 								// Each two-finger drag step adds x/120 to curlRotation. Example:
 								// 60 px right adds 0.5. Curl input only counts between z 5 and 20.
-								curlRotation += lhs.x / 120f;
+								curlRotation += deltaPos.x / 120f;
 								if (GLOBAL.tutorialPhase >= 3 && GLOBAL.trainingModus == true && curlRotation != 0f)
 								{
 									StartCoroutine_Auto(TutorialControl("curl"));
