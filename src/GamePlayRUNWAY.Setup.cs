@@ -528,8 +528,8 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		// in this method.
 		roundCount++;
 		// The first listed team starts. arrTeams needs at least one entry, or indexing [0] fails.
-		// The element is coerced to a string because the array holds untyped objects.
-		GLOBAL.activeTeam = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(arrTeams[0], typeof(string));
+		// The element is cast to a string because the array holds untyped objects.
+		GLOBAL.activeTeam = (string)arrTeams[0];
 		GLOBAL.overLine = false;
 		GLOBAL.activeStone = GameObject.FindWithTag("ActiveStone");
 		GLOBAL.roundFinished = true;
