@@ -186,31 +186,31 @@ if(GLOBAL.AdMobEnabled == apn)cameraStoneDistance = 5.0f;else cameraStoneDistanc
 	SetIconAlpha(teamFourIconGUI, 0.03f);
 	SetIconAlpha(teamAIIcon, 0.03f);
 
-	if(GLOBAL.duell == apn){
+	if(GLOBAL.duell == true){
 		roundsLeft = 10;
 		GLOBAL.duellTeams = new UnityScript.Lang.Array();
 		GLOBAL.duellTeams.Clear();
-		if(GLOBAL.teamOne == apn){
+		if(GLOBAL.teamOne == true){
 			GLOBAL.duellTeams.Push("T1");
 			GuiBonusT1.enabled = true;
 			GuiNameT1.enabled = true;
 		}
-		if(GLOBAL.teamTwo == apn){
+		if(GLOBAL.teamTwo == true){
 			GLOBAL.duellTeams.Push("T2");
 			GuiBonusT2.enabled = true;
 			GuiNameT2.enabled = true;
 		}
-		if(GLOBAL.teamThree == apn){
+		if(GLOBAL.teamThree == true){
 			GLOBAL.duellTeams.Push("T3");
 			GuiBonusT3.enabled = true;
 			GuiNameT3.enabled = true;
 		}
-		if(GLOBAL.teamFour == apn){
+		if(GLOBAL.teamFour == true){
 			GLOBAL.duellTeams.Push("T4");
 			GuiBonusT4.enabled = true;
 			GuiNameT4.enabled = true;
 		}
-		if(GLOBAL.teamAI == apn){
+		if(GLOBAL.teamAI == true){
 			GLOBAL.duellTeams.Push("AI");
 			GuiBonusAI.enabled = true;
 		}
@@ -225,27 +225,27 @@ if(GLOBAL.AdMobEnabled == apn)cameraStoneDistance = 5.0f;else cameraStoneDistanc
 		if(GLOBAL.trainingModus == false)roundsLeft = GLOBAL.stonesPerEnd;else roundsLeft = 99;
 		GLOBAL.duellTeams = new UnityScript.Lang.Array();
 		GLOBAL.duellTeams.Clear();
-		if(GLOBAL.teamOne == apn){
+		if(GLOBAL.teamOne == true){
 			GLOBAL.duellTeams.Push("T1");
 			GuiBonusT1.enabled = true;
 			GuiNameT1.enabled = true;
 		}
-		if(GLOBAL.teamTwo == apn){
+		if(GLOBAL.teamTwo == true){
 			GLOBAL.duellTeams.Push("T2");
 			GuiBonusT2.enabled = true;
 			GuiNameT2.enabled = true;
 		}
-		if(GLOBAL.teamThree == apn){
+		if(GLOBAL.teamThree == true){
 			GLOBAL.duellTeams.Push("T3");
 			GuiBonusT3.enabled = true;
 			GuiNameT3.enabled = true;
 		}
-		if(GLOBAL.teamFour == apn){
+		if(GLOBAL.teamFour == true){
 			GLOBAL.duellTeams.Push("T4");
 			GuiBonusT4.enabled = true;
 			GuiNameT4.enabled = true;
 		}
-		if(GLOBAL.teamAI == apn){
+		if(GLOBAL.teamAI == true){
 			GLOBAL.duellTeams.Push("AI");
 			GuiBonusAI.enabled = true;
 		}
@@ -395,14 +395,13 @@ IEnumerator cancelMenuButton() {
 
 
 void Update () {
-	bool apn = true;
 		
 		for (int a=0;a<Input.touchCount;a++) {
 
 			if(Input.GetTouch(a).phase == TouchPhase.Moved) {
 				Vector2 delta = Input.GetTouch(a).deltaPosition;
 
-				if(activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == apn){
+				if(activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == true){
 					// Vertical swipes multiply by throwForce for forward push. Horizontal swipes
 					// divide by it, so sideways steering is much weaker than the forward push.
 					activeStone.rigidbody.AddForce(0,0, delta.y * GLOBAL.throwForce);
@@ -411,7 +410,7 @@ void Update () {
 
 				// On the winner screen, a horizontal swipe spins the suitcase, but only once the
 				// start-menu button is shown.
-				if(winnerSuitcase.active == apn && StartMenuButton.enabled == apn){
+				if(winnerSuitcase.active == true && StartMenuButton.enabled == true){
 					suitcase.rigidbody.AddTorque(0, -delta.x,0);
 				}
 
@@ -420,7 +419,7 @@ void Update () {
 
 			if (Input.GetTouch(a).phase == TouchPhase.Began) {
 
-				if(winnerSuitcase.active == apn && suitcaseOpened == false){ 
+				if(winnerSuitcase.active == true && suitcaseOpened == false){ 
 					suitcase.animation.Play();
 					suitcaseOpened = true;
 					StartMenuButton.enabled = true;
@@ -505,14 +504,14 @@ if(activeStone && activeStone.rigidbody.IsSleeping() && activeStone.transform.po
 			// calcStatusAircract is set when a stone is spawned and cleared before scoring starts.
 			// This keeps scoring to one run per stone, even though this check repeats every frame
 			// until the next stone exists.
-			if(GLOBAL.calcStatusAircract == apn){
+			if(GLOBAL.calcStatusAircract == true){
 				GLOBAL.calcStatusAircract = false;
 				StartCoroutine(calcScore("ok"));	
 			}
 		}
 
 			if(activeStone){
-				if(activeStone.transform.position.y < -8 && GLOBAL.calcStatusAircract == apn){
+				if(activeStone.transform.position.y < -8 && GLOBAL.calcStatusAircract == true){
 					GLOBAL.calcStatusAircract = false;
 					StartCoroutine(calcScore("ok"));	
 				}
@@ -528,7 +527,7 @@ aerialView.renderer.material.mainTextureOffset = new Vector2 (-offset, 0);
 
 
 		
-		  if(winnerSuitcase.active == apn){ 
+		  if(winnerSuitcase.active == true){ 
 
   				mainCamera.transform.position = Vector3.Lerp(mainCamera.transform.position,new Vector3(0,0,-4.5f), (Time.deltaTime/2)*smooth);
 
@@ -839,8 +838,6 @@ WinnerTeamTotalScore.text = winnerTotalScore1.ToString();
 
 void FixedUpdate () {
 
-bool apn = true;
-
 if(activeStone){
 
 float speedModif;
@@ -851,9 +848,9 @@ float speedModif;
 		speedModif = 1.0f;
 		// The forward force is 2 plus a random 1.3 to 4.5. A sideways shot adds 0.3 to 2.3 units
 		// of lateral force.
-		if(AIshoot == apn)activeStone.rigidbody.AddForce (0,0, (2+randomNumber) * speedModif);
-		if(AIshootToLeft == apn)activeStone.rigidbody.AddForce ((-0.3f - randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
-		if(AIshootToRight == apn)activeStone.rigidbody.AddForce ((0.3f + randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
+		if(AIshoot == true)activeStone.rigidbody.AddForce (0,0, (2+randomNumber) * speedModif);
+		if(AIshootToLeft == true)activeStone.rigidbody.AddForce ((-0.3f - randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
+		if(AIshootToRight == true)activeStone.rigidbody.AddForce ((0.3f + randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
 	}
 
 }
