@@ -323,8 +323,7 @@ IEnumerator NewStoneAI () {
 	
 	Vector3 pos = new Vector3 (0, -0.43f, -17.45f);
 	Quaternion rot = Quaternion.Euler(0, 40, 0);
-	GameObject clone = Instantiate(standardStone, pos, rot) as GameObject;
-	activeStone = clone;
+	activeStone = Instantiate(standardStone, pos, rot) as GameObject;
 
 	// Lowering the centre of mass keeps the stone upright under the pushes and turbulence.
 	activeStone.rigidbody.centerOfMass = new Vector3 (0,-0.1f,0);	
@@ -376,8 +375,7 @@ void NewStone () {
 	
 	Vector3 pos = new Vector3 (0, -0.43f, -17.45f);
 	Quaternion rot = Quaternion.Euler(0, 40, 0);
-	GameObject clone = Instantiate(standardStone, pos, rot) as GameObject;
-	activeStone = clone;
+	activeStone = Instantiate(standardStone, pos, rot) as GameObject;
 
 	activeStone.rigidbody.centerOfMass = new Vector3 (0,-0.1f,0);	
 	GLOBAL.calcStatusAircract = true;

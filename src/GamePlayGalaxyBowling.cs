@@ -294,8 +294,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		
 		var pos = new Vector3(0, -0.43f, -17.45f);
 		var rot = Quaternion.Euler(0, 40, 0);
-		var clone = Instantiate(standardStone, pos, rot);
-		activeStone = clone as GameObject;
+		activeStone = Instantiate(standardStone, pos, rot) as GameObject;
 
 		// The centre of mass sits 0.1 below the stone's origin.
 		activeStone.rigidbody.centerOfMass = new Vector3(0, -0.1f, 0);
@@ -351,8 +350,7 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 		
 		var pos = new Vector3(0, -0.43f, -17.45f);
 		var rot = Quaternion.Euler(0, 40, 0);
-		var clone = Instantiate(standardStone, pos, rot);
-		activeStone = clone as GameObject;
+		activeStone = Instantiate(standardStone, pos, rot) as GameObject;
 
 		activeStone.rigidbody.centerOfMass = new Vector3(0, -0.1f, 0);
 		
