@@ -379,7 +379,6 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 				if (winnerSuitcase.active == true && StartMenuButton.enabled == true) suitcase.rigidbody.AddTorque(0, delta.x * -1, 0);
 			}
 			if (Input.GetTouch(i).phase == TouchPhase.Began) {
-				var touchBegan = Input.GetTouch (i);
 				// The first touch after the suitcase appears opens it and shows the menu button.
 				if (winnerSuitcase.active == true && suitcaseOpened == false) {
 					suitcase.animation.Play();
@@ -694,11 +693,9 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 					
 					var sortedScores = new Array ( (IEnumerable)scoresArray );
 					var sortedTeams = new Array ( (IEnumerable)teamsArray );
-					var winningTeams = new Array();
 					
 					
 					winners.Clear();
-					winningTeams.Clear();
 					
 					// The last slot is left out on purpose, since it holds the top score. Any
 					// earlier entry equal to it means a tie. For example, sorted scores 12, 15, 15
@@ -706,7 +703,6 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 					for (var i = 0; i < sortedScores.length-1; i++) {
 						if (sortedScores[i].Equals(sortedScores[sortedScores.length-1])) {
 							winners.Push(sortedTeams[i]);
-							winningTeams.Push(sortedTeams[i]);
 							duellNew = true;
 						}
 					}
@@ -721,7 +717,6 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 						// The top-slot team was skipped by the loop, so it is added here to
 						// complete the play-off group.
 						winners.Push(sortedTeams[sortedTeams.length-1]);
-						winningTeams.Push(sortedTeams[sortedTeams.length-1]);
 						GLOBAL.duellTeams.Clear();
 						GLOBAL.teamOne = false;
 						GLOBAL.teamTwo = false;
