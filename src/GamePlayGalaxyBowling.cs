@@ -691,8 +691,8 @@ public class GamePlayGalaxyBowling : MonoBehaviour {
 					// its score, so the highest score and its team end up in the last slot.
 					System.Array.Sort( scoresArray, teamsArray);
 					
-					var sortedScores = new Array ( (IEnumerable)scoresArray );
-					var sortedTeams = new Array ( (IEnumerable)teamsArray );
+					var sortedScores = new Array ( scoresArray );
+					var sortedTeams = new Array ( teamsArray );
 					
 					
 					winners.Clear();
