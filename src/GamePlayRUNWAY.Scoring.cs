@@ -423,8 +423,8 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 			
 			}
 			if (GLOBAL.gameCenterEnabled == true && PlayerPrefs.GetFloat ("TheTriple") != 1) {
-				var reportAchievements2 = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
-				reportAchievements2.MyReportAchievement("TheTriple", 100);
+				var reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+				reportAchievementsVar.MyReportAchievement("TheTriple", 100);
 			}
 		}
 	
@@ -458,8 +458,8 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 					reportAchievementsVar.MyReportAchievement("OnTheButton10", 100);
 				}
 				if (PlayerPrefs.GetFloat ("100Buttons") != 1) {
-					var reportAchievements10yearsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
-					reportAchievements10yearsVar.MyReportAchievement("100Buttons", totalButtonLandings);
+					var reportAchievementsVar = (reportAchievements)GLOBAL.reportAchievementsObject.GetComponent(typeof(reportAchievements));
+					reportAchievementsVar.MyReportAchievement("100Buttons", totalButtonLandings);
 				}
 			}
 		}
