@@ -427,10 +427,9 @@ void Update () {
 
 			
 			if(Input.GetTouch(a).phase == TouchPhase.Ended) {
-				Touch touchDeviceMouse1 = Input.GetTouch(a);
 			
 			
-				Vector2 touchPosMouse = touchDeviceMouse1.position;
+				Vector2 touchPosMouse = Input.GetTouch(a).position;
 				
 				if(winnerPosterGUI.HitTest(touchPosMouse, mainCamera.camera) && winnerPosterGUI.enabled == true){
 					winnerPosterGUI.enabled = false;
