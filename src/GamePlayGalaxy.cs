@@ -756,12 +756,12 @@ UnityScript.Lang.Array TeamNamesResult = new UnityScript.Lang.Array(TeamNamesU);
 				GLOBAL.teamFour = false;
 				GLOBAL.teamAI = false;
 
-				foreach (string equalScore2 in SortedTeamsArray) {
-					if(equalScore2 == "T1"){GLOBAL.teamOne = true;}
-					if(equalScore2 == "T2"){GLOBAL.teamTwo = true;}
-					if(equalScore2 == "T3"){GLOBAL.teamThree = true;}
-					if(equalScore2 == "T4"){GLOBAL.teamFour = true;}
-					if(equalScore2 == "AI"){GLOBAL.teamAI = true;}
+				foreach (string tiedTeam in SortedTeamsArray) {
+					if(tiedTeam == "T1"){GLOBAL.teamOne = true;}
+					if(tiedTeam == "T2"){GLOBAL.teamTwo = true;}
+					if(tiedTeam == "T3"){GLOBAL.teamThree = true;}
+					if(tiedTeam == "T4"){GLOBAL.teamFour = true;}
+					if(tiedTeam == "AI"){GLOBAL.teamAI = true;}
 				} 
 
 		// Setting duell makes Start rebuild the turn order from these flags and play ten rounds.
@@ -774,8 +774,8 @@ UnityScript.Lang.Array TeamNamesResult = new UnityScript.Lang.Array(TeamNamesU);
 	}else{
 
 winner = true;
-object winnerTotalScore1 = ScoreResult[ScoreResult.length-1];
-string winnerTeam1 = (string)TeamNamesResult[ScoreResult.length-1];
+object winnerTotalScore = ScoreResult[ScoreResult.length-1];
+string winnerTeam = (string)TeamNamesResult[ScoreResult.length-1];
 
 SetIconAlpha(teamOneIconGUI, 0.25f);
 teamOneIconGUI.texture = teamOneIcon[T1Logo];
@@ -788,33 +788,33 @@ teamFourIconGUI.texture = teamFourIcon[T4Logo];
 SetIconAlpha(teamAIIcon, 0.25f);	
 
 
-WinnerTeamTotalScore.text = winnerTotalScore1.ToString();
+WinnerTeamTotalScore.text = winnerTotalScore.ToString();
 
-				if(winnerTeam1 == "T1"){
+				if(winnerTeam == "T1"){
 					WinnerTeamTex.texture = newStoneAce[T1Logo];
 					WinnerTeamColorTex.texture = newStoneAceColor;
 					SetIconAlpha(teamOneIconGUI, 1f);
 					teamOneIconGUI.texture = teamOneIcon[T1Logo];
 				}			
-				if(winnerTeam1 == "T2"){
+				if(winnerTeam == "T2"){
 					WinnerTeamTex.texture = newStoneCharlie[T2Logo];
 					WinnerTeamColorTex.texture = newStoneCharlieColor;
 					SetIconAlpha(teamTwoIconGUI, 1f);
 					teamTwoIconGUI.texture = teamTwoIcon[T2Logo];
 				}						
-				if(winnerTeam1 == "T3"){
+				if(winnerTeam == "T3"){
 					WinnerTeamTex.texture = newStoneDuff[T3Logo];
 					WinnerTeamColorTex.texture = newStoneDuffColor;
 					SetIconAlpha(teamThreeIconGUI, 1f);
 					teamThreeIconGUI.texture = teamThreeIcon[T3Logo];
 				}						
-				if(winnerTeam1 == "T4"){
+				if(winnerTeam == "T4"){
 					WinnerTeamTex.texture = newStoneBaker[T4Logo];
 					WinnerTeamColorTex.texture = newStoneBakerColor;
 					SetIconAlpha(teamFourIconGUI, 1f);
 					teamFourIconGUI.texture = teamFourIcon[T4Logo];
 				}			
-				if(winnerTeam1 == "AI"){
+				if(winnerTeam == "AI"){
 					WinnerTeamTex.texture = newWinnerAI;
 					WinnerTeamColorTex.texture = newWinnerAIColor;
 					SetIconAlpha(teamAIIcon, 1f);
