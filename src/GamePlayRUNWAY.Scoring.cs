@@ -220,9 +220,7 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 
 			// The checker is moved to the stone's x and enabled briefly; a hit on an
 			// "InactiveStone" sets hitObjectNameTag, marking a come around.
-			var checkerPosition = ComeAroundChecker.transform.position;
-			checkerPosition.x = comeAroundLoc; // set the position of the comearound checker
-			ComeAroundChecker.transform.position = checkerPosition;
+			ComeAroundChecker.transform.position = WithX(ComeAroundChecker.transform.position, comeAroundLoc); // set the position of the comearound checker
 			yield return new WaitForSeconds(.2f);
 
 	
@@ -315,12 +313,8 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 
 		HELP.enabled = false;
 		StoneFunctionButton.enabled = false;
-		var brushPosition = brush.transform.position; // reset the brush
-		brushPosition.x = 0;
-		brush.transform.position = brushPosition;
-		brushPosition = brush.transform.position;
-		brushPosition.z = 15;
-		brush.transform.position = brushPosition;
+		brush.transform.position = WithX(brush.transform.position, 0); // reset the brush
+		brush.transform.position = WithZ(brush.transform.position, 15);
 		scorePosterButton.enabled = true;
 		scorePoster.SetActiveRecursively(true);
 	 
