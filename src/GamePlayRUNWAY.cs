@@ -1671,16 +1671,12 @@ public partial class GamePlayRUNWAY : MonoBehaviour
             // frames, and falls by 0.005, taking about 50 frames to clear. It runs even while
             // paused.
             if (blood.guiTexture.color.a < 0.25f) {
-                Color blackAlpha = blood.guiTexture.color;  
-                blackAlpha.a = blood.guiTexture.color.a + 0.01f; 
-                blood.guiTexture.color = blackAlpha;}
+                blood.guiTexture.color = WithAlpha(blood.guiTexture.color, blood.guiTexture.color.a + 0.01f);}
         }
 
         if (damageStatus == false) {
             if (blood.guiTexture.color.a > 0) {
-                Color blackAlpha = blood.guiTexture.color;  
-                blackAlpha.a = blood.guiTexture.color.a - 0.005f; 
-                blood.guiTexture.color = blackAlpha;}
+                blood.guiTexture.color = WithAlpha(blood.guiTexture.color, blood.guiTexture.color.a - 0.005f);}
         }
     }
 
