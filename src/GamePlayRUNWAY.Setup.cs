@@ -314,9 +314,7 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		{
 			// A team that is not playing keeps its icon, dimmed to alpha 0.05, and its bonus and
 			// name texts are hidden. The AI icon is disabled instead of dimmed.
-			Color iconColor = teamOneIcon.color;
-			iconColor.a = 0.05f;
-			teamOneIcon.color = iconColor;
+			teamOneIcon.color = WithAlpha(teamOneIcon.color, 0.05f);
 			GuiBonusT1.enabled = false;
 			GuiNameT1.enabled = false;
 		}
@@ -328,9 +326,7 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		}
 		else
 		{
-			Color iconColor = teamTwoIcon.color;
-			iconColor.a = 0.05f;
-			teamTwoIcon.color = iconColor;
+			teamTwoIcon.color = WithAlpha(teamTwoIcon.color, 0.05f);
 			GuiBonusT2.enabled = false;
 			GuiNameT2.enabled = false;
 		}
@@ -342,9 +338,7 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		}
 		else
 		{
-			Color iconColor = teamThreeIcon.color;
-			iconColor.a = 0.05f;
-			teamThreeIcon.color = iconColor;
+			teamThreeIcon.color = WithAlpha(teamThreeIcon.color, 0.05f);
 			GuiBonusT3.enabled = false;
 			GuiNameT3.enabled = false;
 		}
@@ -356,9 +350,7 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		}
 		else
 		{
-			Color iconColor = teamFourIcon.color;
-			iconColor.a = 0.05f;
-			teamFourIcon.color = iconColor;
+			teamFourIcon.color = WithAlpha(teamFourIcon.color, 0.05f);
 			GuiBonusT4.enabled = false;
 			GuiNameT4.enabled = false;
 		}
@@ -537,33 +529,23 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		// the alpha set in the scene.
 		if (GLOBAL.activeTeam == "T1")
 		{
-			Color iconColor = teamOneIcon.color;
-			iconColor.a = 1f;
-			teamOneIcon.color = iconColor;
+			teamOneIcon.color = WithAlpha(teamOneIcon.color, 1f);
 		}
 		if (GLOBAL.activeTeam == "T2")
 		{
-			Color iconColor = teamTwoIcon.color;
-			iconColor.a = 1f;
-			teamTwoIcon.color = iconColor;
+			teamTwoIcon.color = WithAlpha(teamTwoIcon.color, 1f);
 		}
 		if (GLOBAL.activeTeam == "T3")
 		{
-			Color iconColor = teamThreeIcon.color;
-			iconColor.a = 1f;
-			teamThreeIcon.color = iconColor;
+			teamThreeIcon.color = WithAlpha(teamThreeIcon.color, 1f);
 		}
 		if (GLOBAL.activeTeam == "T4")
 		{
-			Color iconColor = teamFourIcon.color;
-			iconColor.a = 1f;
-			teamFourIcon.color = iconColor;
+			teamFourIcon.color = WithAlpha(teamFourIcon.color, 1f);
 		}
 		if (GLOBAL.activeTeam == "AI")
 		{
-			Color iconColor = teamAIIcon.color;
-			iconColor.a = 1f;
-			teamAIIcon.color = iconColor;
+			teamAIIcon.color = WithAlpha(teamAIIcon.color, 1f);
 		}
 		// The help poster and the help button's ON texture are shown for 0.5 s, then both are
 		// switched back off.
