@@ -682,35 +682,35 @@ if(roundsLeft > 0){if(GLOBAL.activeTeamAircraft == "AI")StartCoroutine(NewStoneA
 
 else{ if(GLOBAL.trainingModus == false){
 
-UnityScript.Lang.Array TempArray = new UnityScript.Lang.Array();
-UnityScript.Lang.Array ScoreArray1 = new UnityScript.Lang.Array();
+UnityScript.Lang.Array TeamNamesArray = new UnityScript.Lang.Array();
+UnityScript.Lang.Array ScoreArray = new UnityScript.Lang.Array();
 UnityScript.Lang.Array SortedTeamsArray = new UnityScript.Lang.Array();
 
-TempArray.Clear();
-ScoreArray1.Clear();
+TeamNamesArray.Clear();
+ScoreArray.Clear();
 
 		// Builds two parallel lists, team names and their scores, in turn order. The AI is always
 		// pushed last, so only the last slot also checks for AI.
 		if(teamCount==2){ 
-		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "AI")ScoreArray.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray.Push(team4TotalScore);	
 		}
 		if(teamCount==3){ 
-		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "AI")ScoreArray.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray.Push(team4TotalScore);	
 		}
 		if(teamCount==4){ 
-		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[3]);if((string)GLOBAL.duellTeams[3] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[3] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[3] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[3] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[3] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[3]);if((string)GLOBAL.duellTeams[3] == "AI")ScoreArray.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[3] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[3] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[3] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[3] == "T4")ScoreArray.Push(team4TotalScore);	
 		}
 
 // Scores are copied as floats so they can drive the key array of System.Array.Sort. Team names are
 // copied in the same order so both arrays stay aligned.
-float[] ScoreArrayU = ScoreArray1.ToBuiltin(typeof(float)) as float[];
-string[] TeamNamesU = TempArray.ToBuiltin(typeof(string)) as string[];
+float[] ScoreArrayU = ScoreArray.ToBuiltin(typeof(float)) as float[];
+string[] TeamNamesU = TeamNamesArray.ToBuiltin(typeof(string)) as string[];
 // Sorts the scores ascending and reorders the team names in step, so the last slot always holds
 // the highest score and its team. For example, scores {7, 12, 9} with teams {T1, T2, AI} become
 // {7, 9, 12} with {T1, AI, T2}.
