@@ -50,8 +50,8 @@ public partial class GamePlayRUNWAY : MonoBehaviour
 		// layout value stays as placed in the scene.
 		if (deviceGeneration == "iPodTouch1Gen" || deviceGeneration == "iPodTouch2Gen" || deviceGeneration == "iPhone" || deviceGeneration == "iPhone3G")
 		{
-			RenderWater rw = (RenderWater)mainCamera.GetComponent(typeof(RenderWater));
-			rw.enabled = false;
+			RenderWater renderWater = (RenderWater)mainCamera.GetComponent(typeof(RenderWater));
+			renderWater.enabled = false;
 			iceReflection.active = false;
 			distanceGuiText.font = distanceFontSmall;
 			distanceGuiText.material = distanceMaterialSmall;
