@@ -186,31 +186,31 @@ if(GLOBAL.AdMobEnabled == apn)cameraStoneDistance = 5.0f;else cameraStoneDistanc
 	SetIconAlpha(teamFourIconGUI, 0.03f);
 	SetIconAlpha(teamAIIcon, 0.03f);
 
-	if(GLOBAL.duell == apn){
+	if(GLOBAL.duell == true){
 		roundsLeft = 10;
 		GLOBAL.duellTeams = new UnityScript.Lang.Array();
 		GLOBAL.duellTeams.Clear();
-		if(GLOBAL.teamOne == apn){
+		if(GLOBAL.teamOne == true){
 			GLOBAL.duellTeams.Push("T1");
 			GuiBonusT1.enabled = true;
 			GuiNameT1.enabled = true;
 		}
-		if(GLOBAL.teamTwo == apn){
+		if(GLOBAL.teamTwo == true){
 			GLOBAL.duellTeams.Push("T2");
 			GuiBonusT2.enabled = true;
 			GuiNameT2.enabled = true;
 		}
-		if(GLOBAL.teamThree == apn){
+		if(GLOBAL.teamThree == true){
 			GLOBAL.duellTeams.Push("T3");
 			GuiBonusT3.enabled = true;
 			GuiNameT3.enabled = true;
 		}
-		if(GLOBAL.teamFour == apn){
+		if(GLOBAL.teamFour == true){
 			GLOBAL.duellTeams.Push("T4");
 			GuiBonusT4.enabled = true;
 			GuiNameT4.enabled = true;
 		}
-		if(GLOBAL.teamAI == apn){
+		if(GLOBAL.teamAI == true){
 			GLOBAL.duellTeams.Push("AI");
 			GuiBonusAI.enabled = true;
 		}
@@ -225,27 +225,27 @@ if(GLOBAL.AdMobEnabled == apn)cameraStoneDistance = 5.0f;else cameraStoneDistanc
 		if(GLOBAL.trainingModus == false)roundsLeft = GLOBAL.stonesPerEnd;else roundsLeft = 99;
 		GLOBAL.duellTeams = new UnityScript.Lang.Array();
 		GLOBAL.duellTeams.Clear();
-		if(GLOBAL.teamOne == apn){
+		if(GLOBAL.teamOne == true){
 			GLOBAL.duellTeams.Push("T1");
 			GuiBonusT1.enabled = true;
 			GuiNameT1.enabled = true;
 		}
-		if(GLOBAL.teamTwo == apn){
+		if(GLOBAL.teamTwo == true){
 			GLOBAL.duellTeams.Push("T2");
 			GuiBonusT2.enabled = true;
 			GuiNameT2.enabled = true;
 		}
-		if(GLOBAL.teamThree == apn){
+		if(GLOBAL.teamThree == true){
 			GLOBAL.duellTeams.Push("T3");
 			GuiBonusT3.enabled = true;
 			GuiNameT3.enabled = true;
 		}
-		if(GLOBAL.teamFour == apn){
+		if(GLOBAL.teamFour == true){
 			GLOBAL.duellTeams.Push("T4");
 			GuiBonusT4.enabled = true;
 			GuiNameT4.enabled = true;
 		}
-		if(GLOBAL.teamAI == apn){
+		if(GLOBAL.teamAI == true){
 			GLOBAL.duellTeams.Push("AI");
 			GuiBonusAI.enabled = true;
 		}
@@ -323,8 +323,7 @@ IEnumerator NewStoneAI () {
 	
 	Vector3 pos = new Vector3 (0, -0.43f, -17.45f);
 	Quaternion rot = Quaternion.Euler(0, 40, 0);
-	GameObject clone = Instantiate(standardStone, pos, rot) as GameObject;
-	activeStone = clone;
+	activeStone = Instantiate(standardStone, pos, rot) as GameObject;
 
 	// Lowering the centre of mass keeps the stone upright under the pushes and turbulence.
 	activeStone.rigidbody.centerOfMass = new Vector3 (0,-0.1f,0);	
@@ -376,8 +375,7 @@ void NewStone () {
 	
 	Vector3 pos = new Vector3 (0, -0.43f, -17.45f);
 	Quaternion rot = Quaternion.Euler(0, 40, 0);
-	GameObject clone = Instantiate(standardStone, pos, rot) as GameObject;
-	activeStone = clone;
+	activeStone = Instantiate(standardStone, pos, rot) as GameObject;
 
 	activeStone.rigidbody.centerOfMass = new Vector3 (0,-0.1f,0);	
 	GLOBAL.calcStatusAircract = true;
@@ -395,14 +393,13 @@ IEnumerator cancelMenuButton() {
 
 
 void Update () {
-	bool apn = true;
 		
 		for (int a=0;a<Input.touchCount;a++) {
 
 			if(Input.GetTouch(a).phase == TouchPhase.Moved) {
 				Vector2 delta = Input.GetTouch(a).deltaPosition;
 
-				if(activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == apn){
+				if(activeStone && GLOBAL.activeTeamAircraft != "AI" && activeStatus == true){
 					// Vertical swipes multiply by throwForce for forward push. Horizontal swipes
 					// divide by it, so sideways steering is much weaker than the forward push.
 					activeStone.rigidbody.AddForce(0,0, delta.y * GLOBAL.throwForce);
@@ -411,7 +408,7 @@ void Update () {
 
 				// On the winner screen, a horizontal swipe spins the suitcase, but only once the
 				// start-menu button is shown.
-				if(winnerSuitcase.active == apn && StartMenuButton.enabled == apn){
+				if(winnerSuitcase.active == true && StartMenuButton.enabled == true){
 					suitcase.rigidbody.AddTorque(0, -delta.x,0);
 				}
 
@@ -420,7 +417,7 @@ void Update () {
 
 			if (Input.GetTouch(a).phase == TouchPhase.Began) {
 
-				if(winnerSuitcase.active == apn && suitcaseOpened == false){ 
+				if(winnerSuitcase.active == true && suitcaseOpened == false){ 
 					suitcase.animation.Play();
 					suitcaseOpened = true;
 					StartMenuButton.enabled = true;
@@ -430,10 +427,9 @@ void Update () {
 
 			
 			if(Input.GetTouch(a).phase == TouchPhase.Ended) {
-				Touch touchDeviceMouse1 = Input.GetTouch(a);
 			
 			
-				Vector2 touchPosMouse = touchDeviceMouse1.position;
+				Vector2 touchPosMouse = Input.GetTouch(a).position;
 				
 				if(winnerPosterGUI.HitTest(touchPosMouse, mainCamera.camera) && winnerPosterGUI.enabled == true){
 					winnerPosterGUI.enabled = false;
@@ -505,14 +501,14 @@ if(activeStone && activeStone.rigidbody.IsSleeping() && activeStone.transform.po
 			// calcStatusAircract is set when a stone is spawned and cleared before scoring starts.
 			// This keeps scoring to one run per stone, even though this check repeats every frame
 			// until the next stone exists.
-			if(GLOBAL.calcStatusAircract == apn){
+			if(GLOBAL.calcStatusAircract == true){
 				GLOBAL.calcStatusAircract = false;
 				StartCoroutine(calcScore("ok"));	
 			}
 		}
 
 			if(activeStone){
-				if(activeStone.transform.position.y < -8 && GLOBAL.calcStatusAircract == apn){
+				if(activeStone.transform.position.y < -8 && GLOBAL.calcStatusAircract == true){
 					GLOBAL.calcStatusAircract = false;
 					StartCoroutine(calcScore("ok"));	
 				}
@@ -528,7 +524,7 @@ aerialView.renderer.material.mainTextureOffset = new Vector2 (-offset, 0);
 
 
 		
-		  if(winnerSuitcase.active == apn){ 
+		  if(winnerSuitcase.active == true){ 
 
   				mainCamera.transform.position = Vector3.Lerp(mainCamera.transform.position,new Vector3(0,0,-4.5f), (Time.deltaTime/2)*smooth);
 
@@ -686,35 +682,35 @@ if(roundsLeft > 0){if(GLOBAL.activeTeamAircraft == "AI")StartCoroutine(NewStoneA
 
 else{ if(GLOBAL.trainingModus == false){
 
-UnityScript.Lang.Array TempArray = new UnityScript.Lang.Array();
-UnityScript.Lang.Array ScoreArray1 = new UnityScript.Lang.Array();
+UnityScript.Lang.Array TeamNamesArray = new UnityScript.Lang.Array();
+UnityScript.Lang.Array ScoreArray = new UnityScript.Lang.Array();
 UnityScript.Lang.Array SortedTeamsArray = new UnityScript.Lang.Array();
 
-TempArray.Clear();
-ScoreArray1.Clear();
+TeamNamesArray.Clear();
+ScoreArray.Clear();
 
 		// Builds two parallel lists, team names and their scores, in turn order. The AI is always
 		// pushed last, so only the last slot also checks for AI.
 		if(teamCount==2){ 
-		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "AI")ScoreArray.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray.Push(team4TotalScore);	
 		}
 		if(teamCount==3){ 
-		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "AI")ScoreArray.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray.Push(team4TotalScore);	
 		}
 		if(teamCount==4){ 
-		TempArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray1.Push(team4TotalScore);	
-		TempArray.Push(GLOBAL.duellTeams[3]);if((string)GLOBAL.duellTeams[3] == "AI")ScoreArray1.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[3] == "T1")ScoreArray1.Push(team1TotalScore);if((string)GLOBAL.duellTeams[3] == "T2")ScoreArray1.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[3] == "T3")ScoreArray1.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[3] == "T4")ScoreArray1.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[0]);if((string)GLOBAL.duellTeams[0] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[0] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[0] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[0] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[1]);if((string)GLOBAL.duellTeams[1] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[1] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[1] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[1] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[2]);if((string)GLOBAL.duellTeams[2] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[2] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[2] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[2] == "T4")ScoreArray.Push(team4TotalScore);	
+		TeamNamesArray.Push(GLOBAL.duellTeams[3]);if((string)GLOBAL.duellTeams[3] == "AI")ScoreArray.Push(teamAITotalScore);if((string)GLOBAL.duellTeams[3] == "T1")ScoreArray.Push(team1TotalScore);if((string)GLOBAL.duellTeams[3] == "T2")ScoreArray.Push(team2TotalScore);	if((string)GLOBAL.duellTeams[3] == "T3")ScoreArray.Push(team3TotalScore);	if((string)GLOBAL.duellTeams[3] == "T4")ScoreArray.Push(team4TotalScore);	
 		}
 
 // Scores are copied as floats so they can drive the key array of System.Array.Sort. Team names are
 // copied in the same order so both arrays stay aligned.
-float[] ScoreArrayU = ScoreArray1.ToBuiltin(typeof(float)) as float[];
-string[] TeamNamesU = TempArray.ToBuiltin(typeof(string)) as string[];
+float[] ScoreArrayU = ScoreArray.ToBuiltin(typeof(float)) as float[];
+string[] TeamNamesU = TeamNamesArray.ToBuiltin(typeof(string)) as string[];
 // Sorts the scores ascending and reorders the team names in step, so the last slot always holds
 // the highest score and its team. For example, scores {7, 12, 9} with teams {T1, T2, AI} become
 // {7, 9, 12} with {T1, AI, T2}.
@@ -760,12 +756,12 @@ UnityScript.Lang.Array TeamNamesResult = new UnityScript.Lang.Array(TeamNamesU);
 				GLOBAL.teamFour = false;
 				GLOBAL.teamAI = false;
 
-				foreach (string equalScore2 in SortedTeamsArray) {
-					if(equalScore2 == "T1"){GLOBAL.teamOne = true;}
-					if(equalScore2 == "T2"){GLOBAL.teamTwo = true;}
-					if(equalScore2 == "T3"){GLOBAL.teamThree = true;}
-					if(equalScore2 == "T4"){GLOBAL.teamFour = true;}
-					if(equalScore2 == "AI"){GLOBAL.teamAI = true;}
+				foreach (string tiedTeam in SortedTeamsArray) {
+					if(tiedTeam == "T1"){GLOBAL.teamOne = true;}
+					if(tiedTeam == "T2"){GLOBAL.teamTwo = true;}
+					if(tiedTeam == "T3"){GLOBAL.teamThree = true;}
+					if(tiedTeam == "T4"){GLOBAL.teamFour = true;}
+					if(tiedTeam == "AI"){GLOBAL.teamAI = true;}
 				} 
 
 		// Setting duell makes Start rebuild the turn order from these flags and play ten rounds.
@@ -778,8 +774,8 @@ UnityScript.Lang.Array TeamNamesResult = new UnityScript.Lang.Array(TeamNamesU);
 	}else{
 
 winner = true;
-object winnerTotalScore1 = ScoreResult[ScoreResult.length-1];
-string winnerTeam1 = (string)TeamNamesResult[ScoreResult.length-1];
+object winnerTotalScore = ScoreResult[ScoreResult.length-1];
+string winnerTeam = (string)TeamNamesResult[ScoreResult.length-1];
 
 SetIconAlpha(teamOneIconGUI, 0.25f);
 teamOneIconGUI.texture = teamOneIcon[T1Logo];
@@ -792,33 +788,33 @@ teamFourIconGUI.texture = teamFourIcon[T4Logo];
 SetIconAlpha(teamAIIcon, 0.25f);	
 
 
-WinnerTeamTotalScore.text = winnerTotalScore1.ToString();
+WinnerTeamTotalScore.text = winnerTotalScore.ToString();
 
-				if(winnerTeam1 == "T1"){
+				if(winnerTeam == "T1"){
 					WinnerTeamTex.texture = newStoneAce[T1Logo];
 					WinnerTeamColorTex.texture = newStoneAceColor;
 					SetIconAlpha(teamOneIconGUI, 1f);
 					teamOneIconGUI.texture = teamOneIcon[T1Logo];
 				}			
-				if(winnerTeam1 == "T2"){
+				if(winnerTeam == "T2"){
 					WinnerTeamTex.texture = newStoneCharlie[T2Logo];
 					WinnerTeamColorTex.texture = newStoneCharlieColor;
 					SetIconAlpha(teamTwoIconGUI, 1f);
 					teamTwoIconGUI.texture = teamTwoIcon[T2Logo];
 				}						
-				if(winnerTeam1 == "T3"){
+				if(winnerTeam == "T3"){
 					WinnerTeamTex.texture = newStoneDuff[T3Logo];
 					WinnerTeamColorTex.texture = newStoneDuffColor;
 					SetIconAlpha(teamThreeIconGUI, 1f);
 					teamThreeIconGUI.texture = teamThreeIcon[T3Logo];
 				}						
-				if(winnerTeam1 == "T4"){
+				if(winnerTeam == "T4"){
 					WinnerTeamTex.texture = newStoneBaker[T4Logo];
 					WinnerTeamColorTex.texture = newStoneBakerColor;
 					SetIconAlpha(teamFourIconGUI, 1f);
 					teamFourIconGUI.texture = teamFourIcon[T4Logo];
 				}			
-				if(winnerTeam1 == "AI"){
+				if(winnerTeam == "AI"){
 					WinnerTeamTex.texture = newWinnerAI;
 					WinnerTeamColorTex.texture = newWinnerAIColor;
 					SetIconAlpha(teamAIIcon, 1f);
@@ -839,8 +835,6 @@ WinnerTeamTotalScore.text = winnerTotalScore1.ToString();
 
 void FixedUpdate () {
 
-bool apn = true;
-
 if(activeStone){
 
 float speedModif;
@@ -851,9 +845,9 @@ float speedModif;
 		speedModif = 1.0f;
 		// The forward force is 2 plus a random 1.3 to 4.5. A sideways shot adds 0.3 to 2.3 units
 		// of lateral force.
-		if(AIshoot == apn)activeStone.rigidbody.AddForce (0,0, (2+randomNumber) * speedModif);
-		if(AIshootToLeft == apn)activeStone.rigidbody.AddForce ((-0.3f - randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
-		if(AIshootToRight == apn)activeStone.rigidbody.AddForce ((0.3f + randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
+		if(AIshoot == true)activeStone.rigidbody.AddForce (0,0, (2+randomNumber) * speedModif);
+		if(AIshootToLeft == true)activeStone.rigidbody.AddForce ((-0.3f - randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
+		if(AIshootToRight == true)activeStone.rigidbody.AddForce ((0.3f + randomNumber2) * speedModif,0 , (2+randomNumber) * speedModif);
 	}
 
 }
