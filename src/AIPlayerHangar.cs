@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -95,7 +94,7 @@ public class AIPlayerHangar : MonoBehaviour
       roundEnd = false;
     }
     randomSpecialStoneTEST = UnityEngine.Random.Range(0, 2);
-    print(RuntimeServices.op_Addition("special: ", randomSpecialStoneTEST));
+    print("special: " + randomSpecialStoneTEST);
     gos = null;
     gos = GameObject.FindGameObjectsWithTag("InactiveStone");
     closest = null;
@@ -132,7 +131,7 @@ public class AIPlayerHangar : MonoBehaviour
     {
       print(closest.name);
       StoneOwner otherStoneOwner = closest.GetComponent("StoneOwner") as StoneOwner;
-      print(RuntimeServices.op_Addition("Stone: ", otherStoneOwner.stoneOwnerTeam));
+      print("Stone: " + otherStoneOwner.stoneOwnerTeam);
       if (otherStoneOwner.stoneOwnerTeam == "AI")
         AI_closest = true;
       else
@@ -287,7 +286,7 @@ public class AIPlayerHangar : MonoBehaviour
       // Random.Range with integer arguments excludes the upper bound, so this gives 0 or 1 with
       // equal chance.
       randomSpecialStone = UnityEngine.Random.Range(0, 2);
-      print(RuntimeServices.op_Addition("special: ", randomSpecialStone));
+      print("special: " + randomSpecialStone);
       if (randomSpecialStone == 0)
       {
         specialStatus = "explosive";
