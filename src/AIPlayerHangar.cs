@@ -79,11 +79,11 @@ public class AIPlayerHangar : MonoBehaviour
     float distance;
     Vector3 position;
     GameObject[] array;
-    int num;
+    int candidateCount;
     GameObject[] stones;
     int index;
     GameObject[] array2;
-    int num2;
+    int zoneStoneCount;
     Vector3 diff;
     float curDistance;
     // roundEnd is set by ShootStoneAI on the last turn of an end. The extra two seconds give the
@@ -102,8 +102,8 @@ public class AIPlayerHangar : MonoBehaviour
     position = HouseCenter.transform.position;
     index = 0;
     array = gos;
-    num = array.Length;
-    while (index < num)
+    candidateCount = array.Length;
+    while (index < candidateCount)
     {
       diff = array[index].transform.position - position;
       curDistance = diff.sqrMagnitude;
@@ -140,8 +140,8 @@ public class AIPlayerHangar : MonoBehaviour
     stones = GameObject.FindGameObjectsWithTag("InactiveStone");
     index = 0;
     array2 = stones;
-    num2 = array2.Length;
-    while (index < num2)
+    zoneStoneCount = array2.Length;
+    while (index < zoneStoneCount)
     {
       StoneOwner otherStoneOwner2 = array2[index].GetComponent("StoneOwner") as StoneOwner;
       if (otherStoneOwner2.stoneOwnerTeam != "AI")
@@ -414,12 +414,12 @@ public class AIPlayerHangar : MonoBehaviour
 
   public virtual void FixedUpdate()
   {
-    int num;
-    int num2;
+    int leftJitter;
+    int rightJitter;
     if ((bool)GLOBAL.activeStone && GLOBAL.activeStone.tag == "ActiveStone")
     {
       // This factor scales both steering and throwing force by difficulty.
-      float num3 = 0.94f * aiLevel;
+      float strength = 0.94f * aiLevel;
       if (positionForTakeout == true)
         if (!(takeoutTargetPosition.x >= 0f))
         {
@@ -432,15 +432,15 @@ public class AIPlayerHangar : MonoBehaviour
           GLOBAL.activeStone.transform.Translate(Vector3.right * Time.deltaTime);
       if (AImoveLeft == true)
       {
-        // The integer Random.Range returns -1 or 0, so the push is -7 or -6 times num3. It is
+        // The integer Random.Range returns -1 or 0, so the push is -7 or -6 times strength. It is
         // never weaker than 6.
-        num = UnityEngine.Random.Range(-1, 1);
-        GLOBAL.activeStone.rigidbody.AddForce((-6 + num) * num3, 0f, 0f);
+        leftJitter = UnityEngine.Random.Range(-1, 1);
+        GLOBAL.activeStone.rigidbody.AddForce((-6 + leftJitter) * strength, 0f, 0f);
       }
       if (AImoveRight == true)
       {
-        num2 = UnityEngine.Random.Range(-1, 1);
-        GLOBAL.activeStone.rigidbody.AddForce((6 + num2) * num3, 0f, 0f);
+        rightJitter = UnityEngine.Random.Range(-1, 1);
+        GLOBAL.activeStone.rigidbody.AddForce((6 + rightJitter) * strength, 0f, 0f);
       }
       if (AIshoot == true)
       {
@@ -448,7 +448,7 @@ public class AIPlayerHangar : MonoBehaviour
         if (GLOBAL.extraSizeWeight == true)
           GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, (throwForce + randomForce) * 3f);
         else
-          GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, (throwForce + randomForce) * num3);
+          GLOBAL.activeStone.rigidbody.AddForce(0f, 0f, (throwForce + randomForce) * strength);
       }
       if (specialStatus == "love" || specialStatus == "wall")
       {
