@@ -13,8 +13,7 @@ public class CheckComeAround : MonoBehaviour
         RaycastHit hitInfo = default(RaycastHit);
         if (Physics.Raycast(transform.position, Vector3.forward, out hitInfo, 100f))
         {
-            string tag = hitInfo.transform.gameObject.tag;
-            GLOBAL.hitObjectNameTag = tag;
+            GLOBAL.hitObjectNameTag = hitInfo.transform.gameObject.tag;
         }
     }
 }

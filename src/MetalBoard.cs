@@ -9,8 +9,7 @@ public class MetalBoard : MonoBehaviour
 	}
 	
 	public void PlayAudio (object param) {
-		float p1 = System.Convert.ToSingle(param);
-		audio.volume = p1;
+		audio.volume = System.Convert.ToSingle(param);
 		audio.Play();
 	}
 	

@@ -14,8 +14,7 @@ public void Update (){
 		if(Physics.Raycast(transform.position, -Vector3.up, out rayCast) == true) {			
 			shadow.renderer.enabled = true;
 			Vector3 temp1 = shadow.position;
-			float x1 = transform.position.x;
-			temp1.x = x1;
+			temp1.x = transform.position.x;
 			shadow.position = temp1;
 			// Lifting the shadow slightly above the hit point keeps it from sinking into the
 			// surface.
@@ -24,8 +23,7 @@ public void Update (){
 			temp2.y = newOrigin;
 			shadow.position = temp2;
 			Vector3 temp3 = shadow.position;
-			float z1 = transform.position.z;
-			temp3.z = z1;
+			temp3.z = transform.position.z;
 			shadow.position = temp3;
 		} else {
 			shadow.renderer.enabled = false;
@@ -49,8 +47,7 @@ public void deployChute (){
 		float y = transform.position.y + 6f;
 		Vector3 sourcePosition = new Vector3(x,y,transform.position.z);
 		// Euler angles of 180 on all three axes.
-		Quaternion loc1 = Quaternion.Euler(180.0f, 180.0f, 180.0f);
-		Object chuteTemp = Instantiate(chute, sourcePosition, loc1);
+		Instantiate(chute, sourcePosition, Quaternion.Euler(180.0f, 180.0f, 180.0f));
 	}
 	
 }
