@@ -247,13 +247,12 @@ public class BurningStone : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		bool runway = true;
 		// A resting take-out attempt past the back line counts as a take-out and is removed. The
 		// threshold is 90.33 on the runway and 38.5 otherwise. One that stays is retagged
 		// InactiveStone.
 		if ((tag == "TakeOutAttempt" && rigidbody.IsSleeping()))
 		{
-			if (GLOBAL.RUNWAY == runway)
+			if (GLOBAL.RUNWAY == true)
 			{
 				if (transform.localPosition.z > 90.33f)
 				{
@@ -286,7 +285,7 @@ public class BurningStone : MonoBehaviour
 		// the current mode.
 		if (tag == "ActiveStone")
 		{
-			if (GLOBAL.RUNWAY == runway)
+			if (GLOBAL.RUNWAY == true)
 			{
 				if (transform.localPosition.z > 90.33f)
 				{

@@ -18,11 +18,9 @@ public class CrackedStone : MonoBehaviour {
 		// Use this for initialization
 	//................................................
 	public IEnumerator Start () {
-		// This local is only the value true that the flags are compared with.
-		bool extraSizeWeight=true;
 		
 		//........extraSizeWeight..............
-		if (GLOBAL.extraSizeWeight==extraSizeWeight)
+		if (GLOBAL.extraSizeWeight==true)
 			{
 			// Pieces get 1.5 times the size and double the mass. If miniStatus is also set, the
 			// scale below overrides this size but keeps the doubled mass.
@@ -36,14 +34,14 @@ public class CrackedStone : MonoBehaviour {
 			}
 		
 		//........mini..............
-		if (GLOBAL.miniStatus==extraSizeWeight)
+		if (GLOBAL.miniStatus==true)
 			{
 			this.transform.localScale=new Vector3(0.5f,0.5f,0.5f);
 			
 			}
 			
 			
-		if (GLOBAL.explosion==extraSizeWeight) this.audio.Play();
+		if (GLOBAL.explosion==true) this.audio.Play();
 		
 		if (GLOBAL.activeTeam=="T1") this.handle.renderer.material.color=GLOBAL.teamOneColor;
 		if (GLOBAL.activeTeam=="T2") this.handle.renderer.material.color=GLOBAL.teamTwoColor;
@@ -93,7 +91,7 @@ public class CrackedStone : MonoBehaviour {
 		
 
 
-		if (GLOBAL.gameCenterEnabled==extraSizeWeight)
+		if (GLOBAL.gameCenterEnabled==true)
 		{
 						
 			
@@ -127,8 +125,7 @@ public class CrackedStone : MonoBehaviour {
 	// Update is called once per frame
 	//.................................................................
 	public void Update () {
-	bool shrink=true;
-		if (status==shrink)
+		if (status==true)
 		{
 			// At 0.1 per frame, a piece of scale 1 reaches about 0 in 10 frames. The 0.01 check
 			// can leave a scale slightly negative before it stops.

@@ -54,11 +54,10 @@ public class ExplosiveStone : MonoBehaviour
 	{
 		// With extra size/weight on, every device gets three times its base force: 1 to 3, 0.5 to
 		// 1.5, and 1.5 to 4.5.
-		bool extraSizeWeight = true;
 		if (GLOBAL.deviceModel == "iPad")
 		{
 			GLOBAL.throwForce = 1f;
-			if (GLOBAL.extraSizeWeight == extraSizeWeight)
+			if (GLOBAL.extraSizeWeight == true)
 			{
 				GLOBAL.throwForce = 3f;
 			}
@@ -66,7 +65,7 @@ public class ExplosiveStone : MonoBehaviour
 		else if (GLOBAL.deviceGeneration == "iPhone4" || GLOBAL.deviceGeneration == "iPodTouch4Gen")
 		{
 			GLOBAL.throwForce = 0.5f;
-			if (GLOBAL.extraSizeWeight == extraSizeWeight)
+			if (GLOBAL.extraSizeWeight == true)
 			{
 				GLOBAL.throwForce = 1.5f;
 			}
@@ -74,7 +73,7 @@ public class ExplosiveStone : MonoBehaviour
 		else
 		{
 			GLOBAL.throwForce = 1.5f;
-			if (GLOBAL.extraSizeWeight == extraSizeWeight)
+			if (GLOBAL.extraSizeWeight == true)
 			{
 				GLOBAL.throwForce = 4.5f;
 			}
@@ -172,7 +171,6 @@ public class ExplosiveStone : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool or = true;
 		marker.transform.localRotation = Quaternion.Euler(0, 0, 0);
 		// The fuse button is offered only while the stone is still active, not yet lit, and not
 		// over the line.
@@ -182,7 +180,7 @@ public class ExplosiveStone : MonoBehaviour
 			GLOBAL.StoneFunctionButton.enabled = true;
 		}
 		// OnGUI runs for several GUI events a frame; the fuse burns on the first of them only.
-		if (explodeStatus == or && fuseFrame != Time.frameCount)
+		if (explodeStatus == true && fuseFrame != Time.frameCount)
 		{
 			fuseFrame = Time.frameCount;
 			if (fuse.transform.localScale.y > 0)
@@ -301,11 +299,10 @@ public class ExplosiveStone : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool b = true;
 		// A take-out is judged only once the struck stone has come to rest.
 		if (tag == "TakeOutAttempt" && rigidbody.IsSleeping())
 		{
-			if (GLOBAL.RUNWAY == b)
+			if (GLOBAL.RUNWAY == true)
 			{
 				// The back line lies at local z 90.33 on the runway track and 38.5 on the normal
 				// one. A stone past it is out.
@@ -340,7 +337,7 @@ public class ExplosiveStone : MonoBehaviour
 		}
 		// An active stone past the line is a fault. Its tag changes at once, so this branch fires
 		// only on one frame.
-		if (GLOBAL.RUNWAY == b)
+		if (GLOBAL.RUNWAY == true)
 		{
 			if (transform.localPosition.z > 90.33f)
 			{
@@ -444,13 +441,12 @@ public class ExplosiveStone : MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator ExplodeStone()
 	{
-		bool g = true;
 		// GLOBAL.explosion stays true from lighting until the next stone's Start clears it.
 		GLOBAL.explosion = true;
 		explodeStatus = true;
 		yield return new WaitForSeconds(0.1f);
 		fuseSound.audio.Play();
-		if (GLOBAL.extraSizeWeight == g)
+		if (GLOBAL.extraSizeWeight == true)
 		{
 			power = 600;
 			radius = 60;

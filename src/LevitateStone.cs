@@ -21,26 +21,25 @@ public class LevitateStone  : MonoBehaviour
 	private int guiFrame;
 	public void Start ()
 		{
-		bool t = true;
 		// Throw force depends on the device and triples when extraSizeWeight is set: 1 to 3 on
 		// iPad, 0.5 to 1.5 on the older devices named, 1.5 to 4.5 elsewhere.
 		if (GLOBAL.deviceModel == "iPad") 
 			{
 			GLOBAL.throwForce = 1f;
-			if (GLOBAL.extraSizeWeight == t)
+			if (GLOBAL.extraSizeWeight == true)
 				GLOBAL.throwForce = 3f;
 
 			} 
 		else if (GLOBAL.deviceGeneration == "iPhone4" || GLOBAL.deviceGeneration == "iPodTouch4Gen") 
 			{
 			GLOBAL.throwForce = 0.5f;
-			if (GLOBAL.extraSizeWeight == t)
+			if (GLOBAL.extraSizeWeight == true)
 				GLOBAL.throwForce = 1.5f;
 			} 
 		else 
 			{
 			GLOBAL.throwForce = 1.5f;
-			if (GLOBAL.extraSizeWeight == t)
+			if (GLOBAL.extraSizeWeight == true)
 				GLOBAL.throwForce = 4.5f;
 
 			}
@@ -137,12 +136,11 @@ public class LevitateStone  : MonoBehaviour
 
 	public void OnGUI ()
 		{		
-		bool t = true;
 		// OnGUI runs for several GUI events a frame; the stone is turned and pushed on the first
 		// of them only.
 		if (guiFrame == Time.frameCount) return;
 		guiFrame = Time.frameCount;
-		if (GLOBAL.overLine == t && this.tag == "ActiveStone" && GLOBAL.elevation == t)
+		if (GLOBAL.overLine == true && this.tag == "ActiveStone" && GLOBAL.elevation == true)
 			{
 			GLOBAL.StoneFunctionButton.texture = landButton;
 			GLOBAL.StoneFunctionButton.enabled= true;
@@ -150,7 +148,7 @@ public class LevitateStone  : MonoBehaviour
 			// While elevated, the stone floats with gravity off, nudged back toward a height
 			// between 0.9 and 1.3. The first frame without elevation calls LandStone once, guarded
 			// by status.
-			if (GLOBAL.elevation == t && this.tag == "ActiveStone")
+			if (GLOBAL.elevation == true && this.tag == "ActiveStone")
 			{
 			elevationMotor.transform.Rotate(Vector3.up * (Time.deltaTime * 750));
 			rigidbody.useGravity = false;
@@ -159,14 +157,14 @@ public class LevitateStone  : MonoBehaviour
 			} 
 		else 
 			{
-			if(status ==t)
+			if(status ==true)
 				{
 				LandStone();
 				status= false;
 				}
 			}	
 		// After landing past the line, a stone between heights 0.4 and 0.5 is pushed up gently.
-		if (!GLOBAL.elevation && this.tag == "ActiveStone" && GLOBAL.overLine == t) 
+		if (!GLOBAL.elevation && this.tag == "ActiveStone" && GLOBAL.overLine == true) 
 			{
 
 			if (!(this.transform.localPosition.y <= 0.4f)) 
@@ -298,13 +296,12 @@ public class LevitateStone  : MonoBehaviour
 		}
 	public void Update ()
 		{
-		bool t = true;
 		// A take-out attempt is judged only after the struck stone comes to rest. Past the end
 		// line (z above 90.33 on the runway, 38.5 otherwise) it counts as taken out; otherwise it
 		// is tagged InactiveStone again.
 		if (tag == "TakeOutAttempt" && rigidbody.IsSleeping())
 			{
-			if (GLOBAL.RUNWAY == t)
+			if (GLOBAL.RUNWAY == true)
 				{
 				if (!(this.transform.localPosition.z <= 90.33f)) 
 					{
@@ -332,7 +329,7 @@ public class LevitateStone  : MonoBehaviour
 		// The active stone is checked against the same end lines every frame; crossing one scores
 		// a fault and removes it after one second. Setting the tag to faultStone first keeps this
 		// from firing again on later frames.
-		if (tag=="ActiveStone") if(GLOBAL.RUNWAY == t)
+		if (tag=="ActiveStone") if(GLOBAL.RUNWAY == true)
 			{
 			if (!(this.transform.localPosition.z <= 90.33f))
 				{

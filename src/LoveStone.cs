@@ -35,20 +35,19 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	/// devices, 1.5 to 4.5 elsewhere.
 	/// </summary>
 	public virtual void Start() {
-		bool a = true;
 		if (GLOBAL.deviceModel == "iPad") {
 			GLOBAL.throwForce = 1f;
-			if (GLOBAL.extraSizeWeight == a) {
+			if (GLOBAL.extraSizeWeight == true) {
 				GLOBAL.throwForce = 3f;
 			}
 		} else if (GLOBAL.deviceGeneration == "iPhone4" || GLOBAL.deviceGeneration == "iPodTouch4Gen") {
 			GLOBAL.throwForce = 0.5f;
-			if (GLOBAL.extraSizeWeight == a) {
+			if (GLOBAL.extraSizeWeight == true) {
 				GLOBAL.throwForce = 1.5f;
 			}
 		} else {
 			GLOBAL.throwForce = 1.5f;
-			if (GLOBAL.extraSizeWeight == a) {
+			if (GLOBAL.extraSizeWeight == true) {
 				GLOBAL.throwForce = 4.5f;
 			}
 		}
@@ -101,9 +100,8 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	/// only to the stone in play, once it is over the line and the power has not been used yet.
 	/// </summary>
 	public virtual void OnGUI() {
-		bool a = true;
 		marker.transform.localRotation = UnityEngine.Quaternion.Euler(0, 0, 0);
-		if (!loveStatus && GLOBAL.overLine == a && tag == "ActiveStone") {
+		if (!loveStatus && GLOBAL.overLine == true && tag == "ActiveStone") {
 			GLOBAL.StoneFunctionButton.texture = (UnityEngine.Texture)loveButton;
 			GLOBAL.StoneFunctionButton.enabled = true;
 		}
@@ -114,7 +112,6 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	/// this coroutine is still running.
 	/// </summary>
 	public virtual IEnumerator SendLoveStone() {
-		bool _do = true;
 		loveStatus = true;
 		GLOBAL.sparks.particleEmitter.emit = false;
 		GLOBAL.sparks.audio.Stop();
@@ -133,7 +130,7 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		loveSound.audio.Play();
 		loveFume.particleEmitter.emit = true;
 		// With extraSizeWeight the radius grows from 2 to 4.
-		if (GLOBAL.extraSizeWeight == _do) {
+		if (GLOBAL.extraSizeWeight == true) {
 			loveRadius = 4;
 		}
 		UnityEngine.GameObject[] gos = null;
@@ -292,11 +289,10 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		bool _do = true;
 		// A take-out attempt is judged only once the stone has come to rest. Past the end of the
 		// track (z 90.33 on the runway, 38.50 otherwise) it counts as a take-out and is removed.
 		if (tag == "TakeOutAttempt" && rigidbody.IsSleeping()) {
-			if (GLOBAL.RUNWAY == _do) {
+			if (GLOBAL.RUNWAY == true) {
 				if (!(transform.localPosition.z <= 90.33f)) {
 					tag = "faultStone";
 					GLOBAL.glossaryTakeOut++;
@@ -321,7 +317,7 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		// Checked every frame, so a thrown stone that slides past the track end is faulted even if
 		// it never touches a collider.
 		if (tag == "ActiveStone") {
-			if (GLOBAL.RUNWAY == _do) {
+			if (GLOBAL.RUNWAY == true) {
 				if (!(transform.localPosition.z <= 90.33f)) {
 					tag = "faultStone";
 					GamePlayRUNWAY a = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));

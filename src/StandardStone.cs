@@ -27,17 +27,16 @@ public class StandardStone : MonoBehaviour
 	{
 		// The iPhone 4 and iPod touch 4 values are a third of the iPad's, and extraSizeWeight
 		// triples whichever base value is picked.
-		bool isSawBlade = true;
 		if (GLOBAL.deviceModel==("iPad"))
 		{
 			GLOBAL.throwForce = 1;	
-			if (GLOBAL.extraSizeWeight==isSawBlade)
+			if (GLOBAL.extraSizeWeight==true)
 			GLOBAL.throwForce = 3;	
 		}
 		else if ((GLOBAL.deviceGeneration==("iPhone4")) || (GLOBAL.deviceGeneration==("iPodTouch4Gen")))
 		{
 			GLOBAL.throwForce = 0.5f;
-			if (GLOBAL.extraSizeWeight==isSawBlade)
+			if (GLOBAL.extraSizeWeight==true)
 			GLOBAL.throwForce = 1.5f;
 		}
 		else
@@ -45,7 +44,7 @@ public class StandardStone : MonoBehaviour
 			// Any other device, including phones not named here, gets this default and its tripled
 			// heavy value.
 			GLOBAL.throwForce = 1.5f;
-			if (GLOBAL.extraSizeWeight==isSawBlade)
+			if (GLOBAL.extraSizeWeight==true)
 			GLOBAL.throwForce = 4.5f;
 		}
 		
@@ -306,12 +305,11 @@ public class StandardStone : MonoBehaviour
 	// Remove Take Out Stone if not leaving the stage at the other end
 	public virtual  void Update()
 	{
-		bool isChallenge = true;
 		// The take-out is resolved only once physics puts the stone to sleep; a stone that stays
 		// is then reset to InactiveStone.
 		if (((tag == "TakeOutAttempt")& (rigidbody.IsSleeping()))) 
 		{
-			if (GLOBAL.RUNWAY == isChallenge)
+			if (GLOBAL.RUNWAY == true)
 			{
 				// Past this z the stone counts as having been knocked out; the runway limit
 				// (90.33) is further than the normal one (38.5).
@@ -342,7 +340,7 @@ public class StandardStone : MonoBehaviour
 		// To have correct effect in SNOW, faulty stones should 
 		// leave the head not the right end
 		if (tag == "ActiveStone")
-		if (GLOBAL.RUNWAY==isChallenge)
+		if (GLOBAL.RUNWAY==true)
 		{
 			// An active stone that slides past the back limit scores a fault and is removed after
 			// a 1 second delay plus 0.5 s.

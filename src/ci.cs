@@ -317,14 +317,13 @@ public class ci : MonoBehaviour {
 	//.......................................................................
 	public void Update()
 	{
-		// Local flag compared with GLOBAL.RUNWAY. Runway mode uses the 90.33 z border and normal
+		// Runway mode uses the 90.33 z border and normal
 		// mode uses 38.5.
-		bool RUNWAY=true;
 		//....................Exiting....................................
 		if (this.tag=="TakeOutAttempt" && this.rigidbody.IsSleeping())
 			{
 			//.......checking bow division borders.................
-				if (GLOBAL.RUNWAY==RUNWAY)
+				if (GLOBAL.RUNWAY==true)
 				{
 					// A take-out stone that comes to rest past the border counts as removed.
 					if (this.transform.localPosition.z>=90.33f)
@@ -361,7 +360,7 @@ public class ci : MonoBehaviour {
 	{
 		// An active stone past the border is scored as a fault while still moving. The tag changes
 		// at once so this block cannot fire again on the next frame.
-		if (GLOBAL.RUNWAY==RUNWAY)
+		if (GLOBAL.RUNWAY==true)
 		{
 			if (this.transform.localPosition.z>=90.33f)
 			{
