@@ -234,14 +234,14 @@ public class ExplosiveStone : MonoBehaviour
 					clone = (GameObject)Instantiate(crackedStone, transform.position, transform.rotation);
 					if (!GLOBAL.RUNWAY)
 					{
-						GAMEPLAY current = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-						current.StartCoroutine_Auto(current.calcScore("fault"));
+						GAMEPLAY gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+						gamePlay.StartCoroutine_Auto(gamePlay.calcScore("fault"));
 						StartCoroutine_Auto(RemoveFaultStone(1));
 					}
 					else
 					{
-						GamePlayRUNWAY current2 = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						current2.StartCoroutine_Auto(current2.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine_Auto(runwayPlay.calcScore("fault"));
 						StartCoroutine_Auto(RemoveFaultStone(1));
 					}
 					GLOBAL.sparks.particleEmitter.emit = false;
@@ -252,14 +252,14 @@ public class ExplosiveStone : MonoBehaviour
 				}
 				else if (!GLOBAL.RUNWAY)
 				{
-					GAMEPLAY current3 = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-					current3.StartCoroutine_Auto(current3.calcScore("fault"));
+					GAMEPLAY gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+					gamePlay.StartCoroutine_Auto(gamePlay.calcScore("fault"));
 					StartCoroutine_Auto(RemoveFaultStone(1));
 				}
 				else
 				{
-					GamePlayRUNWAY current4 = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-					current4.StartCoroutine_Auto(current4.calcScore("fault"));
+					GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+					runwayPlay.StartCoroutine_Auto(runwayPlay.calcScore("fault"));
 					StartCoroutine_Auto(RemoveFaultStone(1));
 				}
 			}
@@ -342,16 +342,16 @@ public class ExplosiveStone : MonoBehaviour
 			if (transform.localPosition.z > 90.33f)
 			{
 				tag = "faultStone";
-				GamePlayRUNWAY current = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-				current.StartCoroutine_Auto(current.calcScore("fault"));
+				GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+				runwayPlay.StartCoroutine_Auto(runwayPlay.calcScore("fault"));
 				StartCoroutine_Auto(RemoveFaultStone(1));
 			}
 		}
 		else if (transform.localPosition.z > 38.5f)
 		{
 			tag = "faultStone";
-			GAMEPLAY current2 = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-			current2.StartCoroutine_Auto(current2.calcScore("fault"));
+			GAMEPLAY gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+			gamePlay.StartCoroutine_Auto(gamePlay.calcScore("fault"));
 			StartCoroutine_Auto(RemoveFaultStone(1));
 		}
 	}

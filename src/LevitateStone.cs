@@ -233,14 +233,14 @@ public class LevitateStone  : MonoBehaviour
 					// must match the mode.
 					if (!GLOBAL.RUNWAY)
 						{
-						GAMEPLAY t = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));		
-						t.StartCoroutine(t.calcScore("fault"));
+						GAMEPLAY gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));		
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 						}
 					else
 						{
-						GamePlayRUNWAY t = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						t.StartCoroutine(t.calcScore("fault"));	
+						GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));	
 						StartCoroutine(RemoveFaultStone(1));
 						}	
 					GLOBAL.sparks.particleEmitter.emit = false;
@@ -251,14 +251,14 @@ public class LevitateStone  : MonoBehaviour
 					{
 					if (!GLOBAL.RUNWAY)
 						{
-						GAMEPLAY t = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));		
-						t.StartCoroutine(t.calcScore("fault"));
+						GAMEPLAY gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));		
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 						}
 					else
 						{
-						GamePlayRUNWAY t = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						t.StartCoroutine(t.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 						}	
 					}

@@ -191,15 +191,15 @@ public class WallStone : MonoBehaviour {
                    GameObject hitObj;
                    hitObj = (GameObject)Instantiate(crackedStone, this.transform.position, this.transform.rotation);
                    if (GLOBAL.RUNWAY == false) {
-                       GAMEPLAY gp = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
-                       gp.StartCoroutine(gp.calcScore("fault"));
+                       GAMEPLAY gamePlay = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
+                       gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
                        // This coroutine stops when the object is destroyed a few lines below, so
                        // in this branch removal rests on that Destroy alone.
                        StartCoroutine(RemoveFaultStone(1));
                    }
                    else {
-                       GamePlayRUNWAY rgp = GLOBAL.GAMEPLAY.GetComponent<GamePlayRUNWAY>();
-                       rgp.StartCoroutine(rgp.calcScore("fault"));
+                       GamePlayRUNWAY runwayPlay = GLOBAL.GAMEPLAY.GetComponent<GamePlayRUNWAY>();
+                       runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
                        StartCoroutine(RemoveFaultStone(1));
                    }
                    GLOBAL.sparks.particleEmitter.emit = false;
@@ -208,13 +208,13 @@ public class WallStone : MonoBehaviour {
                }
                else {
                    if (GLOBAL.RUNWAY == false) {
-                       GAMEPLAY gp1 = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
-                       gp1.StartCoroutine(gp1.calcScore("fault"));
+                       GAMEPLAY gamePlay = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
+                       gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
                        StartCoroutine(RemoveFaultStone(1));
                    }
                    else {
-                       GamePlayRUNWAY rgp1 = GLOBAL.GAMEPLAY.GetComponent<GamePlayRUNWAY>();
-                       rgp1.StartCoroutine(rgp1.calcScore("fault"));
+                       GamePlayRUNWAY runwayPlay = GLOBAL.GAMEPLAY.GetComponent<GamePlayRUNWAY>();
+                       runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
                        StartCoroutine(RemoveFaultStone(1));
                    }
                }
@@ -289,16 +289,16 @@ public class WallStone : MonoBehaviour {
            if (GLOBAL.RUNWAY == true) {
                if (this.transform.localPosition.z > 90.33f) {
                    this.tag = "faultStone";
-                   GamePlayRUNWAY gp1 = GLOBAL.GAMEPLAY.GetComponent<GamePlayRUNWAY>();
-                   gp1.StartCoroutine(gp1.calcScore("fault"));
+                   GamePlayRUNWAY runwayPlay = GLOBAL.GAMEPLAY.GetComponent<GamePlayRUNWAY>();
+                   runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
                    StartCoroutine(RemoveFaultStone(1));
                }
            }
            else {
                if (this.transform.localPosition.z > 38.5f) {
                    this.tag = "faultStone";
-                   GAMEPLAY gp2 = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
-                   gp2.StartCoroutine(gp2.calcScore("fault"));
+                   GAMEPLAY gamePlay = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
+                   gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
                    StartCoroutine(RemoveFaultStone(1));
                }
            }
