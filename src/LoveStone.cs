@@ -194,12 +194,11 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			HighHandle.renderer.material.color = GLOBAL.teamAIColor;
 			marker.renderer.material.color = GLOBAL.teamAIColor;
 		}
-		StoneOwner a = null;
-		a = ((StoneOwner)(GetComponent("StoneOwner")));
+		StoneOwner stoneOwner = ((StoneOwner)(GetComponent("StoneOwner")));
 		if (GLOBAL.activeTeam == "AI") {
-			a.stoneOwnerTeam = "AI";
+			stoneOwner.stoneOwnerTeam = "AI";
 		} else {
-			a.stoneOwnerTeam = GLOBAL.activeTeam;
+			stoneOwner.stoneOwnerTeam = GLOBAL.activeTeam;
 		}
 	}
 	
@@ -212,8 +211,8 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			// An opposing stone that is hit and is not kinematic becomes a take-out attempt. The
 			// game also records it as the stone being taken out.
 			if (collision.gameObject.tag == "InactiveStone" && (bool)collision.gameObject) {
-				StoneOwner a = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
-				if (a.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
+				StoneOwner stoneOwner = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
+				if (stoneOwner.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
 					collision.gameObject.tag = "TakeOutAttempt";
 					GLOBAL.activeTakeOutStone = collision.gameObject;
 					GLOBAL.didHitOpponentStone = true;
@@ -232,17 +231,16 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 					GLOBAL.exitVelocityX = rigidbody.velocity.x;
 					GLOBAL.exitVelocityY = rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = rigidbody.velocity.z;
-					UnityEngine.GameObject a = null;
-					a = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(crackedStone, transform.position, transform.rotation)));
+					UnityEngine.Object.Instantiate(crackedStone, transform.position, transform.rotation);
 					// RUNWAY mode scores through GamePlayRUNWAY and the normal mode through
 					// GAMEPLAY. Both live on the same GLOBAL.GAMEPLAY object.
 					if (!GLOBAL.RUNWAY) {
-						GAMEPLAY b = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
-						b.StartCoroutine(b.calcScore("fault"));
+						GAMEPLAY gamePlay = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					} else {
-						GamePlayRUNWAY c = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
-						c.StartCoroutine(c.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					}
 					GLOBAL.sparks.particleEmitter.emit = false;
@@ -250,12 +248,12 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 					UnityEngine.Object.Destroy(gameObject);
 				} else {
 					if (!GLOBAL.RUNWAY) {
-						GAMEPLAY d = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
-						d.StartCoroutine(d.calcScore("fault"));
+						GAMEPLAY gamePlay = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					} else {
-						GamePlayRUNWAY e = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
-						e.StartCoroutine(e.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					}
 				}
@@ -265,10 +263,10 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		// knock into.
 		if (tag == "InactiveStone" || tag == "TakeOutAttempt") {
 			if (collision.gameObject.tag == "InactiveStone" && (bool)collision.gameObject) {
-				StoneOwner b = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
-				print(b.stoneOwnerTeam);
+				StoneOwner stoneOwner = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
+				print(stoneOwner.stoneOwnerTeam);
 				print(GLOBAL.activeTeam);
-				if (b.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
+				if (stoneOwner.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
 					collision.gameObject.tag = "TakeOutAttempt";
 					print("TakeOutAttempt");
 				}
@@ -320,15 +318,15 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			if (GLOBAL.RUNWAY == true) {
 				if (!(transform.localPosition.z <= 90.33f)) {
 					tag = "faultStone";
-					GamePlayRUNWAY a = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
-					a.StartCoroutine(a.calcScore("fault"));
+					GamePlayRUNWAY runwayPlay = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
+					runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 					StartCoroutine(RemoveFaultStone(1));
 				}
 			} else {
 				if (!(transform.localPosition.z <= 38.50f)) {
 					tag = "faultStone";
-					GAMEPLAY a = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
-					a.StartCoroutine(a.calcScore("fault"));
+					GAMEPLAY gamePlay = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
+					gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 					StartCoroutine(RemoveFaultStone(1));
 				}
 			}
@@ -349,8 +347,8 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			}
 			GLOBAL.sparks.audio.volume = rigidbody.velocity.z / 15;
 			GLOBAL.sparks.audio.pitch = 0.5f + rigidbody.velocity.z / 15;
-			UnityEngine.ContactPoint a = collision.contacts[0];
-			GLOBAL.sparks.transform.position = a.point;
+			UnityEngine.ContactPoint contact = collision.contacts[0];
+			GLOBAL.sparks.transform.position = contact.point;
 			if (rigidbody.velocity.z > 4 || rigidbody.velocity.x > 3 || rigidbody.velocity.y > 3) {
 				GLOBAL.sparks.particleEmitter.emit = true;
 			} else {
