@@ -135,7 +135,6 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		}
 		UnityEngine.GameObject[] gos = null;
 		gos = UnityEngine.GameObject.FindGameObjectsWithTag("InactiveStone");
-		int a = 0;
 		foreach (UnityEngine.GameObject x in gos) {
 			float dist = UnityEngine.Vector3.Distance(x.transform.position, transform.position);
 			// Only stones strictly inside loveRadius are recoloured. Each one waits a random 0.1
@@ -145,11 +144,9 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 				yield return new UnityEngine.WaitForSeconds(r1);
 				x.BroadcastMessage("loveChock");
 			}
-			a++;
 		}
 		UnityEngine.GameObject[] gots = null;
 		gots = UnityEngine.GameObject.FindGameObjectsWithTag("TakeOutAttempt");
-		int z = 0;
 		foreach (UnityEngine.GameObject x in gots) {
 			float dist2 = UnityEngine.Vector3.Distance(x.transform.position, transform.position);
 			// Stones already flagged as take-out attempts use a fixed reach of 5, whatever
@@ -159,7 +156,6 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 				yield return new UnityEngine.WaitForSeconds(r1);
 				x.BroadcastMessage("loveChock");
 			}
-			z++;
 		}
 		yield return new UnityEngine.WaitForSeconds(1.5f);
 		loveFume.particleEmitter.emit = false;
