@@ -35,20 +35,19 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	/// devices, 1.5 to 4.5 elsewhere.
 	/// </summary>
 	public virtual void Start() {
-		bool a = true;
 		if (GLOBAL.deviceModel == "iPad") {
 			GLOBAL.throwForce = 1f;
-			if (GLOBAL.extraSizeWeight == a) {
+			if (GLOBAL.extraSizeWeight == true) {
 				GLOBAL.throwForce = 3f;
 			}
 		} else if (GLOBAL.deviceGeneration == "iPhone4" || GLOBAL.deviceGeneration == "iPodTouch4Gen") {
 			GLOBAL.throwForce = 0.5f;
-			if (GLOBAL.extraSizeWeight == a) {
+			if (GLOBAL.extraSizeWeight == true) {
 				GLOBAL.throwForce = 1.5f;
 			}
 		} else {
 			GLOBAL.throwForce = 1.5f;
-			if (GLOBAL.extraSizeWeight == a) {
+			if (GLOBAL.extraSizeWeight == true) {
 				GLOBAL.throwForce = 4.5f;
 			}
 		}
@@ -101,9 +100,8 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	/// only to the stone in play, once it is over the line and the power has not been used yet.
 	/// </summary>
 	public virtual void OnGUI() {
-		bool a = true;
 		marker.transform.localRotation = UnityEngine.Quaternion.Euler(0, 0, 0);
-		if (!loveStatus && GLOBAL.overLine == a && tag == "ActiveStone") {
+		if (!loveStatus && GLOBAL.overLine == true && tag == "ActiveStone") {
 			GLOBAL.StoneFunctionButton.texture = (UnityEngine.Texture)loveButton;
 			GLOBAL.StoneFunctionButton.enabled = true;
 		}
@@ -114,7 +112,6 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	/// this coroutine is still running.
 	/// </summary>
 	public virtual IEnumerator SendLoveStone() {
-		bool _do = true;
 		loveStatus = true;
 		GLOBAL.sparks.particleEmitter.emit = false;
 		GLOBAL.sparks.audio.Stop();
@@ -133,12 +130,11 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		loveSound.audio.Play();
 		loveFume.particleEmitter.emit = true;
 		// With extraSizeWeight the radius grows from 2 to 4.
-		if (GLOBAL.extraSizeWeight == _do) {
+		if (GLOBAL.extraSizeWeight == true) {
 			loveRadius = 4;
 		}
 		UnityEngine.GameObject[] gos = null;
 		gos = UnityEngine.GameObject.FindGameObjectsWithTag("InactiveStone");
-		int a = 0;
 		foreach (UnityEngine.GameObject x in gos) {
 			float dist = UnityEngine.Vector3.Distance(x.transform.position, transform.position);
 			// Only stones strictly inside loveRadius are recoloured. Each one waits a random 0.1
@@ -148,11 +144,9 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 				yield return new UnityEngine.WaitForSeconds(r1);
 				x.BroadcastMessage("loveChock");
 			}
-			a++;
 		}
 		UnityEngine.GameObject[] gots = null;
 		gots = UnityEngine.GameObject.FindGameObjectsWithTag("TakeOutAttempt");
-		int z = 0;
 		foreach (UnityEngine.GameObject x in gots) {
 			float dist2 = UnityEngine.Vector3.Distance(x.transform.position, transform.position);
 			// Stones already flagged as take-out attempts use a fixed reach of 5, whatever
@@ -162,7 +156,6 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 				yield return new UnityEngine.WaitForSeconds(r1);
 				x.BroadcastMessage("loveChock");
 			}
-			z++;
 		}
 		yield return new UnityEngine.WaitForSeconds(1.5f);
 		loveFume.particleEmitter.emit = false;
@@ -197,12 +190,11 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			HighHandle.renderer.material.color = GLOBAL.teamAIColor;
 			marker.renderer.material.color = GLOBAL.teamAIColor;
 		}
-		StoneOwner a = null;
-		a = ((StoneOwner)(GetComponent("StoneOwner")));
+		StoneOwner stoneOwner = ((StoneOwner)(GetComponent("StoneOwner")));
 		if (GLOBAL.activeTeam == "AI") {
-			a.stoneOwnerTeam = "AI";
+			stoneOwner.stoneOwnerTeam = "AI";
 		} else {
-			a.stoneOwnerTeam = GLOBAL.activeTeam;
+			stoneOwner.stoneOwnerTeam = GLOBAL.activeTeam;
 		}
 	}
 	
@@ -215,8 +207,8 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			// An opposing stone that is hit and is not kinematic becomes a take-out attempt. The
 			// game also records it as the stone being taken out.
 			if (collision.gameObject.tag == "InactiveStone" && (bool)collision.gameObject) {
-				StoneOwner a = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
-				if (a.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
+				StoneOwner stoneOwner = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
+				if (stoneOwner.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
 					collision.gameObject.tag = "TakeOutAttempt";
 					GLOBAL.activeTakeOutStone = collision.gameObject;
 					GLOBAL.didHitOpponentStone = true;
@@ -235,17 +227,16 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 					GLOBAL.exitVelocityX = rigidbody.velocity.x;
 					GLOBAL.exitVelocityY = rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = rigidbody.velocity.z;
-					UnityEngine.GameObject a = null;
-					a = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(crackedStone, transform.position, transform.rotation)));
+					UnityEngine.Object.Instantiate(crackedStone, transform.position, transform.rotation);
 					// RUNWAY mode scores through GamePlayRUNWAY and the normal mode through
 					// GAMEPLAY. Both live on the same GLOBAL.GAMEPLAY object.
 					if (!GLOBAL.RUNWAY) {
-						GAMEPLAY b = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
-						b.StartCoroutine(b.calcScore("fault"));
+						GAMEPLAY gamePlay = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					} else {
-						GamePlayRUNWAY c = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
-						c.StartCoroutine(c.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					}
 					GLOBAL.sparks.particleEmitter.emit = false;
@@ -253,12 +244,12 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 					UnityEngine.Object.Destroy(gameObject);
 				} else {
 					if (!GLOBAL.RUNWAY) {
-						GAMEPLAY d = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
-						d.StartCoroutine(d.calcScore("fault"));
+						GAMEPLAY gamePlay = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					} else {
-						GamePlayRUNWAY e = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
-						e.StartCoroutine(e.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1));
 					}
 				}
@@ -268,10 +259,10 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		// knock into.
 		if (tag == "InactiveStone" || tag == "TakeOutAttempt") {
 			if (collision.gameObject.tag == "InactiveStone" && (bool)collision.gameObject) {
-				StoneOwner b = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
-				print(b.stoneOwnerTeam);
+				StoneOwner stoneOwner = ((StoneOwner)(collision.gameObject.GetComponent(typeof(StoneOwner))));
+				print(stoneOwner.stoneOwnerTeam);
 				print(GLOBAL.activeTeam);
-				if (b.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
+				if (stoneOwner.stoneOwnerTeam != GLOBAL.activeTeam && !collision.gameObject.rigidbody.isKinematic) {
 					collision.gameObject.tag = "TakeOutAttempt";
 					print("TakeOutAttempt");
 				}
@@ -292,11 +283,10 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		bool _do = true;
 		// A take-out attempt is judged only once the stone has come to rest. Past the end of the
 		// track (z 90.33 on the runway, 38.50 otherwise) it counts as a take-out and is removed.
 		if (tag == "TakeOutAttempt" && rigidbody.IsSleeping()) {
-			if (GLOBAL.RUNWAY == _do) {
+			if (GLOBAL.RUNWAY == true) {
 				if (!(transform.localPosition.z <= 90.33f)) {
 					tag = "faultStone";
 					GLOBAL.glossaryTakeOut++;
@@ -321,18 +311,18 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 		// Checked every frame, so a thrown stone that slides past the track end is faulted even if
 		// it never touches a collider.
 		if (tag == "ActiveStone") {
-			if (GLOBAL.RUNWAY == _do) {
+			if (GLOBAL.RUNWAY == true) {
 				if (!(transform.localPosition.z <= 90.33f)) {
 					tag = "faultStone";
-					GamePlayRUNWAY a = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
-					a.StartCoroutine(a.calcScore("fault"));
+					GamePlayRUNWAY runwayPlay = ((GamePlayRUNWAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY))));
+					runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 					StartCoroutine(RemoveFaultStone(1));
 				}
 			} else {
 				if (!(transform.localPosition.z <= 38.50f)) {
 					tag = "faultStone";
-					GAMEPLAY a = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
-					a.StartCoroutine(a.calcScore("fault"));
+					GAMEPLAY gamePlay = ((GAMEPLAY)(GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY))));
+					gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 					StartCoroutine(RemoveFaultStone(1));
 				}
 			}
@@ -353,8 +343,8 @@ public class LoveStone : UnityEngine.MonoBehaviour {
 			}
 			GLOBAL.sparks.audio.volume = rigidbody.velocity.z / 15;
 			GLOBAL.sparks.audio.pitch = 0.5f + rigidbody.velocity.z / 15;
-			UnityEngine.ContactPoint a = collision.contacts[0];
-			GLOBAL.sparks.transform.position = a.point;
+			UnityEngine.ContactPoint contact = collision.contacts[0];
+			GLOBAL.sparks.transform.position = contact.point;
 			if (rigidbody.velocity.z > 4 || rigidbody.velocity.x > 3 || rigidbody.velocity.y > 3) {
 				GLOBAL.sparks.particleEmitter.emit = true;
 			} else {
