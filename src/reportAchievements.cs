@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -240,7 +239,7 @@ public class reportAchievements : MonoBehaviour
 	public virtual void reportAchievementFinished()
 	{
 		PlayerPrefs.SetFloat(activeAchievement, 1);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NOTIFICATION (popup/clickToView/fadedown): ", activeAchievement), " Completed!"));
+		Debug.Log("NOTIFICATION (popup/clickToView/fadedown): " + activeAchievement + " Completed!");
 		GLOBAL.showAchievmentNotification = true;
 		GLOBAL.gamecenterReportInProgress = false;
 	}
