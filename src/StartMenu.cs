@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityScript;
 using UnityScript.Lang;
-using Boo.Lang;
 using UnityEngine;
 
 [Serializable]
