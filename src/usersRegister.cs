@@ -82,12 +82,12 @@ public class usersRegister : MonoBehaviour
 	/// </summary>
 	public virtual void OnEnable()
 	{
-		Color _color = Logo1.guiTexture.color;
-		_color.a = 0.5f;
-		Logo1.guiTexture.color = _color;
-		Color _color2 = Logo2.guiTexture.color;
-		_color2.a = 0.5f;
-		Logo2.guiTexture.color = _color2;
+		Color logo1Color = Logo1.guiTexture.color;
+		logo1Color.a = 0.5f;
+		Logo1.guiTexture.color = logo1Color;
+		Color logo2Color = Logo2.guiTexture.color;
+		logo2Color.a = 0.5f;
+		Logo2.guiTexture.color = logo2Color;
 		selectedLogo = 0;
 		lastLogo = 0;
 		animation.Play("userRegOpen");
@@ -110,15 +110,15 @@ public class usersRegister : MonoBehaviour
 			selectedLogo = ((int)(PlayerPrefs.GetFloat("T1_LOGO")));
 			if (((selectedLogo == 0)))
 			{
-				Color _color3 = Logo1.guiTexture.color;
-				_color3.a = 0;
-				Logo1.guiTexture.color = _color3;
+				logo1Color = Logo1.guiTexture.color;
+				logo1Color.a = 0;
+				Logo1.guiTexture.color = logo1Color;
 			}
 			if (((selectedLogo == 1)))
 			{
-				Color _color4 = Logo2.guiTexture.color;
-				_color4.a = 0;
-				Logo2.guiTexture.color = _color4;
+				logo2Color = Logo2.guiTexture.color;
+				logo2Color.a = 0;
+				Logo2.guiTexture.color = logo2Color;
 			}
 			T1Icon.texture = PlayerOneIcon[selectedLogo];
 			Logo1.texture = T1_logo1;
@@ -139,15 +139,15 @@ public class usersRegister : MonoBehaviour
 			selectedLogo = ((int)(PlayerPrefs.GetFloat("T2_LOGO")));
 			if (((selectedLogo == 0)))
 			{
-				Color _color5 = Logo1.guiTexture.color;
-				_color5.a = 0;
-				Logo1.guiTexture.color = _color5;
+				logo1Color = Logo1.guiTexture.color;
+				logo1Color.a = 0;
+				Logo1.guiTexture.color = logo1Color;
 			}
 			if (((selectedLogo == 1)))
 			{
-				Color _color6 = Logo2.guiTexture.color;
-				_color6.a = 0;
-				Logo2.guiTexture.color = _color6;
+				logo2Color = Logo2.guiTexture.color;
+				logo2Color.a = 0;
+				Logo2.guiTexture.color = logo2Color;
 			}
 			T2Icon.texture = PlayerTwoIcon[selectedLogo];
 			Logo1.texture = T2_logo1;
@@ -168,15 +168,15 @@ public class usersRegister : MonoBehaviour
 			selectedLogo = ((int)(PlayerPrefs.GetFloat("T3_LOGO")));
 			if (((selectedLogo == 0)))
 			{
-				Color _color7 = Logo1.guiTexture.color;
-				_color7.a = 0;
-				Logo1.guiTexture.color = _color7;
+				logo1Color = Logo1.guiTexture.color;
+				logo1Color.a = 0;
+				Logo1.guiTexture.color = logo1Color;
 			}
 			if (((selectedLogo == 1)))
 			{
-				Color _color8 = Logo2.guiTexture.color;
-				_color8.a = 0;
-				Logo2.guiTexture.color = _color8;
+				logo2Color = Logo2.guiTexture.color;
+				logo2Color.a = 0;
+				Logo2.guiTexture.color = logo2Color;
 			}
 			T3Icon.texture = PlayerThreeIcon[selectedLogo];
 			Logo1.texture = T3_logo1;
@@ -197,15 +197,15 @@ public class usersRegister : MonoBehaviour
 			selectedLogo = ((int)(PlayerPrefs.GetFloat("T4_LOGO")));
 			if (((selectedLogo == 0)))
 			{
-				Color _color9 = Logo1.guiTexture.color;
-				_color9.a = 0;
-				Logo1.guiTexture.color = _color9;
+				logo1Color = Logo1.guiTexture.color;
+				logo1Color.a = 0;
+				Logo1.guiTexture.color = logo1Color;
 			}
 			if (((selectedLogo == 1)))
 			{
-				Color _color10 = Logo2.guiTexture.color;
-				_color10.a = 0;
-				Logo2.guiTexture.color = _color10;
+				logo2Color = Logo2.guiTexture.color;
+				logo2Color.a = 0;
+				Logo2.guiTexture.color = logo2Color;
 			}
 			T4Icon.texture = PlayerFourIcon[selectedLogo];
 			Logo1.texture = T4_logo1;
@@ -258,25 +258,24 @@ public class usersRegister : MonoBehaviour
 			}
 			// With no ended touch this stays at (0,0), and the hit tests below still run on that
 			// point.
-			Vector2 _vector2 = default(Vector2);
+			Vector2 tapPosition = default(Vector2);
 			if (((Input.touchCount > 0) && ((Input.GetTouch(0).phase == TouchPhase.Ended))))
 			{
-				Touch _touch1 = Input.GetTouch(0);
-				Touch _touch2 = _touch1;
+				Touch touch = Input.GetTouch(0);
 				// The x offset of 256 shifts the touch into the coordinates the GUI textures are
 				// laid out in.
-				_vector2 = new Vector2((_touch2.position.x - 256), _touch1.position.y);
+				tapPosition = new Vector2((touch.position.x - 256), touch.position.y);
 			}
 			// Tapping a logo previews it on the team icon, but nothing is saved until saveUser
 			// runs.
-			if (((Logo1.HitTest(_vector2, mainCamera.camera) != false)))
+			if (((Logo1.HitTest(tapPosition, mainCamera.camera) != false)))
 			{
-				Color _color11 = Logo1.guiTexture.color;
-				_color11.a = 0;
-				Logo1.guiTexture.color = _color11;
-				Color _color12 = Logo2.guiTexture.color;
-				_color12.a = 0.5f;
-				Logo2.guiTexture.color = _color12;
+				Color logo1Color = Logo1.guiTexture.color;
+				logo1Color.a = 0;
+				Logo1.guiTexture.color = logo1Color;
+				Color logo2Color = Logo2.guiTexture.color;
+				logo2Color.a = 0.5f;
+				Logo2.guiTexture.color = logo2Color;
 				selectedLogo = 0;
 				if (((GLOBAL.selectedTeamReg == "RT1")))
 				{
@@ -295,14 +294,14 @@ public class usersRegister : MonoBehaviour
 					T4Icon.texture = PlayerFourIcon[selectedLogo];
 				}
 			}
-			if (((Logo2.HitTest(_vector2, mainCamera.camera) != false)))
+			if (((Logo2.HitTest(tapPosition, mainCamera.camera) != false)))
 			{
-				Color _color13 = Logo1.guiTexture.color;
-				_color13.a = 0.5f;
-				Logo1.guiTexture.color = _color13;
-				Color _color14 = Logo2.guiTexture.color;
-				_color14.a = 0;
-				Logo2.guiTexture.color = _color14;
+				Color logo1Color = Logo1.guiTexture.color;
+				logo1Color.a = 0.5f;
+				Logo1.guiTexture.color = logo1Color;
+				Color logo2Color = Logo2.guiTexture.color;
+				logo2Color.a = 0;
+				Logo2.guiTexture.color = logo2Color;
 				selectedLogo = 1;
 				if (((GLOBAL.selectedTeamReg == "RT1")))
 				{
