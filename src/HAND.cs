@@ -79,9 +79,8 @@ public class HAND : MonoBehaviour
 	{
 		var fade = ++fades;
 		while ( guiTexture.color.a > 0 && fade == fades) {
-			var a = guiTexture.color.a - .05f;
 			var c = guiTexture.color;
-			c.a = a;
+			c.a = guiTexture.color.a - .05f;
 			guiTexture.color =c;
 			yield return new WaitForSeconds(.01f);
 		}
@@ -97,10 +96,9 @@ public class HAND : MonoBehaviour
 		var fade = ++fades;
 		guiTexture.enabled = true;
 		while ( guiTexture.color.a < .3f && fade == fades) {
-			var a2 = guiTexture.color.a + .05f;
-			var c2 = guiTexture.color;
-			c2.a = a2;
-			guiTexture.color =c2;
+			var c = guiTexture.color;
+			c.a = guiTexture.color.a + .05f;
+			guiTexture.color =c;
 			yield return new WaitForSeconds(.01f);
 		}
 	}
