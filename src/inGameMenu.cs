@@ -343,7 +343,7 @@ public class inGameMenu : MonoBehaviour {
 								var endTimeTotal = PlayerPrefs.GetFloat("totalGameTimePlayed") + endTime;
 								PlayerPrefs.SetFloat("totalGameTimePlayed", endTimeTotal);
 								
-								AsyncOperation async = Application.LoadLevelAsync("Airbase");
+								Application.LoadLevelAsync("Airbase");
 							}	
 						}
 						// Setting toggles only respond while the settings panel is visible, since
@@ -441,15 +441,15 @@ public class inGameMenu : MonoBehaviour {
 		GameObject[] objectsStage=null;
 		objectsStage=GameObject.FindGameObjectsWithTag("stage");
 		
-		foreach(GameObject uaa in objectsStage) {
-			if(uaa.rigidbody){
+		foreach(GameObject stageObject in objectsStage) {
+			if(stageObject.rigidbody){
 				if(param==0) {
-					uaa.rigidbody.isKinematic=true;
-					print("kinematic ON: "+ uaa.name);
+					stageObject.rigidbody.isKinematic=true;
+					print("kinematic ON: "+ stageObject.name);
 				}
 				if(param==1) {
-					uaa.rigidbody.isKinematic=false;
-					print("kinematic OFF: "+ uaa.name);
+					stageObject.rigidbody.isKinematic=false;
+					print("kinematic OFF: "+ stageObject.name);
 				}
 			}
 		}
