@@ -31,7 +31,7 @@ public class reportAchievements : MonoBehaviour
 		{
 			// Unsubscribes first so that repeated calls never stack the completion handler. Only
 			// a branch that reports a completion subscribes it again.
-			GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+			GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 			if (((param == "targetHit")))
 			{
 				// A stored value of 1 means the completion callback already ran for that
@@ -42,7 +42,7 @@ public class reportAchievements : MonoBehaviour
 					GameCenterBinding.reportAchievement("HitABonusTarget", 100);
 					Debug.Log("Reporting HitABonusTarget...");
 					activeAchievement = "HitABonusTarget";
-					GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 					print("check 1");
 				}
 				// Progress is reported as a percentage. For example, 10 hits gives 10 / 0.5 = 20.
@@ -53,7 +53,7 @@ public class reportAchievements : MonoBehaviour
 					// check, that completion would never be recorded.
 					if (((activeAchievement != "HitABonusTarget")))
 					{
-						GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					}
 					GameCenterBinding.reportAchievement("Hit50BonusTargets", param2 / 0.5f);
 					Debug.Log("Reporting Hit50BonusTargets Incr...");
@@ -66,7 +66,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("Hit50BonusTargets", 100);
 						Debug.Log("Reporting Hit50BonusTargets FINAL...");
 						activeAchievement = "Hit50BonusTargets";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 2");
 					}
 				}
@@ -77,14 +77,14 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("OnTheButton10", 100);
 				Debug.Log("Reporting OnTheButton10...");
 				activeAchievement = "OnTheButton10";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 3");
 			}
 			if (((param == "100Buttons")))
 			{
 				if (((param2 <= 99)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					GameCenterBinding.reportAchievement("100Buttons", param2);
 					Debug.Log("Reporting 100Buttons Incr...");
 				}
@@ -96,7 +96,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("100Buttons", 100);
 						Debug.Log("Reporting 100Buttons FINAL...");
 						activeAchievement = "100Buttons";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 4");
 					}
 				}
@@ -107,7 +107,7 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("AirAce100", 100);
 				Debug.Log("Reporting AirAce100...");
 				activeAchievement = "AirAce100";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 5");
 			}
 			if (((param == "CurlBehind")))
@@ -116,7 +116,7 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("CurlBehind", 100);
 				Debug.Log("Reporting CurlBehind...");
 				activeAchievement = "CurlBehind";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 6");
 			}
 			if (((param == "TheDouble")))
@@ -125,7 +125,7 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("TheDouble", 100);
 				Debug.Log("Reporting TheDouble...");
 				activeAchievement = "TheDouble";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 7");
 			}
 			if (((param == "TheTriple")))
@@ -134,14 +134,14 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("TheTriple", 100);
 				Debug.Log("Reporting TheTriple...");
 				activeAchievement = "TheTriple";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 8");
 			}
 			if (((param == "ShapingUp")))
 			{
 				if (((param2 <= 249)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					// Progress is reported as a percentage. For example, 100 shapes gives 100 /
 					// 2.5 = 40.
 					GameCenterBinding.reportAchievement("ShapingUp", param2 / 2.5f);
@@ -155,7 +155,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("ShapingUp", 100);
 						Debug.Log("Reporting ShapingUp FINAL...");
 						activeAchievement = "ShapingUp";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 9");
 					}
 				}
@@ -164,7 +164,7 @@ public class reportAchievements : MonoBehaviour
 			{
 				if (((param2 <= 4)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					// Five steps make 100 percent. For example, 3 gives 60.
 					GameCenterBinding.reportAchievement("Smasher5", param2 * 20);
 					Debug.Log("Reporting Smasher5 Incr...");
@@ -177,7 +177,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("Smasher5", 100);
 						Debug.Log("Reporting Smasher5 FINAL...");
 						activeAchievement = "Smasher5";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 10");
 					}
 				}
@@ -186,7 +186,7 @@ public class reportAchievements : MonoBehaviour
 			{
 				if (((param2 <= 999)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					// Dividing float by int keeps the fraction. For example, 555 gives 55.5, and
 					// the cast does not truncate it.
 					GameCenterBinding.reportAchievement("1000StonesPlayed", ((float)(param2 / 10)));
@@ -200,7 +200,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("1000StonesPlayed", 100);
 						Debug.Log("Reporting 1000StonesPlayed FINAL...");
 						activeAchievement = "1000StonesPlayed";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 11");
 					}
 				}
@@ -210,7 +210,7 @@ public class reportAchievements : MonoBehaviour
 				{
 					if (((activeAchievement != "1000StonesPlayed")))
 					{
-						GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					}
 					// Progress is reported as a percentage. For example, 1500 gives 75.
 					GameCenterBinding.reportAchievement("2000StonesPlayed", ((float)(param2 / 20)));
@@ -224,7 +224,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("2000StonesPlayed", 100);
 						Debug.Log("Reporting 2000StonesPlayed FINAL...");
 						activeAchievement = "2000StonesPlayed";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 12");
 					}
 				}
