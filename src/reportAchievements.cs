@@ -187,9 +187,8 @@ public class reportAchievements : MonoBehaviour
 				if (((param2 <= 999)))
 				{
 					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
-					// Dividing float by int keeps the fraction. For example, 555 gives 55.5, and
-					// the cast does not truncate it.
-					GameCenterBinding.reportAchievement("1000StonesPlayed", ((float)(param2 / 10)));
+					// Dividing float by int keeps the fraction. For example, 555 gives 55.5.
+					GameCenterBinding.reportAchievement("1000StonesPlayed", param2 / 10);
 					Debug.Log("Reporting 1000StonesPlayed Incr...");
 				}
 				else
@@ -213,7 +212,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					}
 					// Progress is reported as a percentage. For example, 1500 gives 75.
-					GameCenterBinding.reportAchievement("2000StonesPlayed", ((float)(param2 / 20)));
+					GameCenterBinding.reportAchievement("2000StonesPlayed", param2 / 20);
 					Debug.Log("Reporting 2000StonesPlayed Incr...");
 				}
 				else
