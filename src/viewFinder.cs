@@ -30,24 +30,20 @@ public class viewFinder : MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		bool showText = true;
-		
 		Vector3 markerCoord;
-		float pos2 = default(float);
+		float tiltOffset = default(float);
 		
 		// Keeps the hangar marker at the hangar's screen position, 64 pixels below it, while the
 		// marker is active.
-		if (marker.active == showText)
+		if (marker.active == true)
 		{
 			markerCoord = mainCamera.camera.WorldToScreenPoint(hangarPosition.position);
-			float num = markerCoord.x;
 			Rect guiInset = hangarMarker.guiTexture.pixelInset;
-			guiInset.x = num;
+			guiInset.x = markerCoord.x;
 			hangarMarker.guiTexture.pixelInset = guiInset;
 			
-			float num2 = markerCoord.y - 64f;
 			guiInset = hangarMarker.guiTexture.pixelInset;
-			guiInset.y = num2;
+			guiInset.y = markerCoord.y - 64f;
 			hangarMarker.guiTexture.pixelInset = guiInset;
 		}
 		// Tilt is scaled by 70, then clamped to -30..13, so the camera x target stays between -18
@@ -55,19 +51,19 @@ public class viewFinder : MonoBehaviour
 		tilt.x = Input.acceleration.y * 70f;
 		if (iPadOriantation == "left")
 		{
-			// In "left" orientation pos2 is the clamped tilt; otherwise it is its negative,
-			// because pos2 starts at zero. For example, a tilt of 0.1 gives 7, so the target is
+			// In "left" orientation tiltOffset is the clamped tilt; otherwise it is its negative,
+			// because tiltOffset starts at zero. For example, a tilt of 0.1 gives 7, so the target is
 			// -12 or 2.
-			pos2 = Mathf.Clamp(tilt.x, -30f, 13f);
+			tiltOffset = Mathf.Clamp(tilt.x, -30f, 13f);
 		}
 		else
 		{
-			pos2 -= Mathf.Clamp(tilt.x, -30f, 13f);
+			tiltOffset -= Mathf.Clamp(tilt.x, -30f, 13f);
 		}
 
 		// SmoothDamp eases toward the target over about smoothTime seconds; yVelocity must persist
 		// between frames.
-		float positionX = Mathf.SmoothDamp(mainCamera.transform.position.x, (-pos2 - 5f), ref yVelocity, smoothTime);
+		float positionX = Mathf.SmoothDamp(mainCamera.transform.position.x, (-tiltOffset - 5f), ref yVelocity, smoothTime);
 		mainCamera.transform.position = new Vector3(positionX, mainCamera.transform.position.y, mainCamera.transform.position.z);
 	}
 	/// <summary>
