@@ -11,23 +11,19 @@ private bool UIStatus;
 	
 	// Use this for initialization
 	public IEnumerator  Start (){
-		bool gameCenterEnabled = true;
-
 		this.UIStatus = false;
 		// Authentication waits two seconds after the component starts, and runs only when the
 		// global flag is set and the service reports itself available.
 		yield return new WaitForSeconds(2);
-		if( GLOBAL.gameCenterEnabled == gameCenterEnabled && GameCenterBinding.isGameCenterAvailable() ) { 
+		if( GLOBAL.gameCenterEnabled == true && GameCenterBinding.isGameCenterAvailable() ) { 
 			GameCenterBinding.authenticateLocalPlayer();
 		}
 	}
 	
 	public void OnEnable (){
-		bool gameCenterEnabled = true;
-
 		// Scores are posted only after the first twenty seconds of play and only for an
 		// authenticated player.
-		if( GLOBAL.gameCenterEnabled == gameCenterEnabled && !(Time.time <= 20) && GameCenterBinding.isPlayerAuthenticated() && GameCenterBinding.isGameCenterAvailable() ) { 
+		if( GLOBAL.gameCenterEnabled == true && !(Time.time <= 20) && GameCenterBinding.isPlayerAuthenticated() && GameCenterBinding.isGameCenterAvailable() ) { 
 			GLOBAL.gamecenterReportInProgress = true;
 			Debug.Log("Reporting Scores...");
 			float buttonLanding = PlayerPrefs.GetFloat("totalButtonLandings");

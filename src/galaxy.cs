@@ -18,9 +18,8 @@ public class galaxy : MonoBehaviour
 	/// The emitter is pinned to world height zero every frame, whatever its parent does.
 	/// </summary>
 	public virtual void  Update (){
-		var y = 0;
 		Vector3 position = LandingGear.transform.position;
-		position.y=y;
+		position.y=0;
 		LandingGear.transform.position = position;
 	}
 }
