@@ -308,12 +308,9 @@ public class STARTMENU : MonoBehaviour
 	
 	public virtual void Update ()
 	{
-		bool IntroPlaying = true;
 		UnityEngine.Vector3 target = default(UnityEngine.Vector3);
-		// IntroPlaying is never changed from true, so every comparison with it is only a test for
-		// true. Here the camera flies toward the chosen area once doLoadLevelAsync has set
-		// levelLoadStart.
-		if ((levelLoadStart == IntroPlaying))
+		// The camera flies toward the chosen area once doLoadLevelAsync has set levelLoadStart.
+		if ((levelLoadStart == true))
 		{
 			smooth = 2;
 			if ((GLOBAL.selectedGame == 1))
@@ -362,9 +359,9 @@ public class STARTMENU : MonoBehaviour
 						// Menu buttons stay inert until Start sets initReady. The messages, mail,
 						// review, apps and info buttons below are outside this gate and respond
 						// during the intro.
-						if ((initReady == IntroPlaying))
+						if ((initReady == true))
 						{
-							if (((selectArcadeButton.enabled == IntroPlaying) && selectArcadeButton.HitTest(tapPosition, mainCamera.camera)))
+							if (((selectArcadeButton.enabled == true) && selectArcadeButton.HitTest(tapPosition, mainCamera.camera)))
 							{
 								GLOBAL.startGame = false;
 								if (!arcadeSelectStatus)
@@ -386,7 +383,7 @@ public class STARTMENU : MonoBehaviour
 									PlayerPrefs.SetInt("arcade", 1);
 								}
 							}
-							if (((playersButton.enabled == IntroPlaying) && playersButton.HitTest(tapPosition, mainCamera.camera)))
+							if (((playersButton.enabled == true) && playersButton.HitTest(tapPosition, mainCamera.camera)))
 							{
 								GLOBAL.startGame = false;
 								if (!playerSelectStatus)
@@ -424,7 +421,7 @@ public class STARTMENU : MonoBehaviour
 							}
 							// Player-count buttons react only while the player menu is open. Each
 							// one sets the matching team flags and closes the menu.
-							if ((OnePlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == IntroPlaying)))
+							if ((OnePlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == true)))
 							{
 								GLOBAL.teamOne = true;
 								GLOBAL.teamTwo = false;
@@ -441,7 +438,7 @@ public class STARTMENU : MonoBehaviour
 								playersBadge.guiTexture.texture = oneBadge;
 								playersBadge.SetActiveRecursively(true);
 							}
-							if ((TwoPlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == IntroPlaying)))
+							if ((TwoPlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == true)))
 							{
 								GLOBAL.teamOne = true;
 								GLOBAL.teamTwo = true;
@@ -457,7 +454,7 @@ public class STARTMENU : MonoBehaviour
 								playersBadge.guiTexture.texture = twoBadge;
 								playersBadge.SetActiveRecursively(true);
 							}
-							if ((ThreePlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == IntroPlaying)))
+							if ((ThreePlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == true)))
 							{
 								GLOBAL.teamOne = true;
 								GLOBAL.teamTwo = true;
@@ -473,7 +470,7 @@ public class STARTMENU : MonoBehaviour
 								playersBadge.guiTexture.texture = threeBadge;
 								playersBadge.SetActiveRecursively(true);
 							}
-							if ((FourPlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == IntroPlaying)))
+							if ((FourPlayer.HitTest(tapPosition, mainCamera.camera) && (playerSelectStatus == true)))
 							{
 								GLOBAL.teamOne = true;
 								GLOBAL.teamTwo = true;
@@ -491,7 +488,7 @@ public class STARTMENU : MonoBehaviour
 							}
 							// Toggles between 4 and 8 stones per end. The choice is not saved, so
 							// it returns to 4 on the next menu load.
-							if (((selectStonesEnd.enabled == IntroPlaying) && selectStonesEnd.HitTest(tapPosition, mainCamera.camera)))
+							if (((selectStonesEnd.enabled == true) && selectStonesEnd.HitTest(tapPosition, mainCamera.camera)))
 							{
 								GLOBAL.startGame = false;
 								if (!stoneSelectStatus)
@@ -511,7 +508,7 @@ public class STARTMENU : MonoBehaviour
 									stoneSelectStatus = false;
 								}
 							}
-							if (((startGameButton.enabled == IntroPlaying) && startGameButton.HitTest(tapPosition, mainCamera.camera)))
+							if (((startGameButton.enabled == true) && startGameButton.HitTest(tapPosition, mainCamera.camera)))
 							{
 								// Area value 8 with the player menu closed blocks the start and
 								// prompts for an area instead.
@@ -555,7 +552,7 @@ public class STARTMENU : MonoBehaviour
 							}
 							// Training skips player selection. It forces one team without AI and
 							// starts immediately, using the training loading image.
-							if (((trainingButton.enabled == IntroPlaying) && trainingButton.HitTest(tapPosition, mainCamera.camera)))
+							if (((trainingButton.enabled == true) && trainingButton.HitTest(tapPosition, mainCamera.camera)))
 							{
 								if (((GLOBAL.selectedGame == 8) && (playerSelectStatus == false)))
 								{
@@ -585,13 +582,13 @@ public class STARTMENU : MonoBehaviour
 						}
 						// Shows the message object once and disables the button, so later taps on
 						// it are ignored.
-						if ((messagesButton.HitTest(tapPosition, mainCamera.camera) && (messagesButton.enabled == IntroPlaying)))
+						if ((messagesButton.HitTest(tapPosition, mainCamera.camera) && (messagesButton.enabled == true)))
 						{
 							oMessageButtonObject.animation.Play();
 							oMessageButtonObject.SetActiveRecursively(true);
 							messagesButton.enabled = false;
 						}
-						if ((mailButton.HitTest(tapPosition, mainCamera.camera) && (mailButton.enabled == IntroPlaying)))
+						if ((mailButton.HitTest(tapPosition, mainCamera.camera) && (mailButton.enabled == true)))
 						{
 							if (AdMob)
 							{
@@ -602,7 +599,7 @@ public class STARTMENU : MonoBehaviour
 								Application.OpenURL("mailto:support@studio.example?subject=Feedback%20on%20Curlington%20HD%20v1.2.1");
 							}
 						}
-						if ((reviewButton.HitTest(tapPosition, mainCamera.camera) && (reviewButton.enabled == IntroPlaying)))
+						if ((reviewButton.HitTest(tapPosition, mainCamera.camera) && (reviewButton.enabled == true)))
 						{
 							// The review tap is recorded in preferences before the store page
 							// opens.
@@ -639,7 +636,7 @@ public class STARTMENU : MonoBehaviour
 								}
 							}
 						}
-						if ((viewAppsButton.HitTest(tapPosition, mainCamera.camera) && (viewAppsButton.enabled == IntroPlaying)))
+						if ((viewAppsButton.HitTest(tapPosition, mainCamera.camera) && (viewAppsButton.enabled == true)))
 						{
 							if ((GLOBAL.iAdEnabled == false))
 							{
@@ -684,7 +681,7 @@ public class STARTMENU : MonoBehaviour
 			}
 			// Once startGame is set, the loading overlay is shown at half alpha every frame. Only
 			// area 1 actually starts a level load.
-			if ((GLOBAL.startGame == IntroPlaying))
+			if ((GLOBAL.startGame == true))
 			{
 				loadingGame.enabled = true;
 				UnityEngine.Color loadingColor = loadingGame.guiTexture.color;
