@@ -116,29 +116,29 @@ public class oMessageChannel : MonoBehaviour
 		messageButton.enabled = true;
 		yield return new WaitForSeconds(10f);
 		
-		float gameStarts2 = PlayerPrefs.GetFloat("GameStarts");
-		if (((!(gameStarts2 <= 2f)) && (gameStarts2 < 6f)) || (!(gameStarts2 <= 6f)))
+		float gameStarts = PlayerPrefs.GetFloat("GameStarts");
+		if (((!(gameStarts <= 2f)) && (gameStarts < 6f)) || (!(gameStarts <= 6f)))
 		{
 			url = "http://www.studio.example/oMessageChannel/CurlingtonHD/oAd_nextV2.png";
 		}
-		if (((!(gameStarts2 <= 5f)) && (!(gameStarts2 >= 7f))))
+		if (((!(gameStarts <= 5f)) && (!(gameStarts >= 7f))))
 		{
 			url = "http://www.studio.example/oMessageChannel/CurlingtonHD/oAd_reviewV2.png";
 		}
-		if (((!(gameStarts2 <= 12f)) && (!(gameStarts2 >= 15f))))
+		if (((!(gameStarts <= 12f)) && (!(gameStarts >= 15f))))
 		{
-			float gameReviewed2 = PlayerPrefs.GetFloat("ReviewButtonPressen");
-			if (gameReviewed2 == 0f)
+			float gameReviewed = PlayerPrefs.GetFloat("ReviewButtonPressen");
+			if (gameReviewed == 0f)
 			{
 				url = "http://www.studio.example/oMessageChannel/CurlingtonHD/oAd_reviewV2.png";
 			}
 		}
-		WWW www2 = new WWW(url);
-		yield return www2;
-		if (www2.error == null)
+		WWW www = new WWW(url);
+		yield return www;
+		if (www.error == null)
 		{
 			oMessageImage.animation.Play();
-			oMessageImage.texture = www2.texture;
+			oMessageImage.texture = www.texture;
 			messageButton.enabled = false;
 		}
 	}
