@@ -208,8 +208,7 @@ public class inGameMenu : MonoBehaviour {
 				if(deviceGeneration == "iPad1Gen" || deviceGeneration=="iPhone4" || deviceGeneration=="iPodTouch4Gen"){								
 					// Touch x is shifted left by 256 so the touch lines up with the button rects
 					// on these devices; y is unchanged.
-					var touchCordX = touch.position.x-256;											
-					touchAdjust1 = new Vector2(touchCordX, touch.position.y);						
+					touchAdjust1 = new Vector2(touch.position.x-256, touch.position.y);						
 				}else{
 					touchAdjust1 = touch.position;														
 				}
@@ -226,8 +225,7 @@ public class inGameMenu : MonoBehaviour {
 			if( Input.GetTouch(0).phase==TouchPhase.Ended){												// just for testing on ipad on the device which is in landscape and has a new touch positioning
 				var touch = Input.GetTouch(0);															
 				if(deviceGeneration == "iPad1Gen" || deviceGeneration=="iPhone4" || deviceGeneration=="iPodTouch4Gen"){								
-					var touchCordX = touch.position.x-256;											
-					touchAdjust = new Vector2(touchCordX, touch.position.y);						
+					touchAdjust = new Vector2(touch.position.x-256, touch.position.y);						
 				}else{
 					touchAdjust = touch.position;														
 				}
