@@ -53,10 +53,10 @@ public class initPlay : MonoBehaviour {
 		if(Input.touchCount > 0 ){
 			if( Input.GetTouch(0).phase==TouchPhase.Moved){		
 			
-				var touch=Input.GetTouch(0).deltaPosition;
+				var swipeDelta=Input.GetTouch(0).deltaPosition;
 				// A swipe sets the spin speed: a 3-pixel frame delta gives amplifier 60, so 70
 				// degrees per second.
-				amplifier = touch.x*20;
+				amplifier = swipeDelta.x*20;
 			}
 		}
 		if(touched==true){								// after touched set it to trigger this and perform the spinning accelration until the airbase level is loaded with a spinning vanishing effect
