@@ -208,8 +208,7 @@ public class inGameMenu : MonoBehaviour {
 				if(deviceGeneration == "iPad1Gen" || deviceGeneration=="iPhone4" || deviceGeneration=="iPodTouch4Gen"){								
 					// Touch x is shifted left by 256 so the touch lines up with the button rects
 					// on these devices; y is unchanged.
-					var touchCordX = touch.position.x-256;											
-					touchAdjust1 = new Vector2(touchCordX, touch.position.y);						
+					touchAdjust1 = new Vector2(touch.position.x-256, touch.position.y);						
 				}else{
 					touchAdjust1 = touch.position;														
 				}
@@ -226,8 +225,7 @@ public class inGameMenu : MonoBehaviour {
 			if( Input.GetTouch(0).phase==TouchPhase.Ended){												// just for testing on ipad on the device which is in landscape and has a new touch positioning
 				var touch = Input.GetTouch(0);															
 				if(deviceGeneration == "iPad1Gen" || deviceGeneration=="iPhone4" || deviceGeneration=="iPodTouch4Gen"){								
-					var touchCordX = touch.position.x-256;											
-					touchAdjust = new Vector2(touchCordX, touch.position.y);						
+					touchAdjust = new Vector2(touch.position.x-256, touch.position.y);						
 				}else{
 					touchAdjust = touch.position;														
 				}
@@ -343,7 +341,7 @@ public class inGameMenu : MonoBehaviour {
 								var endTimeTotal = PlayerPrefs.GetFloat("totalGameTimePlayed") + endTime;
 								PlayerPrefs.SetFloat("totalGameTimePlayed", endTimeTotal);
 								
-								AsyncOperation async = Application.LoadLevelAsync("Airbase");
+								Application.LoadLevelAsync("Airbase");
 							}	
 						}
 						// Setting toggles only respond while the settings panel is visible, since
@@ -441,15 +439,15 @@ public class inGameMenu : MonoBehaviour {
 		GameObject[] objectsStage=null;
 		objectsStage=GameObject.FindGameObjectsWithTag("stage");
 		
-		foreach(GameObject uaa in objectsStage) {
-			if(uaa.rigidbody){
+		foreach(GameObject stageObject in objectsStage) {
+			if(stageObject.rigidbody){
 				if(param==0) {
-					uaa.rigidbody.isKinematic=true;
-					print("kinematic ON: "+ uaa.name);
+					stageObject.rigidbody.isKinematic=true;
+					print("kinematic ON: "+ stageObject.name);
 				}
 				if(param==1) {
-					uaa.rigidbody.isKinematic=false;
-					print("kinematic OFF: "+ uaa.name);
+					stageObject.rigidbody.isKinematic=false;
+					print("kinematic OFF: "+ stageObject.name);
 				}
 			}
 		}

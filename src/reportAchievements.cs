@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -32,7 +31,7 @@ public class reportAchievements : MonoBehaviour
 		{
 			// Unsubscribes first so that repeated calls never stack the completion handler. Only
 			// a branch that reports a completion subscribes it again.
-			GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+			GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 			if (((param == "targetHit")))
 			{
 				// A stored value of 1 means the completion callback already ran for that
@@ -43,7 +42,7 @@ public class reportAchievements : MonoBehaviour
 					GameCenterBinding.reportAchievement("HitABonusTarget", 100);
 					Debug.Log("Reporting HitABonusTarget...");
 					activeAchievement = "HitABonusTarget";
-					GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 					print("check 1");
 				}
 				// Progress is reported as a percentage. For example, 10 hits gives 10 / 0.5 = 20.
@@ -54,7 +53,7 @@ public class reportAchievements : MonoBehaviour
 					// check, that completion would never be recorded.
 					if (((activeAchievement != "HitABonusTarget")))
 					{
-						GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					}
 					GameCenterBinding.reportAchievement("Hit50BonusTargets", param2 / 0.5f);
 					Debug.Log("Reporting Hit50BonusTargets Incr...");
@@ -67,7 +66,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("Hit50BonusTargets", 100);
 						Debug.Log("Reporting Hit50BonusTargets FINAL...");
 						activeAchievement = "Hit50BonusTargets";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 2");
 					}
 				}
@@ -78,14 +77,14 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("OnTheButton10", 100);
 				Debug.Log("Reporting OnTheButton10...");
 				activeAchievement = "OnTheButton10";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 3");
 			}
 			if (((param == "100Buttons")))
 			{
 				if (((param2 <= 99)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					GameCenterBinding.reportAchievement("100Buttons", param2);
 					Debug.Log("Reporting 100Buttons Incr...");
 				}
@@ -97,7 +96,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("100Buttons", 100);
 						Debug.Log("Reporting 100Buttons FINAL...");
 						activeAchievement = "100Buttons";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 4");
 					}
 				}
@@ -108,7 +107,7 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("AirAce100", 100);
 				Debug.Log("Reporting AirAce100...");
 				activeAchievement = "AirAce100";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 5");
 			}
 			if (((param == "CurlBehind")))
@@ -117,7 +116,7 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("CurlBehind", 100);
 				Debug.Log("Reporting CurlBehind...");
 				activeAchievement = "CurlBehind";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 6");
 			}
 			if (((param == "TheDouble")))
@@ -126,7 +125,7 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("TheDouble", 100);
 				Debug.Log("Reporting TheDouble...");
 				activeAchievement = "TheDouble";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 7");
 			}
 			if (((param == "TheTriple")))
@@ -135,14 +134,14 @@ public class reportAchievements : MonoBehaviour
 				GameCenterBinding.reportAchievement("TheTriple", 100);
 				Debug.Log("Reporting TheTriple...");
 				activeAchievement = "TheTriple";
-				GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+				GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 				print("check 8");
 			}
 			if (((param == "ShapingUp")))
 			{
 				if (((param2 <= 249)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					// Progress is reported as a percentage. For example, 100 shapes gives 100 /
 					// 2.5 = 40.
 					GameCenterBinding.reportAchievement("ShapingUp", param2 / 2.5f);
@@ -156,7 +155,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("ShapingUp", 100);
 						Debug.Log("Reporting ShapingUp FINAL...");
 						activeAchievement = "ShapingUp";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 9");
 					}
 				}
@@ -165,7 +164,7 @@ public class reportAchievements : MonoBehaviour
 			{
 				if (((param2 <= 4)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					// Five steps make 100 percent. For example, 3 gives 60.
 					GameCenterBinding.reportAchievement("Smasher5", param2 * 20);
 					Debug.Log("Reporting Smasher5 Incr...");
@@ -178,7 +177,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("Smasher5", 100);
 						Debug.Log("Reporting Smasher5 FINAL...");
 						activeAchievement = "Smasher5";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 10");
 					}
 				}
@@ -187,10 +186,9 @@ public class reportAchievements : MonoBehaviour
 			{
 				if (((param2 <= 999)))
 				{
-					GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
-					// Dividing float by int keeps the fraction. For example, 555 gives 55.5, and
-					// the cast does not truncate it.
-					GameCenterBinding.reportAchievement("1000StonesPlayed", ((float)(param2 / 10)));
+					GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
+					// Dividing float by int keeps the fraction. For example, 555 gives 55.5.
+					GameCenterBinding.reportAchievement("1000StonesPlayed", param2 / 10);
 					Debug.Log("Reporting 1000StonesPlayed Incr...");
 				}
 				else
@@ -201,7 +199,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("1000StonesPlayed", 100);
 						Debug.Log("Reporting 1000StonesPlayed FINAL...");
 						activeAchievement = "1000StonesPlayed";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 11");
 					}
 				}
@@ -211,10 +209,10 @@ public class reportAchievements : MonoBehaviour
 				{
 					if (((activeAchievement != "1000StonesPlayed")))
 					{
-						GameCenterManager.reportAchievementFinished -= ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished -= reportAchievementFinished;
 					}
 					// Progress is reported as a percentage. For example, 1500 gives 75.
-					GameCenterBinding.reportAchievement("2000StonesPlayed", ((float)(param2 / 20)));
+					GameCenterBinding.reportAchievement("2000StonesPlayed", param2 / 20);
 					Debug.Log("Reporting 2000StonesPlayed Incr...");
 				}
 				else
@@ -225,7 +223,7 @@ public class reportAchievements : MonoBehaviour
 						GameCenterBinding.reportAchievement("2000StonesPlayed", 100);
 						Debug.Log("Reporting 2000StonesPlayed FINAL...");
 						activeAchievement = "2000StonesPlayed";
-						GameCenterManager.reportAchievementFinished += ((GameCenterManager.GameCenterEventHandler)(reportAchievementFinished));
+						GameCenterManager.reportAchievementFinished += reportAchievementFinished;
 						print("check 12");
 					}
 				}
@@ -240,7 +238,7 @@ public class reportAchievements : MonoBehaviour
 	public virtual void reportAchievementFinished()
 	{
 		PlayerPrefs.SetFloat(activeAchievement, 1);
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("NOTIFICATION (popup/clickToView/fadedown): ", activeAchievement), " Completed!"));
+		Debug.Log("NOTIFICATION (popup/clickToView/fadedown): " + activeAchievement + " Completed!");
 		GLOBAL.showAchievmentNotification = true;
 		GLOBAL.gamecenterReportInProgress = false;
 	}
