@@ -157,16 +157,16 @@ public class StandardStone : MonoBehaviour
 			{
 				if (GLOBAL.RUNWAY==false)
 				{
-					GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+					GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
 					// The fault is scored and the stone is then removed with no delay, and
 					// returning skips the hit sound and every other check below.
-					sp.StartCoroutine( sp.calcScore( "fault" ) );
+					gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );
 					StartCoroutine(RemoveFaultStone (0));
 				}
 				else
 				{
-					GamePlayRUNWAY sp = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-					sp.StartCoroutine( sp.calcScore( "fault" ) );	
+					GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+					runwayPlay.StartCoroutine( runwayPlay.calcScore( "fault" ) );	
 					StartCoroutine(RemoveFaultStone (0));
 				}
 				return;
@@ -214,14 +214,14 @@ public class StandardStone : MonoBehaviour
 					pBullet2 = Instantiate(crackedStone,transform.position, transform.rotation) as GameObject;
 					if (GLOBAL.RUNWAY==false)
 					{
-						GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-						sp.StartCoroutine( sp.calcScore( "fault" ) );
+						GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+						gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );
 						StartCoroutine(RemoveFaultStone (1));
 					}
 					else
 					{
-						GamePlayRUNWAY sp = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						sp.StartCoroutine( sp.calcScore( "fault" ) );
+						GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine( runwayPlay.calcScore( "fault" ) );
 						StartCoroutine(RemoveFaultStone (1));
 					}
 
@@ -235,14 +235,14 @@ public class StandardStone : MonoBehaviour
 				{
 					if (GLOBAL.RUNWAY==false)
 					{
-						GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-						sp.StartCoroutine( sp.calcScore( "fault" ) );	
+						GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+						gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );	
 						StartCoroutine(RemoveFaultStone (1));
 					}
 					else
 					{
-						GamePlayRUNWAY sp = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						sp.StartCoroutine( sp.calcScore( "fault" ) );
+						GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine( runwayPlay.calcScore( "fault" ) );
 						StartCoroutine(RemoveFaultStone (1));
 					}
 				}
@@ -256,14 +256,14 @@ public class StandardStone : MonoBehaviour
 		{
 			if (GLOBAL.RUNWAY==false)
 			{
-				GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-				sp.StartCoroutine( sp.calcScore( "fault" ) );
+				GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+				gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );
 				StartCoroutine(RemoveFaultStone (0));
 			}
 			else
 			{
-				GamePlayRUNWAY sp = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-				sp.StartCoroutine( sp.calcScore( "fault" ) );
+				GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+				runwayPlay.StartCoroutine( runwayPlay.calcScore( "fault" ) );
 				StartCoroutine(RemoveFaultStone (0));
 			}
 
@@ -347,8 +347,8 @@ public class StandardStone : MonoBehaviour
 			if (transform.localPosition.z > 90.33f)
 			{
 				tag = "faultStone";
-				GamePlayRUNWAY sp = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-				sp.StartCoroutine( sp.calcScore( "fault" ) );
+				GamePlayRUNWAY runwayPlay = (GamePlayRUNWAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+				runwayPlay.StartCoroutine( runwayPlay.calcScore( "fault" ) );
 				StartCoroutine(RemoveFaultStone (1));
 			}
 		}
@@ -356,8 +356,8 @@ public class StandardStone : MonoBehaviour
 		if (transform.localPosition.z > 38.5f)
 		{
 			tag = "faultStone";
-			GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-			sp.StartCoroutine( sp.calcScore( "fault" ) );
+			GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+			gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );
 			StartCoroutine(RemoveFaultStone (1));
 		}
 	}

@@ -133,15 +133,15 @@ public class StandardStoneAircraft : MonoBehaviour
 					GameObject pBullet2 = null;
 					pBullet2 = Instantiate(crackedStone,transform.position, transform.rotation) as GameObject;
 
-					GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-					sp.StartCoroutine( sp.calcScore( "fault" ) );
+					GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+					gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );
 					StartCoroutine(RemoveFaultStone (1));
 					Destroy(gameObject);
 				}
 				else
 				{
-					GAMEPLAY sp = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-					sp.StartCoroutine( sp.calcScore( "fault" ) );	
+					GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+					gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );	
 					StartCoroutine(RemoveFaultStone (1));
 				}
 			}
