@@ -179,16 +179,16 @@ public class BurningStone : MonoBehaviour
 					clone2 = (GameObject)Instantiate(crackedStone, this.transform.position, this.transform.rotation);
 					if (GLOBAL.RUNWAY == false)
 					{
-						GAMEPLAY Script;
-						Script = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-						Script.StartCoroutine(Script.calcScore("fault"));
+						GAMEPLAY gamePlay;
+						gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1f));
 					}
 					else
 					{
-						GamePlayRUNWAY Script2;
-						Script2 = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						Script2.StartCoroutine(Script2.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay;
+						runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1f));
 					}
 					
@@ -202,16 +202,16 @@ public class BurningStone : MonoBehaviour
 				{
 					if (GLOBAL.RUNWAY == false)
 					{
-						GAMEPLAY Script3;
-						Script3 = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-						Script3.StartCoroutine(Script3.calcScore("fault"));
+						GAMEPLAY gamePlay;
+						gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+						gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1f));
 					}
 					else
 					{
-						GamePlayRUNWAY Script4;
-						Script4 = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-						Script4.StartCoroutine(Script4.calcScore("fault"));
+						GamePlayRUNWAY runwayPlay;
+						runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+						runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 						StartCoroutine(RemoveFaultStone(1f));
 					}
 				}
@@ -290,9 +290,9 @@ public class BurningStone : MonoBehaviour
 				if (transform.localPosition.z > 90.33f)
 				{
 					tag = "faultStone";
-					GamePlayRUNWAY Script2;
-					Script2 = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
-					Script2.StartCoroutine(Script2.calcScore("fault"));
+					GamePlayRUNWAY runwayPlay;
+					runwayPlay = (GamePlayRUNWAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GamePlayRUNWAY));
+					runwayPlay.StartCoroutine(runwayPlay.calcScore("fault"));
 					StartCoroutine(RemoveFaultStone(1f));
 				}
 			}
@@ -301,9 +301,9 @@ public class BurningStone : MonoBehaviour
 				if (transform.localPosition.z > 38.5f)
 				{
 					tag = "faultStone";
-					GAMEPLAY Script;
-					Script = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
-					Script.StartCoroutine(Script.calcScore("fault"));
+					GAMEPLAY gamePlay;
+					gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
+					gamePlay.StartCoroutine(gamePlay.calcScore("fault"));
 					StartCoroutine(RemoveFaultStone(1f));
 				}
 			}
