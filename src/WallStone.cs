@@ -166,10 +166,10 @@ public class WallStone : MonoBehaviour {
                    
            //DETECT OPPONENT TAKEOUT
            if (collision.gameObject.tag == "InactiveStone" && collision.gameObject) {
-               StoneOwner so = collision.gameObject.GetComponent<StoneOwner>();
+               StoneOwner stoneOwner = collision.gameObject.GetComponent<StoneOwner>();
                // Only an opponent's stone that is still movable is marked; kinematic stones (built
                // towers) never become take-out attempts.
-               if (so.stoneOwnerTeam != GLOBAL.activeTeam && collision.gameObject.rigidbody.isKinematic != true) {
+               if (stoneOwner.stoneOwnerTeam != GLOBAL.activeTeam && collision.gameObject.rigidbody.isKinematic != true) {
                    collision.gameObject.tag = "TakeOutAttempt";
                    GLOBAL.activeTakeOutStone = collision.gameObject;
                    GLOBAL.didHitOpponentStone = true;
@@ -227,10 +227,10 @@ public class WallStone : MonoBehaviour {
 
            //DETECT OPPONENT TOUCH
            if (collision.gameObject.tag == "InactiveStone" && collision.gameObject) {
-               StoneOwner so2 = collision.gameObject.GetComponent<StoneOwner>();
-               print(so2.stoneOwnerTeam);
+               StoneOwner stoneOwner = collision.gameObject.GetComponent<StoneOwner>();
+               print(stoneOwner.stoneOwnerTeam);
                print(GLOBAL.activeTeam);
-               if (so2.stoneOwnerTeam != GLOBAL.activeTeam && collision.gameObject.rigidbody.isKinematic != true) {
+               if (stoneOwner.stoneOwnerTeam != GLOBAL.activeTeam && collision.gameObject.rigidbody.isKinematic != true) {
                    collision.gameObject.tag = "TakeOutAttempt";
                    print ("TakeOutAttempt");
                }
@@ -398,9 +398,9 @@ public class WallStone : MonoBehaviour {
            HighHandle.renderer.material.color = GLOBAL.teamAIColor;
            marker.renderer.material.color = GLOBAL.teamAIColor;
        }
-       StoneOwner so2 = null;
-      so2 = (StoneOwner)this.GetComponent("StoneOwner");
-       if (GLOBAL.activeTeam == "AI") so2.stoneOwnerTeam = "AI";
-       else so2.stoneOwnerTeam = GLOBAL.activeTeam;
+       StoneOwner stoneOwner = null;
+      stoneOwner = (StoneOwner)this.GetComponent("StoneOwner");
+       if (GLOBAL.activeTeam == "AI") stoneOwner.stoneOwnerTeam = "AI";
+       else stoneOwner.stoneOwnerTeam = GLOBAL.activeTeam;
    }
 }
