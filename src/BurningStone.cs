@@ -137,12 +137,11 @@ public class BurningStone : MonoBehaviour
 	}
 	public virtual void OnCollisionEnter(Collision collision)
 	{
-		Object clone;
 		// Smoke and a full-volume hit sound appear for anything but the track, rail guard, ground
 		// and hangar.
 		if (((((collision.gameObject.name != "TrackOneCollider") && (collision.gameObject.name != "railGuardCube")) && (collision.gameObject.name != "groundCollider")) && (collision.gameObject.name != "hangar")))
 		{
-			clone = Instantiate(explodeSmoke, collision.gameObject.transform.position, this.transform.rotation);
+			Instantiate(explodeSmoke, collision.gameObject.transform.position, this.transform.rotation);
 			hitSound.audio.volume = 1f;
 			hitSound.audio.Play();
 		}
@@ -175,8 +174,7 @@ public class BurningStone : MonoBehaviour
 					GLOBAL.exitVelocityY = this.rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = this.rigidbody.velocity.z;
 
-					GameObject clone2 = null;
-					clone2 = (GameObject)Instantiate(crackedStone, this.transform.position, this.transform.rotation);
+					Instantiate(crackedStone, this.transform.position, this.transform.rotation);
 					if (GLOBAL.RUNWAY == false)
 					{
 						GAMEPLAY gamePlay;

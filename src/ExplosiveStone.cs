@@ -230,8 +230,7 @@ public class ExplosiveStone : MonoBehaviour
 					GLOBAL.exitVelocityX = rigidbody.velocity.x;
 					GLOBAL.exitVelocityY = rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = rigidbody.velocity.z;
-					GameObject clone = null;
-					clone = (GameObject)Instantiate(crackedStone, transform.position, transform.rotation);
+					Instantiate(crackedStone, transform.position, transform.rotation);
 					if (!GLOBAL.RUNWAY)
 					{
 						GAMEPLAY gamePlay = (GAMEPLAY)GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
@@ -455,8 +454,7 @@ public class ExplosiveStone : MonoBehaviour
 		// A stone that went out while burning does not explode.
 		if (!(tag == "faultStone"))
 		{
-			GameObject cloneSmoke = null;
-			cloneSmoke = (GameObject)Instantiate(explodeSmoke, transform.position, transform.rotation);
+			Instantiate(explodeSmoke, transform.position, transform.rotation);
 			fuseSparkle.particleEmitter.emit = false;
 			fuseSparkle2.particleEmitter.emit = false;
 			yield return new WaitForSeconds(0.4f);
@@ -468,8 +466,7 @@ public class ExplosiveStone : MonoBehaviour
 			}
 			GLOBAL.sparks.particleEmitter.emit = false;
 			GLOBAL.sparks.audio.Stop();
-			GameObject clone = null;
-			clone = (GameObject)Instantiate(crackedStone, transform.position, transform.rotation);
+			Instantiate(crackedStone, transform.position, transform.rotation);
 			UnityEngine.Object.Destroy(gameObject);
 			// Destroy is deferred to the end of the frame, so the position and the loop below
 			// still run on this frame.

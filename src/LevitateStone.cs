@@ -225,8 +225,7 @@ public class LevitateStone  : MonoBehaviour
 					GLOBAL.exitVelocityY = this.rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = this.rigidbody.velocity.z;
 
-					GameObject crackedStoneInstance = null;
-					crackedStoneInstance = (GameObject)GameObject.Instantiate(crackedStone, this.transform.position, this.transform.rotation);
+					Instantiate(crackedStone, this.transform.position, this.transform.rotation);
 					
 					// RUNWAY mode keeps its scoring on a GamePlayRUNWAY component and the normal
 					// mode on GAMEPLAY, both on the same GLOBAL.GAMEPLAY object, so the lookup

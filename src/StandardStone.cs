@@ -208,10 +208,9 @@ public class StandardStone : MonoBehaviour
 					GLOBAL.exitVelocityY = rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = rigidbody.velocity.z;
 
-					GameObject pBullet2 = null;
 					// The exit velocity is stored in GLOBAL before the swap so that it outlasts
 					// this object.
-					pBullet2 = Instantiate(crackedStone,transform.position, transform.rotation) as GameObject;
+					Instantiate(crackedStone,transform.position, transform.rotation);
 					if (GLOBAL.RUNWAY==false)
 					{
 						GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));

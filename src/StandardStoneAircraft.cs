@@ -130,8 +130,7 @@ public class StandardStoneAircraft : MonoBehaviour
 					GLOBAL.exitVelocityX = rigidbody.velocity.x;
 					GLOBAL.exitVelocityY = rigidbody.velocity.y;
 					GLOBAL.exitVelocityZ = rigidbody.velocity.z;
-					GameObject pBullet2 = null;
-					pBullet2 = Instantiate(crackedStone,transform.position, transform.rotation) as GameObject;
+					Instantiate(crackedStone,transform.position, transform.rotation);
 
 					GAMEPLAY gamePlay = (GAMEPLAY) GLOBAL.GAMEPLAY.GetComponent(typeof(GAMEPLAY));
 					gamePlay.StartCoroutine( gamePlay.calcScore( "fault" ) );

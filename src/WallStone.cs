@@ -188,8 +188,7 @@ public class WallStone : MonoBehaviour {
                    GLOBAL.exitVelocityY = this.rigidbody.velocity.y;
                    GLOBAL.exitVelocityZ = this.rigidbody.velocity.z;
                 
-                   GameObject hitObj;
-                   hitObj = (GameObject)Instantiate(crackedStone, this.transform.position, this.transform.rotation);
+                   Instantiate(crackedStone, this.transform.position, this.transform.rotation);
                    if (GLOBAL.RUNWAY == false) {
                        GAMEPLAY gamePlay = GLOBAL.GAMEPLAY.GetComponent<GAMEPLAY>();
                        gamePlay.StartCoroutine(gamePlay.calcScore("fault"));

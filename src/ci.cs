@@ -181,7 +181,6 @@ public class ci : MonoBehaviour {
 	
 	public void OnCollisionEnter(Collision collision)
 	{
-	GameObject crackedObject;
 	
 	if (this.tag=="ActiveStone")
 		{
@@ -231,7 +230,7 @@ public class ci : MonoBehaviour {
 					
 					// CrackedStone's Start also starts a fault score, so this path can score the
 					// fault twice.
-					crackedObject=Instantiate(crackedStone,this.transform.position,this.transform.rotation) as GameObject;
+					Instantiate(crackedStone,this.transform.position,this.transform.rotation);
 					
 					if (GLOBAL.RUNWAY==false) 
 					{
