@@ -39,8 +39,7 @@ public class AIPlayerRunway : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator CheckFieldAI()
     {
-        bool yes = true;
-        if (roundEnd == yes)
+        if (roundEnd == true)
         {
             yield return new WaitForSeconds(2f);
             roundEnd = false;
@@ -89,7 +88,7 @@ public class AIPlayerRunway : MonoBehaviour
             MonoBehaviour.print("Stone: " + otherStoneOwner.stoneOwnerTeam);
             if (otherStoneOwner.stoneOwnerTeam == "AI")
             {
-                AI_closest = yes;
+                AI_closest = true;
             }
             else
             {
@@ -126,40 +125,40 @@ public class AIPlayerRunway : MonoBehaviour
         goForButton = true;
         // The AI holds shot. The branches protect that stone, either with a guard or by curling
         // past its own stones.
-        if ((bool)closest && AI_closest == yes)
+        if ((bool)closest && AI_closest == true)
         {
             if (AI_stonesInZoneCount == 1 && stonesInZoneCount == 0)
             {
-                goMakeGuard = yes;
+                goMakeGuard = true;
                 MonoBehaviour.print("go make guard");
             }
             if (AI_stonesInZoneCount > 1 && stonesInZoneCount == 0)
             {
-                goAvoidGuardLeftCurl = yes;
+                goAvoidGuardLeftCurl = true;
                 MonoBehaviour.print("go for left curl");
             }
             if (AI_stonesInZoneCount == 0 && stonesInZoneCount != 0)
             {
                 // A kinematic stone cannot be knocked out, so the AI draws to the button instead.
-                if (closest.rigidbody.isKinematic == yes)
+                if (closest.rigidbody.isKinematic == true)
                 {
-                    goForDoubleButton = yes;
+                    goForDoubleButton = true;
                     MonoBehaviour.print("go for double button");
                 }
                 else
                 {
-                    goForTakeout = yes;
+                    goForTakeout = true;
                     MonoBehaviour.print("go for takeout");
                 }
             }
             if (AI_stonesInZoneCount != 0 && stonesInZoneCount != 0)
             {
-                goAvoidGuardLeftCurl = yes;
+                goAvoidGuardLeftCurl = true;
                 MonoBehaviour.print("go for left curl");
             }
             if (AI_stonesInZoneCount == 0 && stonesInZoneCount == 0)
             {
-                goForDoubleButton = yes;
+                goForDoubleButton = true;
                 MonoBehaviour.print("go for double button");
             }
         }
@@ -168,26 +167,26 @@ public class AIPlayerRunway : MonoBehaviour
         {
             if (AI_stonesInZoneCount == 0 && stonesInZoneCount != 0)
             {
-                if (closest.rigidbody.isKinematic == yes)
+                if (closest.rigidbody.isKinematic == true)
                 {
-                    goForDoubleButton = yes;
+                    goForDoubleButton = true;
                     MonoBehaviour.print("go for double button");
                 }
                 else
                 {
-                    goForDoubleTakeout = yes;
+                    goForDoubleTakeout = true;
                     takeoutTargetPosition = closest.transform.localPosition;
                     MonoBehaviour.print("go for double takeout");
                 }
             }
             if (AI_stonesInZoneCount != 0 && stonesInZoneCount == 0)
             {
-                goForButton = yes;
+                goForButton = true;
                 MonoBehaviour.print("go for button");
             }
             if (AI_stonesInZoneCount != 0 && stonesInZoneCount != 0)
             {
-                goAvoidGuardRightCurl = yes;
+                goAvoidGuardRightCurl = true;
                 MonoBehaviour.print("go for right curl");
             }
             if (AI_stonesInZoneCount == 0 && stonesInZoneCount == 0)
@@ -196,13 +195,13 @@ public class AIPlayerRunway : MonoBehaviour
                 // counting.
                 if (!(closest.transform.localPosition.x >= 1f) && !(closest.transform.localPosition.x <= -1f) && !(closest.transform.localPosition.z >= 84f) && !closest.rigidbody.isKinematic)
                 {
-                    goForTakeout = yes;
+                    goForTakeout = true;
                     takeoutTargetPosition = closest.transform.localPosition;
                     MonoBehaviour.print("go for takeout");
                 }
                 else
                 {
-                    goForButton = yes;
+                    goForButton = true;
                     MonoBehaviour.print("go for button");
                 }
             }
@@ -216,38 +215,37 @@ public class AIPlayerRunway : MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator ShootStoneAI()
     {
-        bool yes = true;
-        if (GLOBAL.arcadeModus == yes)
+        if (GLOBAL.arcadeModus == true)
         {
             if (GLOBAL.scoreBonusAI >= 30)
             {
                 // This check runs first, so at 30 or more points the weight power-up takes
                 // priority. The remaining points then go to the checks below.
                 GLOBAL.scoreBonusAI -= 30;
-                GLOBAL.extraSizeWeight = yes;
+                GLOBAL.extraSizeWeight = true;
             }
             if (GLOBAL.scoreBonusAI >= 5 && GLOBAL.scoreBonusAI < 10)
             {
                 GLOBAL.scoreBonusAI -= 5;
-                GLOBAL.safeRailGuards = yes;
+                GLOBAL.safeRailGuards = true;
             }
             if (GLOBAL.scoreBonusAI >= 10 && GLOBAL.scoreBonusAI < 30)
             {
                 GLOBAL.scoreBonusAI -= 10;
-                GLOBAL.lockFloorHatch = yes;
+                GLOBAL.lockFloorHatch = true;
             }
         }
         GamePlayRUNWAY gamePlayScript = GetComponent("GamePlayRUNWAY") as GamePlayRUNWAY;
         // The first throw of an arcade end is always a wall stone.
-        if (GLOBAL.turns == 0 && GLOBAL.arcadeModus == yes)
+        if (GLOBAL.turns == 0 && GLOBAL.arcadeModus == true)
         {
             specialStatus = "wall";
             gamePlayScript.NewStone("wall");
-            specialStoneUsed = yes;
+            specialStoneUsed = true;
         }
-        else if (GLOBAL.turns == GLOBAL.stonesPerEnd * 2 - 1 && !specialStoneUsed && GLOBAL.arcadeModus == yes)
+        else if (GLOBAL.turns == GLOBAL.stonesPerEnd * 2 - 1 && !specialStoneUsed && GLOBAL.arcadeModus == true)
         {
-            roundEnd = yes;
+            roundEnd = true;
             int randomSpecialStone = UnityEngine.Random.Range(0, 2);
             MonoBehaviour.print("special: " + randomSpecialStone);
             if (randomSpecialStone == 0)
@@ -266,12 +264,12 @@ public class AIPlayerRunway : MonoBehaviour
             gamePlayScript.NewStone("standard");
         }
         // Clears the used-flag on the last throw so the next end can use a special again.
-        if (GLOBAL.turns == GLOBAL.stonesPerEnd * 2 - 1 && specialStoneUsed == yes)
+        if (GLOBAL.turns == GLOBAL.stonesPerEnd * 2 - 1 && specialStoneUsed == true)
         {
             specialStoneUsed = false;
         }
         yield return new WaitForSeconds(2f);
-        if (GLOBAL.easyAI == yes)
+        if (GLOBAL.easyAI == true)
         {
             // Easy mode scales both the force strength and the takeout alignment target by
             // 0.8–1.2, which spreads out accuracy.
@@ -283,9 +281,9 @@ public class AIPlayerRunway : MonoBehaviour
         }
         if (specialStatus == "none")
         {
-            if (goAvoidGuardRightCurl == yes)
+            if (goAvoidGuardRightCurl == true)
             {
-                AImoveLeft = yes;
+                AImoveLeft = true;
                 yield return new WaitForSeconds(0.55f);
                 AImoveLeft = false;
                 // Temporary drag brakes the sideways slide after 0.55 s of lateral push. It is
@@ -294,9 +292,9 @@ public class AIPlayerRunway : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 GLOBAL.activeStone.rigidbody.drag = 0f;
             }
-            if (goAvoidGuardLeftCurl == yes)
+            if (goAvoidGuardLeftCurl == true)
             {
-                AImoveRight = yes;
+                AImoveRight = true;
                 yield return new WaitForSeconds(0.55f);
                 AImoveRight = false;
                 GLOBAL.activeStone.rigidbody.drag = 2f;
@@ -305,35 +303,35 @@ public class AIPlayerRunway : MonoBehaviour
             }
             randomForce = 0.5f;
             throwForce = 3.2f;
-            if (goForButton == yes)
+            if (goForButton == true)
             {
                 randomForce = 0f;
                 throwForce = 3.4f;
             }
-            if (goForDoubleButton == yes)
+            if (goForDoubleButton == true)
             {
                 randomForce = 0f;
                 throwForce = 3.37f;
             }
             // The stone slides toward the target x for 1 s in FixedUpdate before the force is
             // chosen.
-            if (goForTakeout == yes)
+            if (goForTakeout == true)
             {
-                positionForTakeout = yes;
+                positionForTakeout = true;
                 yield return new WaitForSeconds(1f);
                 positionForTakeout = false;
                 randomForce = 0f;
                 throwForce = 3.8f;
             }
-            if (goForDoubleTakeout == yes)
+            if (goForDoubleTakeout == true)
             {
-                positionForTakeout = yes;
+                positionForTakeout = true;
                 yield return new WaitForSeconds(1f);
                 positionForTakeout = false;
                 randomForce = 0f;
                 throwForce = 4.3f;
             }
-            if (goMakeGuard == yes)
+            if (goMakeGuard == true)
             {
                 randomForce = 0f;
                 throwForce = 3.32f;
@@ -362,19 +360,19 @@ public class AIPlayerRunway : MonoBehaviour
         }
         // The throw force is applied every physics step for 3 s in total. Curl is set halfway, 2.5
         // s in.
-        AIshoot = yes;
+        AIshoot = true;
         yield return new WaitForSeconds(2.5f);
-        if (goAvoidGuardLeftCurl == yes)
+        if (goAvoidGuardLeftCurl == true)
         {
             // The curl direction is opposite to the earlier sideways move, so the stone bends back
             // around the guard.
             gamePlayScript.curlRotation = -2.5f;
         }
-        else if (goAvoidGuardRightCurl == yes)
+        else if (goAvoidGuardRightCurl == true)
         {
             gamePlayScript.curlRotation = 2.5f;
         }
-        else if (goForTakeout == yes || goForDoubleTakeout == yes)
+        else if (goForTakeout == true || goForDoubleTakeout == true)
         {
             gamePlayScript.curlRotation = 0.25f;
         }
@@ -388,7 +386,7 @@ public class AIPlayerRunway : MonoBehaviour
         // Backup push if the stone is still behind z 0.5 and it is still the AI's turn.
         if ((bool)GLOBAL.activeStone && (!(GLOBAL.activeStone.transform.position.z >= 0.5f) && GLOBAL.activeTeam == "AI"))
         {
-            AIshoot = yes;
+            AIshoot = true;
             yield return new WaitForSeconds(3f);
             AIshoot = false;
         }
@@ -396,11 +394,10 @@ public class AIPlayerRunway : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        bool yes = true;
         if ((bool)GLOBAL.activeStone && GLOBAL.activeStone.tag == "ActiveStone")
         {
             float strength = 1.32f * aiLevel;
-            if (positionForTakeout == yes)
+            if (positionForTakeout == true)
             {
                 // Takeout positioning moves the stone directly with Translate, not with forces,
                 // until its local x reaches target.x scaled by aiLevel.
@@ -416,22 +413,22 @@ public class AIPlayerRunway : MonoBehaviour
                     GLOBAL.activeStone.transform.Translate(Vector3.right * Time.deltaTime, Space.World);
                 }
             }
-            if (AImoveLeft == yes)
+            if (AImoveLeft == true)
             {
                 // Random.Range with ints excludes the upper bound, so the jitter is -1 or 0. The
                 // sideways force is 5–6 or 6–7 times strength.
                 int leftJitter = UnityEngine.Random.Range(-1, 1);
                 GLOBAL.activeStone.rigidbody.AddForce((-6 + leftJitter) * strength, 0f, 0f);
             }
-            if (AImoveRight == yes)
+            if (AImoveRight == true)
             {
                 int rightJitter = UnityEngine.Random.Range(-1, 1);
                 GLOBAL.activeStone.rigidbody.AddForce((6 + rightJitter) * strength, 0f, 0f);
             }
-            if (AIshoot == yes)
+            if (AIshoot == true)
             {
                 GLOBAL.activeStone.rigidbody.drag = 0f;
-                if (GLOBAL.extraSizeWeight == yes)
+                if (GLOBAL.extraSizeWeight == true)
                 {
                     // The extra-weight stone uses a fixed multiplier of 4 instead of the
                     // aiLevel-scaled 1.32.
