@@ -95,7 +95,6 @@ public class AIPlayerHangar : MonoBehaviour
     }
     randomSpecialStoneTEST = UnityEngine.Random.Range(0, 2);
     print("special: " + randomSpecialStoneTEST);
-    gos = null;
     gos = GameObject.FindGameObjectsWithTag("InactiveStone");
     closest = null;
     distance = float.PositiveInfinity;
