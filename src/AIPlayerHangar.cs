@@ -78,11 +78,9 @@ public class AIPlayerHangar : MonoBehaviour
     GameObject closest;
     float distance;
     Vector3 position;
-    GameObject[] array;
     int candidateCount;
     GameObject[] stones;
     int index;
-    GameObject[] array2;
     int zoneStoneCount;
     Vector3 diff;
     float curDistance;
@@ -100,17 +98,16 @@ public class AIPlayerHangar : MonoBehaviour
     distance = float.PositiveInfinity;
     position = HouseCenter.transform.position;
     index = 0;
-    array = gos;
-    candidateCount = array.Length;
+    candidateCount = gos.Length;
     while (index < candidateCount)
     {
-      diff = array[index].transform.position - position;
+      diff = gos[index].transform.position - position;
       curDistance = diff.sqrMagnitude;
       // The strict comparison keeps the first stone found when two lie at the same distance from
       // the centre.
       if (!(curDistance >= distance))
       {
-        closest = array[index];
+        closest = gos[index];
         distance = curDistance;
       }
       index = checked(index + 1);
@@ -138,24 +135,23 @@ public class AIPlayerHangar : MonoBehaviour
     }
     stones = GameObject.FindGameObjectsWithTag("InactiveStone");
     index = 0;
-    array2 = stones;
-    zoneStoneCount = array2.Length;
+    zoneStoneCount = stones.Length;
     while (index < zoneStoneCount)
     {
-      StoneOwner otherStoneOwner2 = array2[index].GetComponent("StoneOwner") as StoneOwner;
+      StoneOwner otherStoneOwner2 = stones[index].GetComponent("StoneOwner") as StoneOwner;
       if (otherStoneOwner2.stoneOwnerTeam != "AI")
       {
         // The zone counts only stones with local x between -1 and 1 and local z below 31.2. A
         // stone at x = 1.0 exactly falls outside it.
-        if (!(array2[index].transform.localPosition.x >= 1f) && !(array2[index].transform.localPosition.x <= -1f) && !(array2[index].transform.localPosition.z >= 31.2f))
+        if (!(stones[index].transform.localPosition.x >= 1f) && !(stones[index].transform.localPosition.x <= -1f) && !(stones[index].transform.localPosition.z >= 31.2f))
         {
           stonesInZoneCount = checked(stonesInZoneCount + 1);
           // With several opposing stones in the zone, the last one iterated becomes the takeout
           // target.
-          takeoutTargetPosition = array2[index].transform.localPosition;
+          takeoutTargetPosition = stones[index].transform.localPosition;
         }
       }
-      else if (!(array2[index].transform.localPosition.x >= 1f) && !(array2[index].transform.localPosition.x <= -1f) && !(array2[index].transform.localPosition.z >= 31.2f))
+      else if (!(stones[index].transform.localPosition.x >= 1f) && !(stones[index].transform.localPosition.x <= -1f) && !(stones[index].transform.localPosition.z >= 31.2f))
         AI_stonesInZoneCount = checked(AI_stonesInZoneCount + 1);
       index = checked(index + 1);
     }
