@@ -426,11 +426,11 @@ public class ExplosiveStone : MonoBehaviour
 	}
 
 	/// <summary>
-	/// param must hold a boxed float, or the unboxing throws.
+	/// param holds the volume as a boxed number.
 	/// </summary>
 	public virtual void PlayAudio(object param)
 	{
-		hitSound.audio.volume = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(param);
+		hitSound.audio.volume = System.Convert.ToSingle(param);
 		hitSound.audio.Play();
 	}
 
